@@ -1,0 +1,42 @@
+using System;
+using System.IO;
+using System.Text;
+using UnityEngine;
+
+public class NasConfig : MonoBehaviour
+{
+    public string NasPath;
+
+    private static NasConfig m_instance;
+
+    public static NasConfig Instance
+    {
+        get
+        {
+            if (m_instance == null)
+            {
+                m_instance = new NasConfig();
+            }
+
+            return m_instance;
+        }
+    }
+
+    private NasConfig()
+    {
+        // Loading runs in the constructor, so a missing file makes Instance throw.
+        LoadConfig();
+    }
+
+    public void LoadConfig()
+    {
+        string nasConfigPath = Path.Combine(Application.streamingAssetsPath,
+            "Config/RecordToNas.txt");
+        if (!File.Exists(nasConfigPath))
+        {
+            throw new Exception("RecordToNas.txtt does not exist");
+        }
+        // The whole file becomes the path verbatim; nothing trims a trailing newline or spaces.
+        NasPath = File.ReadAllText(nasConfigPath, Encoding.GetEncoding("gb2312"));
+    }
+}
