@@ -2,7 +2,6 @@ using DG.Tweening;
 using Newtonsoft.Json.Linq;
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>

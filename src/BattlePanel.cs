@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using UILoginTools;
 
 /// <summary>
 /// Battle overlay for one match. It builds the HUD widgets, turns hotkeys into panel toggles,
@@ -960,7 +959,7 @@ public class BattlePanel : MonoBehaviour
         {
             if (myTeam == "敌方")
             {
-                UILoginTools.MessageCenter.ShowRedPop(LanguageManager.GetString("Rune_EnemySmallRuneAttempt"));
+                MessageCenter.ShowRedPop(LanguageManager.GetString("Rune_EnemySmallRuneAttempt"));
             }
             else
             {
@@ -974,11 +973,11 @@ public class BattlePanel : MonoBehaviour
             runeItem.SetSmallRune(notify.runeId - 21);
             if (myTeam == "敌方")
             {
-                UILoginTools.MessageCenter.ShowRedPop(LanguageManager.GetString("Rune_EnemySmallRuneActivated"));
+                MessageCenter.ShowRedPop(LanguageManager.GetString("Rune_EnemySmallRuneActivated"));
             }
             else
             {
-                UILoginTools.MessageCenter.ShowGreenPop(LanguageManager.GetString("Rune_SmallRuneActivated"));
+                MessageCenter.ShowGreenPop(LanguageManager.GetString("Rune_SmallRuneActivated"));
             }
         }
         if (notify.state == 1)
@@ -990,9 +989,9 @@ public class BattlePanel : MonoBehaviour
         {
             if (myTeam == "敌方")
             {
-                UILoginTools.MessageCenter.ShowGreenPop(LanguageManager.GetString("Rune_EnemyAdvancedRuneAttempt"));
+                MessageCenter.ShowGreenPop(LanguageManager.GetString("Rune_EnemyAdvancedRuneAttempt"));
             }
-            UILoginTools.MessageCenter.ShowGreenPop(LanguageManager.GetString("Message_BigEnergyActivating"));
+            MessageCenter.ShowGreenPop(LanguageManager.GetString("Message_BigEnergyActivating"));
         }
         if (notify.state == 3)
         {
@@ -1000,11 +999,11 @@ public class BattlePanel : MonoBehaviour
             runeItem.SetBigRune(notify.runeId - 21);
             if (myTeam == "敌方")
             {
-                UILoginTools.MessageCenter.ShowRedPop(LanguageManager.GetString("Rune_EnemyAdvancedRuneActivated"));
+                MessageCenter.ShowRedPop(LanguageManager.GetString("Rune_EnemyAdvancedRuneActivated"));
             }
             else
             {
-                UILoginTools.MessageCenter.ShowGreenPop(LanguageManager.GetString("Rune_AdvancedRuneActivated"));
+                MessageCenter.ShowGreenPop(LanguageManager.GetString("Rune_AdvancedRuneActivated"));
             }
         }
     }

@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using Klak.Ndi;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using System.Dynamic;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Networking;
 using UnityEngine.UI;
-using Vectrosity;
 using Application = UnityEngine.Application;
 
 public static class PrefabManager

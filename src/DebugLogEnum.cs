@@ -1,0 +1,8 @@
+/// <summary>
+/// 日志分类，输出时作为前缀
+/// </summary>
+public enum DebugLogEnum
+{
+    GAMESERVICE,
+    BLINK,
+}
