@@ -1,8 +1,6 @@
 using Talverix.Protocol;
-using Talverix.Common;
 using UnityEngine;
 
-using RenbeNix;
 
 
 /// <summary>

@@ -508,23 +508,23 @@ public class BattleMessage : MonoBehaviour
         string robotName = LanguageManager.GetString("Robot_Standard");
         // Indexes robotsData by the raw robot ID. Types not listed here keep the standard robot
         // name.
-        if (data.robotsData[robotid].robotType == (byte)ModuleType.ENGINEER) //工程
+        if (data.robotsData[robotid].robotType == RobotType.SAPPER) //工程
         {
             robotName = LanguageManager.GetString("Robot_Engineer");
         }
-        else if (data.robotsData[robotid].robotType == (byte)ModuleType.HERO) //英雄
+        else if (data.robotsData[robotid].robotType == RobotType.HERO) //英雄
         {
             robotName = LanguageManager.GetString("Robot_Hero");
         }
-        else if (data.robotsData[robotid].robotType == (byte)ModuleType.SENTRY) //哨兵
+        else if (data.robotsData[robotid].robotType == RobotType.GUARD) //哨兵
         {
             robotName = LanguageManager.GetString("Robot_Sentry");
         }
-        else if (data.robotsData[robotid].robotType == (byte)ModuleType.OUTPOST) //前哨
+        else if (data.robotsData[robotid].robotType == RobotType.OUTPOST) //前哨
         {
             robotName = LanguageManager.GetString("Robot_Outpost");
         }
-        else if (data.robotsData[robotid].robotType == (byte)ModuleType.BASE) //基地
+        else if (data.robotsData[robotid].robotType == RobotType.BASESTATION) //基地
         {
             robotName = LanguageManager.GetString("Robot_Base");
         }
@@ -563,7 +563,7 @@ public class BattleMessage : MonoBehaviour
         }
         // For a hero, shooterDetect[1] and bit 1 are shown as module 1, and shooterDetect[0] and
         // bit 0 as module 2.
-        if (data.rdata.robotType == (byte)ModuleType.HERO) //英雄，有两个射速检测模块
+        if (data.rdata.robotType == RobotType.HERO) //英雄，有两个射速检测模块
         {
             check = ((ShooterModuleFlag & (1 << 0x1)) == 0);
             result = data.rdata.robotModule.shooterDetect[1];

@@ -482,7 +482,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnRobotStatusNotify(RecvProtoEvent ev)
     {
-        RobotStatusNotify rsn = ev.proto as RobotStatusNotify;
+        RobotStatusNotify rsn = (RobotStatusNotify)ev.proto;
         // Valid robot IDs are 1 to 199, because robotsData is indexed by ID. ID 0 and anything out
         // of range is dropped, as is an ID with no allocated slot.
         if (rsn.robotUserId == 0)
@@ -657,12 +657,12 @@ public class BattlePanel : MonoBehaviour
         m_data.robotsData[robotIndex].customData1 = syncpack.robotsSyncData[syncIndex].coustomData1;
         m_data.robotsData[robotIndex].customData2 = syncpack.robotsSyncData[syncIndex].coustomData2;
         m_data.robotsData[robotIndex].customData3 = syncpack.robotsSyncData[syncIndex].coustomData3;
-        m_data.robotsData[robotIndex].mask = (long)syncpack.robotsSyncData[syncIndex].mask;
+        m_data.robotsData[robotIndex].mask = (byte)syncpack.robotsSyncData[syncIndex].mask;
 
         m_data.robotsData[robotIndex].exp = syncpack.robotsSyncData[syncIndex].curExp;
         m_data.robotsData[robotIndex].RTSHpChangeVal = syncpack.robotsSyncData[syncIndex].rtsDmgData;
         m_data.robotsData[robotIndex].byAttackTotal = (int)syncpack.robotsSyncData[syncIndex].byAttackTotal;
-        m_data.robotsData[robotIndex].murderId = (int)syncpack.robotsSyncData[syncIndex].murderId;
+        m_data.robotsData[robotIndex].murderId = (byte)syncpack.robotsSyncData[syncIndex].murderId;
         m_data.robotsData[robotIndex].buffSlots = syncpack.robotsSyncData[syncIndex].buffSlot.buffArray;
         m_data.robotsData[robotIndex].warningCredit = syncpack.robotsSyncData[syncIndex].warningCredit;
 
@@ -703,7 +703,7 @@ public class BattlePanel : MonoBehaviour
             robotUI.fixCachePowerRecoverableThreshold = ss.robotsBaseSyncData[index].fixPowerBufferRecoverable;
             robotUI.fixCachePowerUnrecoverableThreshold = ss.robotsBaseSyncData[index].fixPowerBufferUnrecoverable;
 
-            robotUI.level = (int)ss.robotsBaseSyncData[index].level;
+            robotUI.level = (byte)ss.robotsBaseSyncData[index].level;
             robotUI.levelUpExp = ss.robotsBaseSyncData[index].fixExpUpgradeNeed;
             robotUI.curRebornCD = ss.robotsBaseSyncData[index].curRebornCD;
             robotUI.expOffer = ss.robotsBaseSyncData[index].expOffer;
@@ -714,7 +714,7 @@ public class BattlePanel : MonoBehaviour
     private void OnPerformanceSync(RecvProtoEvent ev)
     {
        
-        S2C_性能体系_Notify_数据 Performance_Notify = ev.proto as S2C_性能体系_Notify_数据;
+        S2C_性能体系_Notify_数据 Performance_Notify = (S2C_性能体系_Notify_数据)ev.proto;
         // 0 means the client ID maps to no robot, and the data is ignored.
         int robotIndex = UserIDConvertor.GetRobotIDbyClientID(Performance_Notify.clientid);
         if(robotIndex == 0)
@@ -779,7 +779,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnTeamInfoAck(RecvProtoEvent ev)
     {
-        TeamNameAndLogos teamInfo = ev.proto as TeamNameAndLogos;
+        TeamNameAndLogos teamInfo = (TeamNameAndLogos)ev.proto;
         m_data.totalRound = teamInfo.totalRound;
         m_data.currentRound = teamInfo.currentRound;
         // The message is expected to carry exactly 7 round records and 2 team entries.
@@ -862,7 +862,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnIslandInfoSync(RecvProtoEvent ev)
     {
-        m_data.islandInfo = ev.proto as IslandEnergyData;
+        m_data.islandInfo = (IslandEnergyData)ev.proto;
     }
 
     private void OnResultDataInfo(RecvProtoEvent ev)
@@ -1022,7 +1022,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnPowerStatus(RecvProtoEvent ev)
     {
-        S2C_设备上电状态_Notify sync = ev.proto as S2C_设备上电状态_Notify;
+        S2C_设备上电状态_Notify sync = (S2C_设备上电状态_Notify)ev.proto;
         // Power states are taken only for this client's own robot.
         if (sync.clientid != m_data.rdata.robotID)
             return;
@@ -1045,7 +1045,7 @@ public class BattlePanel : MonoBehaviour
 
     void OnMapAngleOffset(RecvProtoEvent ev)
     {
-        MapAngleOffset maping = ev.proto as MapAngleOffset;
+        MapAngleOffset maping = (MapAngleOffset)ev.proto;
         m_data.MapYawOffset = maping.yawOffset;
     }
 
@@ -1065,7 +1065,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnSyncPerformance(RecvProtoEvent ev)
     {
-        PerformanceSync sync= ev.proto as PerformanceSync;
+        PerformanceSync sync= (PerformanceSync)ev.proto;
         m_data.performance_hero = sync.hero;
         m_data.performance_infantry = sync.infantry;
 
@@ -1073,7 +1073,7 @@ public class BattlePanel : MonoBehaviour
     }
     private void OnKickOffRobotNotify(RecvProtoEvent ev)
     {
-        KickOffRobotNotify notify = ev.proto as KickOffRobotNotify;
+        KickOffRobotNotify notify = (KickOffRobotNotify)ev.proto;
         // Reason 1 shows the server notice at any time. Every other reason shows the judge notice,
         // but not during progress 5.
         if (notify.reason==1)
@@ -1094,7 +1094,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnServerVersion(RecvProtoEvent ev)
     {
-        ServerVersion notify= ev.proto as ServerVersion;
+        ServerVersion notify= (ServerVersion)ev.proto;
         // The version bytes are NUL padded, so they are trimmed before the "1v1" check.
         string temp = System.Text.Encoding.UTF8.GetString(notify.version).Trim('\0');
         if(temp.Contains("1v1")==true)
@@ -1183,7 +1183,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnRFIDInvalidTimeSync(RecvProtoEvent ev)
     {
-        m_data.rfidSync = ev.proto as RFIDSync;
+        m_data.rfidSync = (RFIDSync)ev.proto;
     }
 
     private void OnSupplySync(RecvProtoEvent ev)
@@ -1207,13 +1207,13 @@ public class BattlePanel : MonoBehaviour
 
     void OnSyncSilo(RecvProtoEvent ev)
     {
-        SiloDevStatusSyncData silo = ev.proto as SiloDevStatusSyncData;
+        SiloDevStatusSyncData silo = (SiloDevStatusSyncData)ev.proto;
         m_data.siloData = silo;
     }
 
     private void OnBaseShieldData(RecvProtoEvent ev)
     {
-        m_data.baseShield = ev.proto as SHIELDDATA;
+        m_data.baseShield = (SHIELDDATA)ev.proto;
     }
 
     private void OnAirportSync(RecvProtoEvent ev)
@@ -1232,7 +1232,7 @@ public class BattlePanel : MonoBehaviour
 
     private void OnRobotDeath(RecvProtoEvent ev)
     {
-        RobotDeathNotify notify = ev.proto as RobotDeathNotify;
+        RobotDeathNotify notify = (RobotDeathNotify)ev.proto;
         // When this client's own robot dies, the sundry panel opens unless the robot type is 5.
         // OnRobotResurgence closes it again.
         if (notify.robotid_death == m_data.rdata.robotID && m_data.rdata.robotType != 5)
@@ -1244,7 +1244,7 @@ public class BattlePanel : MonoBehaviour
     void OnRobotResurgence(RecvProtoEvent ev)
     {
         //隐藏杂项界面
-        RobotResurgenceNotify notify = ev.proto as RobotResurgenceNotify;
+        RobotResurgenceNotify notify = (RobotResurgenceNotify)ev.proto;
         if(notify.robotId == m_data.rdata.robotID)
         {
             SinglePanel.Hide(sundryItem);

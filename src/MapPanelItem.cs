@@ -158,7 +158,7 @@ public class MapPanelItem : MonoBehaviour
         var _pos = new Vector2(info.map_x / groundSize.x * size.x - 212f, (info.map_y / (groundSize.y) * size.y) - 120f);
         PrefabMapMarkItem.transform.localPosition = _pos;
         PrefabMapMarkItem.GetComponent<MarkerMapItem>().SetIcon((MarkMapMode)info.mode);
-        if (MarkMapMode.Text == (MarkMapMode)info.mode)
+        if (MarkMapMode.Other == (MarkMapMode)info.mode)
         {
             // A text mark carries one byte, decoded as one ASCII character. Bytes above 127 become
             // '?'.

@@ -300,7 +300,7 @@ public class MaskManager : MonoBehaviour
 
     void OnKickOffRobotNotify(RecvProtoEvent ev)
     {
-        KickOffRobotNotify kick = ev.proto as KickOffRobotNotify;
+        KickOffRobotNotify kick = (KickOffRobotNotify)ev.proto;
         // Only an admin kick-off raises the notice, and at most one instance is kept.
         if (kick.reason == (int)KickOffRobotNotify.MessageReason.AdminKickoff)
         {

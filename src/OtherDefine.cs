@@ -1165,6 +1165,11 @@ public struct KickOffRobotNotify
 {
     public int robotID;
     public byte reason;
+
+    public enum MessageReason
+    {
+        AdminKickoff = 2,
+    }
 }
 
 /// <summary>
@@ -1187,4 +1192,6 @@ public enum RobotCtrlCmdType
 public struct BuffSlot
 {
     public int buffPercentage;//0：表示此插槽为空 1 ~ 100：表示此插槽状态
+    [MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
+    public BuffItem[] buffArray;
 }

@@ -89,7 +89,7 @@ public class SettingPanel_UI : MonoBehaviour
         // The control label always shows the same fixed pair of strings, whatever setControlType
         // holds.
         controlLabel.text = LanguageManager.GetString("Noun_RC") + "+" + LanguageManager.GetString("Module_VTM");
-        if (CCSPortManager.Instance.IsConnected)
+        if (SerialPortManager.Instance.IsConnected)
         {
             ControlPort.color = green;
         }

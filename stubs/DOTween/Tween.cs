@@ -51,7 +51,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Stops the tween where it is; it changes nothing more. Never touches the target.</summary>
-        public void Kill()
+        internal void Kill()
         {
             if (m_killed)
             {

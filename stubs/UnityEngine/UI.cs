@@ -12,6 +12,16 @@ namespace UnityEngine.UI
         public Color color = Color.white;
         public Material material;
 
+        public RectTransform rectTransform
+        {
+            get { return (RectTransform)transform; }
+        }
+
+        public bool IsActive()
+        {
+            return isActiveAndEnabled;
+        }
+
         internal static string F(float v)
         {
             return v.ToString("0.##", CultureInfo.InvariantCulture);
@@ -43,6 +53,7 @@ namespace UnityEngine.UI
         public Sprite sprite;
         public Type type;
         public float fillAmount = 1f;
+        public bool fillClockwise = true;
 
         public void SetNativeSize()
         {
@@ -174,6 +185,12 @@ namespace UnityEngine.UI
                     onValueChanged.Invoke(v);
                 }
             }
+        }
+
+        public void SetValueWithoutNotify(int input)
+        {
+            m_value = options.Count == 0 ? 0 : Mathf.Clamp(input, 0, options.Count - 1);
+            RefreshShownValue();
         }
 
         public void RefreshShownValue()

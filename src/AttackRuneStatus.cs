@@ -1,0 +1,7 @@
+using System.Runtime.InteropServices;
+
+[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
+public struct AttackRuneStatus
+{
+    public byte status;
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 增益 buff，取值同 BuffID：加血 3、冷却加速 17、无敌 20
+/// </summary>
+public enum BuffCusType
+{
+    BstHpUP = 3,
+    BstFireUp = 17,
+    BstInvincible = 20,
+}

@@ -1,0 +1,11 @@
+namespace GameNetStates
+{
+    /// <summary>
+    /// 血包 buff，取值同 RobotBuffItem.BuffMode：36 可使用血包，37 血包使用中
+    /// </summary>
+    public enum BuffTypeEnum
+    {
+        CAN_USE_BLOOD_PACK_BUFF = 36,
+        COMMON_BLOOD_PACK_LIMIT_BUFF = 37,
+    }
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// 比赛阶段，取值同 GameProgressType：4 开赛倒计时，6 比赛结算，7 比赛确认
+/// </summary>
+public enum CurGameProgress
+{
+    BEFORESTART = 4,
+    RESULTING = 6,
+    RESULTDELAY = 7,
+}

@@ -1,0 +1,3 @@
+public class hp_change_detail_pct
+{
+}

@@ -1,0 +1,3 @@
+public class robot_data_sync
+{
+}
