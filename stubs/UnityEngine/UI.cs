@@ -10,7 +10,14 @@ namespace UnityEngine.UI
     public abstract class Graphic : MonoBehaviour
     {
         public Color color = Color.white;
-        public Material material;
+        private Material m_material;
+
+        /// <summary>The graphic's own material until one is set.</summary>
+        public Material material
+        {
+            get { return m_material ?? (m_material = new Material()); }
+            set { m_material = value; }
+        }
 
         public RectTransform rectTransform
         {
@@ -94,6 +101,12 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
 
+        /// <summary>A button has its label as a child, as one made from Unity's menu does.</summary>
+        internal override void OnAdded()
+        {
+            Serialization.NewChild(gameObject, "Text").AddComponent<Text>();
+        }
+
         internal override string Describe()
         {
             return "interactable=" + (interactable ? "true" : "false");
@@ -166,10 +179,7 @@ namespace UnityEngine.UI
 
         internal override void OnAdded()
         {
-            GameObject label = new GameObject("Label", false);
-            label.m_asset = false;
-            label.transform.SetParent(transform, false);
-            captionText = label.AddComponent<Text>();
+            captionText = Serialization.NewChild(gameObject, "Label").AddComponent<Text>();
         }
 
         public int value

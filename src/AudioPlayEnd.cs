@@ -1,0 +1,4 @@
+/// <summary>
+/// 音效播放结束回调
+/// </summary>
+public delegate void AudioPlayEnd();
