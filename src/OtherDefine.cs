@@ -470,9 +470,8 @@ public struct T_V1_SOF_VERSION
 }
 
 /// <summary>
-/// None of the enum fields declares a base type, so each marshals as a 4-byte int. The header is 3
-/// + 1 + 4 + 4 + 2 + 4 + 4 = 22 bytes. Giving one of those enums a byte or ushort base type changes
-/// this size and every later offset.
+/// The header is 3 + 1 + 1 + 1 + 2 + 1 + 2 = 11 bytes, so the payload starts at offset 11.
+/// Changing the size of one of the BRIREREL_PRO_* fields changes every later offset.
 /// </summary>
 [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
 public struct T_V1_HEADER

@@ -489,7 +489,7 @@ public class VideoSerialPortThread : WorkerThread
     public void SendVideoProto(byte cmd_set, ushort cmdid, ushort seq, byte[] data, ushort sendlen)
     {
         // A frame is header + payload + 2 CRC bytes. For example, a 5-byte payload gives Length =
-        // header size + 7. Length is a ushort, so the total must stay below 65536.
+        // header size + 7. Length has 14 bits, so the total must stay below 16384.
         int header_size = Marshal.SizeOf(typeof(T_V1_HEADER));
         int total_len = header_size + 2;
         if (data != null && sendlen > 0)
