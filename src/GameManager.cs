@@ -26,7 +26,11 @@ public class GameManager : MonoBehaviour
 
         // 首次访问时注册主线程上的事件
         UINetManager net = UINetManager.Instance;
+        VideoSerialPortManager video = VideoSerialPortManager.Instance;
+        SerialPortManager studentPC = SerialPortManager.Instance;
         ThreadPool.Start(new UINetThread(ThreadPool.UINetLoop));
+        ThreadPool.Start(new VideoSerialPortThread(ThreadPool.VideoPortLoop));
+        ThreadPool.Start(new SerialPortThread(ThreadPool.StudentPCLoop));
         CreateScene();
     }
 

@@ -60,6 +60,17 @@ public class ProtoDef
     public const int GMCommand = 49; // 客户端 → 服务器：GameMangerCommand
     public const int SiloCtrlReq = 50; // 客户端 → 服务器：SiloCtrlReq
     public const int TuchuanSpeed = 51; // 客户端 → 服务器：vtm_speed_sync
+    public const int ServerToClient = 52;
+    public const int ClientToServer = 53; // 客户端 → 服务器：CommunicationByteData
+
+    // 串口
+    public const int CMD_ID_HEART_BEAT = 2001;
+    public const int CMD_ID_QUERY_COUNTRY_CODE = 2002;
+    public const int CMD_ID_SET_COUNTRY_CODE = 2003;
+    public const int CMD_ID_SET_FREQ_ID = 2004;
+    public const int CMD_ID_RESTART = 2005;
+    public const int CMD_ID_RECV_CUSTOM_DATA = 2006;
+    public const int StudentPCToClient = 2007;
 
     private static readonly Dictionary<int, Type> m_types = new Dictionary<int, Type>
     {
@@ -105,6 +116,13 @@ public class ProtoDef
         { S2C_中心增益点_Notify_添加血包, typeof(S2C_中心增益点_Notify_添加血包) },
         { S2C_中心增益点_Notify_状态切换, typeof(S2C_中心增益点_Notify_状态切换) },
         { S2C_设备上电状态_Notify, typeof(S2C_设备上电状态_Notify) },
+        { ServerToClient, typeof(CommunicationByteData) },
+        { CMD_ID_HEART_BEAT, typeof(VideoHeartBeat) },
+        { CMD_ID_QUERY_COUNTRY_CODE, typeof(COUNTRY_CODE_ACK) },
+        { CMD_ID_SET_COUNTRY_CODE, typeof(SET_COUNTRY_CODE_ACK) },
+        { CMD_ID_SET_FREQ_ID, typeof(SET_FREEQ_ID_ACK) },
+        { CMD_ID_RESTART, typeof(RESTART_ACK) },
+        { StudentPCToClient, typeof(CommunicationByteData) },
     };
 
     /// <summary>
