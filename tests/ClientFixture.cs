@@ -10,10 +10,14 @@ using Xunit;
 /// </summary>
 public class ClientFixture : IDisposable
 {
+    /// <summary>Exceptions logged in the first frames after the start.</summary>
+    public readonly int StartExceptions;
+
     public ClientFixture()
     {
         Player.Boot(typeof(GameManager));
-        Player.Wait(0.1f);
+        Player.Wait(0.5f);
+        StartExceptions = Player.Exceptions.Count;
     }
 
     public void Dispose()
