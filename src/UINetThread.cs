@@ -365,7 +365,7 @@ public class UINetThread : WorkerThread
             }
             // Any previous socket is closed first so that the fixed port can be bound again.
             m_udpclient = new UdpClient(53628);
-            m_udpclient.JoinMulticastGroup(System.Net.IPAddress.Parse("239.255.43.22"));
+            m_udpclient.JoinMulticastGroup(System.Net.IPAddress.Parse(ConfigManager.Instance.MulticastGroup), System.Net.IPAddress.Parse(ConfigManager.Instance.MulticastInterface));
             Debuger.Log(DebugLogEnum.GAMESERVICE, "Udp Ready");
         }
         catch (Exception e)
@@ -467,6 +467,7 @@ public class UINetThread : WorkerThread
             RecvProtoEvent ev = new RecvProtoEvent(header.protoid);
             ev.header = header;
             ev.proto = proto;
+            ThreadPool.MainLoop.PostEvent(ev);
             if (m_udpcacheLen == (int)(proto_data.Length + head_size))
             {
                 m_udpcacheLen = 0;

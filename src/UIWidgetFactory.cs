@@ -364,7 +364,9 @@ public class UIWidgetFactory
         {
             seats.Add("BLUE" + i);
         }
-        go.GetComponent<SettingPanel_Login>().combobox.AddOptions(seats);
+        SettingPanel_Login login = go.GetComponent<SettingPanel_Login>();
+        login.combobox.AddOptions(seats);
+        login.LoginLabel.gameObject.AddComponent<LanguageItem>().Key = "Message_Login";
         return Show(go);
     }
 

@@ -273,7 +273,7 @@ namespace UnityEngine
             GameObject go = FindPath(path);
             T c = go == null ? null : go.GetComponent<T>();
             error = go == null ? "no object " + path : c == null ? "no " + typeof(T).Name + " on " + path
-                : !go.activeInHierarchy ? path + " is not active" : null;
+                : !go.activeInHierarchy ? path + " is not active" : c is Behaviour b && !b.enabled ? path + " is not enabled" : null;
             return error == null ? c : null;
         }
 
@@ -385,7 +385,13 @@ namespace UnityEngine
             sb.Append(path);
             foreach (Component c in go.m_components)
             {
-                string seen = c.m_destroyed || (c is Behaviour b && !b.enabled) ? null : c.Describe();
+                // a disabled graphic is not drawn; a disabled control is seen but takes no input
+                bool disabled = c is Behaviour b && !b.enabled;
+                string seen = c.m_destroyed || (disabled && c is Graphic) ? null : c.Describe();
+                if (seen != null && disabled)
+                {
+                    seen += " enabled=false";
+                }
                 if (seen != null)
                 {
                     sb.Append("  ").Append(seen);
