@@ -53,8 +53,10 @@ public class BaseItem : MonoBehaviour
             ShieldMaterial.SetColor("_Color", Color.white);
         }
 
-        // Logos arrive through this notifier and are handled by OnTeamLogoNotify.
+        // Logos arrive through this notifier and are handled by OnTeamLogoNotify, and the team
+        // info (local teams use the built-in sprites) by OnTeamInfoAck.
         notifier.AddEvent(ProtoDef.TeamLogoNotify, OnTeamLogoNotify);
+        notifier.AddEvent(ProtoDef.TeamNameAndLogoAck, OnTeamInfoAck);
         if (team == Team.Red)
         {
             // The icon is cached on ClientDataManager, so a logo received earlier is reused here.

@@ -352,7 +352,7 @@ public class Crosshair : MonoBehaviour
             if (id == 1 || id == 2)
             {
                 leftbulletNum.text = data.rdata.golfSum + "/" + data.rdata.bigFrequence;
-                bulletNum.text = data.rdata.small_shooter2_sum + "/" + data.rdata.smallFrequence;
+                bulletNum.text = data.rdata.small_shooter2_sum + "/" + data.rdata.smallFrequence2;
             }
         }
         else
@@ -375,8 +375,8 @@ public class Crosshair : MonoBehaviour
                 }
                 else
                 {
-                    // A negative SmallBulletAvailableNum shows both limits as 0. Otherwise both
-                    // sides show smallFrequence.
+                    // A negative SmallBulletAvailableNum shows both limits as 0. Otherwise each
+                    // side shows its own shooter's frequency.
                     if (data.teamInfos[id - 1].SmallBulletAvailableNum < 0)
                     {
                         leftbulletNum.text = data.rdata.small_shooter1_sum + "/" + (0);
@@ -385,7 +385,7 @@ public class Crosshair : MonoBehaviour
                     else
                     {
                         leftbulletNum.text = data.rdata.small_shooter1_sum + "/" + (data.rdata.smallFrequence);
-                        bulletNum.text = data.rdata.small_shooter2_sum + "/" + (data.rdata.smallFrequence);
+                        bulletNum.text = data.rdata.small_shooter2_sum + "/" + (data.rdata.smallFrequence2);
                     }
                 }
             }

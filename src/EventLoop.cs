@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 
 /// <summary>
 /// One event queue with its handlers. PostEvent may be called from any thread and only queues the
@@ -54,7 +53,8 @@ public class EventLoop
 
     /// <summary>
     /// Dispatches at once, on the calling thread, to every handler of ev.id in registration order.
-    /// A handler added or removed meanwhile takes effect from the next event.
+    /// A handler added or removed meanwhile takes effect from the next event. A handler that throws
+    /// is logged, and the handlers after it still get the event.
     /// </summary>
     public void SendEvent(BaseEvent ev)
     {
@@ -76,7 +76,7 @@ public class EventLoop
             }
             catch (TargetInvocationException e)
             {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+                UnityEngine.Debug.LogException(e.InnerException);
             }
         }
     }

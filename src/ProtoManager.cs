@@ -9,12 +9,12 @@ using System.Runtime.InteropServices;
 public class ProtoManager
 {
     /// <summary>
-    /// A byte[] field shorter than its ByValArray size (or null) is sent padded with zeros to that
-    /// size.
+    /// An array field shorter than its ByValArray size (or null) is sent padded with zeros to that
+    /// size, in nested structs too.
     /// </summary>
     public static byte[] StructToBytes(object obj)
     {
-        PadArrays(obj);
+        obj = PadArrays(obj);
         int size = Marshal.SizeOf(obj);
         byte[] bytes = new byte[size];
         IntPtr ptr = Marshal.AllocHGlobal(size);
@@ -50,25 +50,46 @@ public class ProtoManager
         }
     }
 
-    private static void PadArrays(object obj)
+    /// <summary>
+    /// Returns obj (a boxed struct is padded in its box) with every ByValArray field at its full
+    /// size, and the structs inside padded the same way.
+    /// </summary>
+    private static object PadArrays(object obj)
     {
         foreach (FieldInfo f in obj.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
         {
             MarshalAsAttribute attr = f.GetCustomAttribute<MarshalAsAttribute>();
-            if (attr == null || attr.Value != UnmanagedType.ByValArray || !f.FieldType.IsArray)
+            if (attr != null && attr.Value == UnmanagedType.ByValArray && f.FieldType.IsArray)
             {
-                continue;
-            }
-            Array value = (Array)f.GetValue(obj);
-            if (value == null || value.Length < attr.SizeConst)
-            {
-                Array padded = Array.CreateInstance(f.FieldType.GetElementType(), attr.SizeConst);
-                if (value != null)
+                Array value = (Array)f.GetValue(obj);
+                Type element = f.FieldType.GetElementType();
+                if (value == null || value.Length < attr.SizeConst)
                 {
-                    Array.Copy(value, padded, value.Length);
+                    Array padded = Array.CreateInstance(element, attr.SizeConst);
+                    if (value != null)
+                    {
+                        Array.Copy(value, padded, value.Length);
+                    }
+                    f.SetValue(obj, value = padded);
                 }
-                f.SetValue(obj, padded);
+                if (IsStruct(element))
+                {
+                    for (int i = 0; i < value.Length; i++)
+                    {
+                        value.SetValue(PadArrays(value.GetValue(i)), i);
+                    }
+                }
+            }
+            else if (IsStruct(f.FieldType))
+            {
+                f.SetValue(obj, PadArrays(f.GetValue(obj)));
             }
         }
+        return obj;
+    }
+
+    private static bool IsStruct(Type type)
+    {
+        return type.IsValueType && !type.IsPrimitive && !type.IsEnum;
     }
 }

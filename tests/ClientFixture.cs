@@ -47,6 +47,17 @@ public class ClientFixture : IDisposable
     }
 
     /// <summary>
+    /// Runs frames in real time for the given seconds.
+    /// </summary>
+    public static void Run(float seconds)
+    {
+        bool realtime = Player.realtime;
+        Player.realtime = true;
+        Player.Wait(seconds);
+        Player.realtime = realtime;
+    }
+
+    /// <summary>
     /// Runs frames in real time until the condition holds.
     /// </summary>
     public static void RunUntil(Func<bool> condition, float seconds = 3f)

@@ -236,7 +236,8 @@ public static class MatchServer
     }
 
     /// <summary>
-    /// The message from JSON; fields the JSON leaves out stay zero, arrays are filled up to their size.
+    /// The message from JSON; fields the JSON leaves out stay zero (ProtoManager fills arrays up to
+    /// their size).
     /// </summary>
     private static byte[] Payload(Type type, string json)
     {
@@ -245,39 +246,7 @@ public static class MatchServer
             return new byte[0];
         }
         object proto = JsonConvert.DeserializeObject(json, type, s_json) ?? Activator.CreateInstance(type);
-        return ProtoManager.StructToBytes(Complete(proto));
-    }
-
-    private static object Complete(object obj)
-    {
-        foreach (FieldInfo f in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            MarshalAsAttribute attr = f.GetCustomAttribute<MarshalAsAttribute>();
-            object value = f.GetValue(obj);
-            if (attr != null && attr.Value == UnmanagedType.ByValArray)
-            {
-                Array array = (Array)value;
-                Array full = Array.CreateInstance(f.FieldType.GetElementType(), attr.SizeConst);
-                if (array != null)
-                {
-                    Array.Copy(array, full, Math.Min(array.Length, full.Length));
-                }
-                for (int i = 0; i < full.Length; i++)
-                {
-                    object item = full.GetValue(i);
-                    if (item != null && !item.GetType().IsPrimitive && !item.GetType().IsEnum)
-                    {
-                        full.SetValue(Complete(item), i);
-                    }
-                }
-                f.SetValue(obj, full);
-            }
-            else if (f.FieldType.IsValueType && !f.FieldType.IsPrimitive && !f.FieldType.IsEnum)
-            {
-                f.SetValue(obj, Complete(value));
-            }
-        }
-        return obj;
+        return ProtoManager.StructToBytes(proto);
     }
 
     /// <summary>Byte arrays as UTF-8 text, trailing NULs dropped.</summary>
