@@ -373,7 +373,7 @@ public class BattleMessage : MonoBehaviour
     {
         CurrentProgress proto = (CurrentProgress)ev.proto;
         int game_progress = proto.curProgress;
-        if (game_progress != (int)CurGameProgress.RESULTDELAY || game_progress != (int)CurGameProgress.RESULTING)
+        if (game_progress != (int)CurGameProgress.RESULTDELAY && game_progress != (int)CurGameProgress.RESULTING)
         {
             ClearMessage();
         }
@@ -466,7 +466,7 @@ public class BattleMessage : MonoBehaviour
     {
         S2C_中心增益点_Notify_添加血包 priData = (S2C_中心增益点_Notify_添加血包)ev.proto;
         // Packs for any team other than the client's are reported in red as an enemy pickup.
-        if (priData.teamid == data.ClientTeamID)
+        if (priData.teamid + 1 == data.ClientTeamID)
         {
             AppendMessage(LanguageManager.GetString("Message_GetBllodPack"), MessageColorType.Green);
         }

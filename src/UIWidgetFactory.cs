@@ -258,6 +258,10 @@ public class UIWidgetFactory
         });
         center.middle = MiddleBannerTemplate("MiddleMessage", null);
         center.singleRobot = MiddleBannerTemplate("SingleRobotMessage", typeof(MiddleRobotDeathItem));
+        // 单机器人横幅只有左侧头像与编号
+        MiddleRobotDeathItem single = center.singleRobot.GetComponent<MiddleRobotDeathItem>();
+        single.right_avatar.gameObject.SetActive(false);
+        single.right_id.gameObject.SetActive(false);
         center.doubleRobot = MiddleBannerTemplate("DoubleRobotMessage", typeof(MiddleRobotDeathItem));
         return Show(go);
     }
@@ -317,14 +321,21 @@ public class UIWidgetFactory
         return Show(go);
     }
 
+    /// <summary>
+    /// 能量机关与飞镖提示同中央横幅，显示 3 秒后销毁
+    /// </summary>
     public GameObject CreateBigRuneItem(Transform parent)
     {
-        return Show(Create("BigRuneItem", parent, typeof(RuneItem)));
+        GameObject go = Create("BigRuneItem", parent, typeof(RuneItem), typeof(CountDownDestory));
+        go.GetComponent<CountDownDestory>().tick = 3;
+        return Show(go);
     }
 
     public GameObject CreateMissleTipItem(Transform parent)
     {
-        return Show(Create("MissleTipItem", parent, typeof(MissileItem)));
+        GameObject go = Create("MissleTipItem", parent, typeof(MissileItem), typeof(CountDownDestory));
+        go.GetComponent<CountDownDestory>().tick = 3;
+        return Show(go);
     }
 
     public GameObject CreateSiloItem(Transform parent)
@@ -492,9 +503,8 @@ public class UIWidgetFactory
 
     private GameObject CreateFlashMask(string prefab, Transform parent)
     {
-        GameObject go = Create(prefab, parent, typeof(Image), typeof(HittedTransAlpha));
+        GameObject go = Create(prefab, parent, typeof(HittedTransAlpha));
         HittedTransAlpha flash = go.GetComponent<HittedTransAlpha>();
-        flash.component = go.GetComponent<Image>();
         flash.running = true;
         flash.speed = 400;
         return Show(go);
