@@ -274,6 +274,13 @@ namespace UnityEngine
         {
             get { return m_playing && clip != null && (loop || Time.time - m_startTime < clip.length); }
         }
+
+        /// <summary>What is heard: the clip playing (looped or once) and the volume, or silence.</summary>
+        internal override string Describe()
+        {
+            string heard = isPlaying ? "playing " + clip.name + (loop ? " loop" : " once") : "silent";
+            return heard + " volume=" + UI.Graphic.F(volume);
+        }
     }
 
     public class Camera : Behaviour
