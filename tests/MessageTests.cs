@@ -289,6 +289,8 @@ public class MessageTests : IDisposable
     public void TheBaseAlarmSoundsOncePerThirtySeconds()
     {
         Stage(5);
+        // a cooldown another test started runs out first
+        Pass(31);
         string alarm = Text(LanguageManager.GetString("Message_BaseBeAttack"));
         UIBaseBeHitEvent hit = null;
         Action<UIBaseBeHitEvent> onHit = ev => hit = ev;

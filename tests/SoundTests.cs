@@ -169,6 +169,13 @@ public class SoundTests : IDisposable
     {
         Stage(5);
         Until(() => m_data.GameProgressStatus == 5);
+        // the base alarm sounds once per 30 s: a cooldown another test started runs out first
+        for (int i = 0; i < 31; i++)
+        {
+            m_peer.Send(ProtoDef.ClientHeartBeatAck, null);
+            System.Threading.Thread.Sleep(30);
+            Player.Wait(1);
+        }
         m_peer.Send(ProtoDef.RobotDeathNotify, new RobotDeathNotify { robotid_death = 4, robotid_killer = 101 });
         m_peer.Send(ProtoDef.RobotDeathNotify, new RobotDeathNotify { robotid_death = 110 });
         m_peer.Send(ProtoDef.RuneNotify, new RuneNotify { runeId = 22, state = 6 });
