@@ -50,7 +50,7 @@ public class GameManager : MonoBehaviour
         MapItem map = mapItem.AddComponent<MapItem>();
         map.prefabRobot = UIWidgetFactory.Instance.MapRobotTemplate();
         map.prefabEnemyRobot = UIWidgetFactory.Instance.MapEnemyRobotTemplate();
-        map.PrefabMapMarkItem.AddComponent<MarkerMapItem>();
+        UIWidgetFactory.Instance.BuildMapParts(map.redbaseAnimation, map.bluebaseAnimation, map.PrefabMapMarkItem);
         new GameObject("MapTeamItem").transform.SetParent(mapItem.transform, false);
         mapItem.transform.Find("MapTeamItem").gameObject.AddComponent<MapTeamItem>();
         mapItem.SetActive(true);

@@ -656,6 +656,7 @@ public class MapPanelItem : MonoBehaviour
         if ((notifier != null))
         {
             notifier.RemoveEvent((int)EventType.UIBaseBeHit, OnUIBaseBeHit);
+            notifier.RemoveEvent(ProtoDef.MapClickInfo, OnMapClickInfo);
         }
     }
     public void OnEnable()
@@ -667,6 +668,7 @@ public class MapPanelItem : MonoBehaviour
             notifier = new Notifier(ThreadPool.MainLoop);
         }
         notifier.AddEvent((int)EventType.UIBaseBeHit, OnUIBaseBeHit);
+        notifier.AddEvent(ProtoDef.MapClickInfo, OnMapClickInfo);
 
     }
 }

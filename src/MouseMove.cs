@@ -165,6 +165,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
         {
             this.mapSecletBG.sprite = SpriteManager.Get("Transparent");
             this.curText = "";
+            this.CustomText.text = "";
             markerItemBG.sprite = SpriteManager.Get("Transparent");
         }
     }
@@ -321,7 +322,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
                         disp += string.Format("B{0}", MapMarkData.Instance.GetIndex(i) - 100);
                         disp += " ";
                     }
-                    MessageCenter.ShowMiddleRed(String.Format("成功向{0}发送机器人标记信息", disp));
+                    MessageCenter.ShowMiddleBlue(String.Format("成功向{0}发送机器人标记信息", disp));
                 }
             }
 
@@ -447,6 +448,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
                     lasttime = 0;
 
                     this.curText = "";
+                    this.CustomText.text = "";
                     this.markerItemBG.sprite = SpriteManager.Get("Transparent");
                 }
             }

@@ -189,7 +189,7 @@ public class MouseMoveMap : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
                         disp += string.Format("B{0}", MapMarkData.Instance.GetIndex(i)-100);
                         disp += " ";
                     }
-                    MessageCenter.ShowMiddleRed(String.Format("成功向{0}发送地图标记点", disp));
+                    MessageCenter.ShowMiddleBlue(String.Format("成功向{0}发送地图标记点", disp));
                 }
             }
 

@@ -100,9 +100,30 @@ public class UIWidgetFactory
         return Prefab("MapRobot", p => p.AddComponent<MapRobot>());
     }
 
+    /// <summary>
+    /// 敌方图标的各部分放在 mapitem 下：Hide/Show 与缩放脉冲都作用于 mapitem
+    /// </summary>
     internal GameObject MapEnemyRobotTemplate()
     {
-        return Prefab("MapEnemyRobot", p => p.AddComponent<MapEnemyRobot>());
+        return Prefab("MapEnemyRobot", p =>
+        {
+            MapEnemyRobot enemy = p.AddComponent<MapEnemyRobot>();
+            foreach (Transform part in new Transform[] { enemy.id.transform, enemy.arrowIcon.transform, enemy.background.transform, enemy.arrow.transform })
+            {
+                part.SetParent(enemy.mapitem.transform, false);
+            }
+        });
+    }
+
+    /// <summary>
+    /// 地图上基地受击闪烁的图片；收到的标记在有标记时才显示
+    /// </summary>
+    internal void BuildMapParts(BaseRobotAnimation redbaseAnimation, BaseRobotAnimation bluebaseAnimation, GameObject markItem)
+    {
+        redbaseAnimation.gameObject.AddComponent<Image>();
+        bluebaseAnimation.gameObject.AddComponent<Image>();
+        markItem.AddComponent<MarkerMapItem>();
+        markItem.SetActive(false);
     }
 
     internal GameObject MapMarkTemplate()
@@ -376,7 +397,7 @@ public class UIWidgetFactory
         MapPanelItem map = go.GetComponent<MapPanelItem>();
         map.prefabRobot = MapRobotTemplate();
         map.prefabEnemyRobot = MapEnemyRobotTemplate();
-        map.PrefabMapMarkItem.AddComponent<MarkerMapItem>();
+        BuildMapParts(map.redbaseAnimation, map.bluebaseAnimation, map.PrefabMapMarkItem);
         Texture2D[] cursors = new Texture2D[26];
         for (int i = 0; i < cursors.Length; i++)
         {

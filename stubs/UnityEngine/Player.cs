@@ -2,7 +2,7 @@
 // the frames (about 50 a second) with Unity's lifecycle, and takes typed commands from standard
 // input in place of a screen, a keyboard and a mouse:
 //   key K | down K | up K | click PATH | select PATH N | slide PATH V |
-//   pointer PATH enter|exit|left|right | mouse X Y | wait SECONDS | dump [PATH] | quit
+//   pointer PATH enter|exit|left|right | mouse X Y | wait SECONDS | dump [PATH] | where PATH | quit
 // PATH is the GameObject path from the root, names joined by '/'.
 using System;
 using System.Collections;
@@ -208,6 +208,9 @@ namespace UnityEngine
                     case "dump":
                         output = Dump(rest == "" ? null : rest);
                         break;
+                    case "where":
+                        output = Where(rest);
+                        break;
                     case "quit":
                         Quit();
                         break;
@@ -374,6 +377,45 @@ namespace UnityEngine
                 DumpTree(go, path, sb);
             }
             return sb.ToString();
+        }
+
+        /// <summary>
+        /// Where the scripts put the active objects under PATH, one a line for each object moved or
+        /// turned: its position and, when turned, its angle.
+        /// </summary>
+        public static string Where(string path)
+        {
+            GameObject go = FindPath(path);
+            if (go == null || !go.activeInHierarchy)
+            {
+                return go == null ? "no object " + path : path + " is not active";
+            }
+            var sb = new StringBuilder();
+            WhereTree(go, path, sb);
+            return sb.ToString();
+        }
+
+        private static void WhereTree(GameObject go, string path, StringBuilder sb)
+        {
+            if (!go.activeInHierarchy)
+            {
+                return;
+            }
+            Vector3 pos = go.transform.localPosition;
+            float angle = go.transform.localEulerAngles.z;
+            if (pos.x != 0 || pos.y != 0 || angle != 0)
+            {
+                sb.Append(path).Append("  pos=(").Append(Graphic.F(pos.x)).Append(',').Append(Graphic.F(pos.y)).Append(')');
+                if (angle != 0)
+                {
+                    sb.Append("  angle=").Append(Graphic.F(angle));
+                }
+                sb.Append('\n');
+            }
+            foreach (Transform child in go.transform)
+            {
+                WhereTree(child.gameObject, path + "/" + child.gameObject.name, sb);
+            }
         }
 
         private static void DumpTree(GameObject go, string path, StringBuilder sb)
