@@ -350,7 +350,7 @@ public class BattlePanel : MonoBehaviour
                 kickoff_byjudge.SetActive(false);
             }
         }
-
+        CheckSiloStatus();
     }
 
     /// <summary>

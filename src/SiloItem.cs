@@ -157,7 +157,7 @@ public class SiloItem : MonoBehaviour
                 SetStatus(typeof(SiloStatus_Opend), this);
         }
         // The speed field is shown divided by 10, with one decimal and an m/s unit.
-        speed.text = string.Format("{0:F1}m/s", silo.speed / 10);
+        speed.text = string.Format("{0:F1}m/s", silo.speed / 10f);
         count.text = "" + silo.missileCount;
     }
 

@@ -72,6 +72,17 @@ public class UIWidgetFactory
     }
 
     /// <summary>
+    /// 弹出框与确认框里的部件，随它显示与隐藏
+    /// </summary>
+    private static void Into(GameObject box, params Component[] parts)
+    {
+        foreach (Component part in parts)
+        {
+            part.transform.SetParent(box.transform, false);
+        }
+    }
+
+    /// <summary>
     /// 闪烁效果：TransAlpha 作用于同一物体上的 Image
     /// </summary>
     private static void Blink(TransAlpha effect)
@@ -367,7 +378,30 @@ public class UIWidgetFactory
         SettingPanel_Login login = go.GetComponent<SettingPanel_Login>();
         login.combobox.AddOptions(seats);
         login.LoginLabel.gameObject.AddComponent<LanguageItem>().Key = "Message_Login";
+        // 准星与操作方式的选项在各自的弹出框里
+        SettingPanel_UI ui = go.GetComponent<SettingPanel_UI>();
+        Into(ui.transCorssObj, ui.btn_showCorss, ui.btn_hideCorss, ui.showChecked, ui.hideChecked, ui.showText, ui.hideText);
+        Into(ui.transControlTypeObj, ui.btn_showControl, ui.btn_hideControl, ui.showControlChecked, ui.hideControlChecked, ui.showControlText, ui.hideControlText);
+        // 英雄的第一发射机构按物体名 Shoot1Op 只给三个选项
+        SettingPanel_Performance performance = go.GetComponent<SettingPanel_Performance>();
+        performance.Shoot1.name = "Shoot1Op";
+        foreach (Dropdown dropdown in new Dropdown[] { performance.Chassis, performance.Shoot1, performance.Shoot2 })
+        {
+            OptionTemplate(dropdown);
+        }
         return Show(go);
+    }
+
+    /// <summary>
+    /// 性能下拉框的选项模板：每个选项是带 DropDownItem 的 Toggle，不可选的模式置灰
+    /// </summary>
+    private static void OptionTemplate(Dropdown dropdown)
+    {
+        GameObject template = new GameObject("Template");
+        template.SetActive(false);
+        template.transform.SetParent(dropdown.transform, false);
+        Child<Toggle>(template, "Item").gameObject.AddComponent<DropDownItem>();
+        dropdown.template = (RectTransform)template.transform;
     }
 
     public GameObject CreateMapPanelv1(Transform parent)
@@ -413,6 +447,7 @@ public class UIWidgetFactory
     {
         GameObject go = Create("StandSupplyItem2022RMUL", parent, typeof(StandSupplyItem2022RMUL));
         StandSupplyItem2022RMUL supply = go.GetComponent<StandSupplyItem2022RMUL>();
+        Into(supply.Check, supply.Tip, supply.BtnOK, supply.BtnCancel);
         Blink(supply.borderAni);
         Blink(supply.messageAni);
         return Show(go);
@@ -422,6 +457,7 @@ public class UIWidgetFactory
     {
         GameObject go = Create("HeroSupplyItem2021", parent, typeof(HeroAddBullets));
         HeroAddBullets supply = go.GetComponent<HeroAddBullets>();
+        Into(supply.Check, supply.Tip, supply.BtnOK, supply.BtnCancel);
         Blink(supply.borderAni);
         Blink(supply.messageAni);
         return Show(go);

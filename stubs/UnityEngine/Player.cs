@@ -302,12 +302,47 @@ namespace UnityEngine
             {
                 error = a[0] + " is not interactable";
             }
+            int n = int.Parse(a[1], CultureInfo.InvariantCulture);
+            if (error == null && d.template != null)
+            {
+                // the list opens for a frame, so the items' scripts can disable options
+                GameObject list;
+                List<Toggle> items = OpenList(d, out list);
+                Step();
+                if (n >= 0 && n < items.Count && !items[n].interactable)
+                {
+                    error = a[0] + " option " + n + " is not interactable";
+                }
+                Object.Destroy(list);
+            }
             if (error == null)
             {
-                Guard(() => d.value = int.Parse(a[1], CultureInfo.InvariantCulture));
+                Guard(() => d.value = n);
             }
             Step();
             return error ?? "";
+        }
+
+        /// <summary>
+        /// The opened option list, as a click on the dropdown shows it: a copy of the template under
+        /// the dropdown, with a copy of its Toggle item for each option, labelled with the option's text.
+        /// </summary>
+        private static List<Toggle> OpenList(Dropdown d, out GameObject list)
+        {
+            list = Object.Instantiate(d.template.gameObject, d.transform);
+            list.name = "Dropdown List";
+            Toggle item = list.GetComponentInChildren<Toggle>(true);
+            var items = new List<Toggle>();
+            for (int i = 0; i < d.options.Count; i++)
+            {
+                Toggle copy = Object.Instantiate(item, item.transform.parent);
+                copy.name = "Item " + i + ": " + d.options[i].text;
+                copy.GetComponentInChildren<Text>(true).text = d.options[i].text;
+                items.Add(copy);
+            }
+            item.gameObject.SetActive(false);
+            list.SetActive(true);
+            return items;
         }
 
         private static string Slide(string rest)

@@ -173,6 +173,8 @@ namespace UnityEngine.UI
         }
 
         public Text captionText;
+        /// <summary>The option list's template (inactive): the opened list copies its Toggle item for each option.</summary>
+        public RectTransform template;
         public List<OptionData> options = new List<OptionData>();
         private int m_value;
         public DropdownEvent onValueChanged = new DropdownEvent();
