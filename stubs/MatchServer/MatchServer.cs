@@ -7,7 +7,7 @@
 //   ack on|off         answer heartbeats or not
 //   quit
 // Arguments: the seats of the match (robot ids), e.g. `1 3 101`; all of 1-6 and 101-106 by default.
-// Byte arrays are written and read as UTF-8 text.
+// Byte arrays are written and read as UTF-8 text, or as hex:0A1B... when they are not text.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -280,17 +280,35 @@ public static class MatchServer
         return obj;
     }
 
-    /// <summary>Byte arrays as UTF-8 text, trailing NULs dropped.</summary>
+    /// <summary>Byte arrays as UTF-8 text, trailing NULs dropped; as hex:... when they are not text.</summary>
     private class TextBytes : JsonConverter<byte[]>
     {
         public override byte[] ReadJson(JsonReader reader, Type objectType, byte[] existingValue, bool hasExistingValue, JsonSerializer serializer)
         {
-            return Encoding.UTF8.GetBytes((string)reader.Value ?? "");
+            string text = (string)reader.Value ?? "";
+            return text.StartsWith("hex:") ? Convert.FromHexString(text.Substring(4)) : Encoding.UTF8.GetBytes(text);
         }
 
         public override void WriteJson(JsonWriter writer, byte[] value, JsonSerializer serializer)
         {
-            writer.WriteValue(Encoding.UTF8.GetString(value).TrimEnd('\0'));
+            int n = value.Length;
+            while (n > 0 && value[n - 1] == 0)
+            {
+                n--;
+            }
+            try
+            {
+                string text = new UTF8Encoding(false, true).GetString(value, 0, n);
+                if (!text.Any(char.IsControl))
+                {
+                    writer.WriteValue(text);
+                    return;
+                }
+            }
+            catch (ArgumentException)
+            {
+            }
+            writer.WriteValue("hex:" + Convert.ToHexString(value, 0, n));
         }
     }
 }
