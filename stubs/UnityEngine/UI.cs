@@ -68,8 +68,8 @@ namespace UnityEngine.UI
 
         internal override string Describe()
         {
-            // a tinted image (a lamp coloured by code) also shows its colour
-            string tint = color.r < 1 || color.g < 1 || color.b < 1 ? " color=" + color : "";
+            // a tinted image that shows (a lamp coloured by code) also shows its colour
+            string tint = color.a > 0 && (color.r < 1 || color.g < 1 || color.b < 1) ? " color=" + color : "";
             return string.Format("sprite={0} fill={1} alpha={2}{3}", sprite == null ? "none" : sprite.name, F(fillAmount), F(color.a), tint);
         }
     }
