@@ -463,7 +463,8 @@ public class UIWidgetFactory
                 tile.SetRobotId(id);
             }
         }
-        return Show(go);
+        // 地图面板的预制体保存为隐藏状态，按 M 键打开时才唤醒
+        return go;
     }
 
     public GameObject CreateTabItem(Transform parent)
