@@ -133,20 +133,8 @@ namespace UnityEngine
         internal bool m_asset;
         private readonly Transform m_transform;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, true)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, bool inScene)
