@@ -18,7 +18,6 @@ public class GameManager : MonoBehaviour
     {
         Instance = this;
         ConfigManager.Instance.LoadConfig();
-        LanguageManager.Init();
         string config = Path.Combine(Application.streamingAssetsPath, "Config");
         VideoConfig.Instance.LoadConfig(Path.Combine(config, "VideoConfig.csv"));
         VideoConfig.Instance.LoadConfigData(Path.Combine(config, "VideoConfigData.csv"));

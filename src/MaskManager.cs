@@ -727,13 +727,21 @@ public class MaskManager : MonoBehaviour
 
 	
     /// <summary>
-    /// Clears only the overheat, low-health and module-offline masks.
+    /// Clears the overheat, overpower, overspeed, low-health and module-offline masks.
     /// </summary>
     void DestroyAliveMask()
     {
         if (overheat !=null)
         {
             Destroy(overheat);
+        }
+        if (overpower != null)
+        {
+            Destroy(overpower);
+        }
+        if (overspeed != null)
+        {
+            Destroy(overspeed);
         }
         
         if (lowblood != null)

@@ -163,6 +163,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         if (ev.robotid != this.m_id)
         {
+            this.isSelected = false;
             this.mapSecletBG.sprite = SpriteManager.Get("Transparent");
             this.curText = "";
             this.CustomText.text = "";

@@ -312,14 +312,14 @@ public class ModuleInfo : MonoBehaviour
         {
             // Red reads silo device 0 and blue reads device 1. Any other team id leaves the dart
             // sprite unchanged.
-            if (data.ClientTeamID == (int)TeamType.Red)
+            if (data.ClientTeamID == 1)
             {
                 if (data.siloData.silotDevStatus[0].online == 1)
                     dart.img.sprite = SpriteManager.Get("sundry_online");
                 else
                     dart.img.sprite = SpriteManager.Get("sundry_offline");
             }
-            if (data.ClientTeamID == (int)TeamType.Blue)
+            if (data.ClientTeamID == 2)
             {
                 if (data.siloData.silotDevStatus[1].online == 1)
                     dart.img.sprite = SpriteManager.Get("sundry_online");

@@ -350,6 +350,9 @@ public class UIWidgetFactory
         item.colorCyan = Color.cyan;
         item.colorYellow = Color.yellow;
         item.colorRed = Color.red;
+        // 自检进度条在各自的项里，随它显示与隐藏
+        Into(item.blueItem, item.blueTopItem);
+        Into(item.yellowItem, item.yellowTopItem);
         return Show(go);
     }
 
@@ -392,10 +395,14 @@ public class UIWidgetFactory
         SettingPanel setting = go.GetComponent<SettingPanel>();
         setting.green = Color.green;
         setting.red = Color.red;
-        foreach (Slider slider in new Slider[] { setting.sensitiveslider, setting.volumeSlider, setting.bgvolumeSlider })
+        // 滑条从 50 开始，旁边的数值标签显示同一个值
+        Slider[] sliders = new Slider[] { setting.sensitiveslider, setting.volumeSlider, setting.bgvolumeSlider };
+        Text[] values = new Text[] { setting.sensitiveValue, setting.volumeValue, setting.BgVolumeValue };
+        for (int i = 0; i < sliders.Length; i++)
         {
-            slider.maxValue = 100;
-            slider.value = 50;
+            sliders[i].maxValue = 100;
+            sliders[i].value = 50;
+            values[i].text = sliders[i].value + "";
         }
         // 座位：红方 1~6，蓝方 1~6，与 SettingPanel_Login 的下标换算一致
         List<string> seats = new List<string>();
@@ -410,6 +417,11 @@ public class UIWidgetFactory
         SettingPanel_Login login = go.GetComponent<SettingPanel_Login>();
         login.combobox.AddOptions(seats);
         login.LoginLabel.gameObject.AddComponent<LanguageItem>().Key = "Message_Login";
+        // 登录结果的标记在收到结果前隐藏
+        foreach (GameObject mark in new GameObject[] { login.loginSuc, login.loginFailed, login.loginExist })
+        {
+            mark.SetActive(false);
+        }
         // 准星与操作方式的选项在各自的弹出框里
         SettingPanel_UI ui = go.GetComponent<SettingPanel_UI>();
         Into(ui.transCorssObj, ui.btn_showCorss, ui.btn_hideCorss, ui.showChecked, ui.hideChecked, ui.showText, ui.hideText);
@@ -630,6 +642,9 @@ public class UIWidgetFactory
         animation.bangDelay = 0.3f;
         animation.textDelay = 0.5f;
         animation.textDestroy = 3;
+        // 文字与爆炸效果延时出现
+        Into(animation.textObject, animation.resultLabel1, animation.resultLabel2);
+        animation.bang.SetActive(false);
         return Show(go);
     }
 

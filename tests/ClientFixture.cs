@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.IO;
+using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -23,6 +25,20 @@ public class ClientFixture : IDisposable
     public void Dispose()
     {
         Player.Quit();
+    }
+
+    /// <summary>
+    /// Starts the program itself, fresh, in a process of its own in the temporary folder; what it
+    /// prints is added to output.
+    /// </summary>
+    public static Process StartProgram(StringBuilder output)
+    {
+        string exe = Path.Combine(AppContext.BaseDirectory, "Program.dll");
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + exe + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = Path.GetTempPath() };
+        Process client = Process.Start(start);
+        client.OutputDataReceived += (s, e) => { lock (output) { output.AppendLine(e.Data); } };
+        client.BeginOutputReadLine();
+        return client;
     }
 
     /// <summary>

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Text;
 using System.Net.Sockets;
 using Talrazo;
 using UnityEngine;
@@ -64,6 +66,21 @@ public class LoginTests : IDisposable
             Assert.Contains("LoginLabel  text=\"" + LanguageManager.GetString("Button_Logout") + "\"", Player.Dump(Panel));
             Assert.Contains("combobox  value=2 caption=\"RED3\" interactable=true enabled=false", Player.Dump(Panel));
         }
+    }
+
+    [Fact]
+    public void AFreshStartShowsNoLoginResultYet()
+    {
+        StringBuilder output = new StringBuilder();
+        using (Process client = ClientFixture.StartProgram(output))
+        {
+            client.StandardInput.WriteLine("key P");
+            client.StandardInput.WriteLine("dump " + Panel);
+            client.StandardInput.WriteLine("quit");
+            client.WaitForExit();
+        }
+        Assert.Contains(Panel + "/combobox  value=", output.ToString());
+        Assert.DoesNotMatch("loginSuc|loginFailed|loginExist", output.ToString());
     }
 
     [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using Talrazo;
 using UnityEngine;
 using Xunit;
@@ -217,7 +216,7 @@ public class MapTests : IDisposable
             Player.Execute("mouse 1060 440");
             Player.Execute("pointer " + Panel + "/MapArea enter");
             Player.Execute("down C");
-            Assert.Equal("Cursor_C", ((Texture2D)typeof(Cursor).GetField("texture", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).name);
+            Assert.EndsWith("\nCursor None visible=True image=Cursor_C\n", Player.Dump(null));
             Assert.Contains("MapArea  gui=\"(3.41,1.59)\"", Player.Dump(Panel));
             Player.Execute("pointer " + Panel + "/MapArea right");
             Player.Execute("up C");
@@ -374,12 +373,13 @@ public class MapTests : IDisposable
             Assert.Contains(Line(tile + "/CustomText", "text=\"W\" color=#FFFFFFFF"), Player.Dump(tile));
             Shows(Banner, Line(Banner, "sprite=message_blue fill=1 alpha=1") + Line(Banner + "/Text", "text=\"成功向B1 B2 发送机器人标记信息\" color=#FFFFFFFF"));
 
-            Player.Execute("pointer " + Panel + "/RobotTiles/Robot103 left");
+            // the mark spent the selection: a teammate clicked again is chosen anew
+            Player.Execute("pointer " + Panel + "/RobotTiles/Robot101 left");
             Player.Execute("pointer " + Panel + "/MapArea enter");
             Player.Execute("pointer " + Panel + "/MapArea right");
-            Assert.Equal(new byte[] { 103, 0, 0, 0, 0, 0 }, Mark(peer).robotid);
+            Assert.Equal(new byte[] { 101, 0, 0, 0, 0, 0 }, Mark(peer).robotid);
             Pass(peer, 3);
-            Shows(Banner, Line(Banner, "sprite=message_blue fill=1 alpha=1") + Line(Banner + "/Text", "text=\"成功向B3 发送地图标记点\" color=#FFFFFFFF"));
+            Shows(Banner, Line(Banner, "sprite=message_blue fill=1 alpha=1") + Line(Banner + "/Text", "text=\"成功向B1 发送地图标记点\" color=#FFFFFFFF"));
             // a map mark clears the robot marks
             Assert.Contains(Line(tile + "/markerItemBG", "sprite=Transparent fill=1 alpha=1"), Player.Dump(tile));
             Assert.Contains(Line(tile + "/CustomText", "text=\"\" color=#FFFFFFFF"), Player.Dump(tile));

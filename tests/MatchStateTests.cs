@@ -191,7 +191,9 @@ public class MatchStateTests : IDisposable
     [Fact]
     public void TeamViewsShowTeammatesTheTabPanelAndModules()
     {
-        Send(ProtoDef.ServerBaseSyncAck, Base((1, RobotType.HERO, 300), (3, RobotType.INFANTRY, 200)));
+        Send(ProtoDef.ServerBaseSyncAck, Base((1, RobotType.HERO, 300), (3, RobotType.AIRPLANE, 200)));
+        // red's dart silo is device 0
+        Send(ProtoDef.SiloSyncAck, new SiloDevStatusSyncData { silotDevStatus = new[] { new SiloDevStatus { online = 1 }, new SiloDevStatus() } });
         Send(ProtoDef.ServerSyncAck, Sync((1, new RobotSyncData { curhp = 150 }), (3, new RobotSyncData { curhp = 200, rfidNum = 1, rfid0 = true })));
         Assert.Contains("redGrid/RedTeammateRobot(Clone)/blood_slid  sprite=none fill=0.5", Seen(Hud + "TeammateItem(Clone)"));
         Player.Execute("down Tab");
@@ -205,6 +207,7 @@ public class MatchStateTests : IDisposable
         string sundry = Seen("MainCanvas/BattlePanel/panel_1/SundryItem(Clone)");
         Player.Execute("up BackQuote");
         Assert.Contains("Label  text=\"" + LanguageManager.GetString("Module_RFID") + "\"", sundry);
+        Assert.Contains("ModuleItem(Clone)/Icon  sprite=sundry_online fill=1 alpha=1\nMainCanvas/BattlePanel/panel_1/SundryItem(Clone)/grid/ModuleItem(Clone)/Label  text=\"" + LanguageManager.GetString("Robot_Dart") + "\"", sundry);
     }
 
     [Fact]
@@ -212,6 +215,8 @@ public class MatchStateTests : IDisposable
     {
         Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 2 });
         Assert.Contains("GamePreItem(Clone)/label  text=\"", Seen(Hud + "GamePreItem(Clone)"));
+        // the self-check bars show only with their items, in stage 3
+        Assert.DoesNotContain("TopItem", Seen(Hud + "GamePreItem(Clone)"));
         Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 4 });
         Assert.StartsWith(Hud + "FreezeItem(Clone)", Seen(Hud + "FreezeItem(Clone)"));
         Assert.StartsWith("no object", Seen(Hud + "GamePreItem(Clone)"));
@@ -229,6 +234,22 @@ public class MatchStateTests : IDisposable
         Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 1 });
         Assert.Equal("MainCanvas/BattlePanel/panel_2\n", Seen("MainCanvas/BattlePanel/panel_2"));
     }
+
+    [Fact]
+    public void ADrawShowsTheBangThenTheText()
+    {
+        string draw = "MainCanvas/BattlePanel/panel_2/ValidateAnimationDraw(Clone)";
+        Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 6 });
+        m_peer.Send(ProtoDef.ResultDataAck, new ResultDataInfo { winner = 3, gameOverReasonID = 2 });
+        ClientFixture.RunUntil(() => GameObject.Find(draw) != null);
+        // its scripts start with the next frame
+        Player.Step();
+        Assert.Equal(draw + "\n" + draw + "/bg\n", Seen(draw));
+        Player.Wait(0.35f);
+        Assert.Equal(draw + "\n" + draw + "/bg\n" + draw + "/bang\n", Seen(draw));
+        Player.Wait(0.2f);
+        Assert.EndsWith("/bang\n" + draw + "/textObject\n" + draw + "/textObject/resultLabel1  text=\"" + LanguageManager.GetString("Message_Draw") + "\" color=#FFFFFFFF\n", Seen(draw));
+    }
 }
 
 /// <summary>
@@ -240,14 +261,10 @@ public class OneVersusOneTests
     [Fact]
     public void AOneVersusOneServerRemovesTheCoinGainPointAndHpPackage()
     {
-        string exe = Path.Combine(AppContext.BaseDirectory, "Program.dll");
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + exe + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = Path.GetTempPath() };
-        using (Process client = Process.Start(start))
+        StringBuilder output = new StringBuilder();
+        using (Process client = ClientFixture.StartProgram(output))
         using (Peer peer = new Peer())
         {
-            StringBuilder output = new StringBuilder();
-            client.OutputDataReceived += (s, e) => { lock (output) { output.AppendLine(e.Data); } };
-            client.BeginOutputReadLine();
             string panel = "MainCanvas/BattlePanel/panel_1/SettingPanel(Clone)";
             foreach (string line in new[] { "key P", "select " + panel + "/combobox 2", "click " + panel + "/login" })
             {

@@ -364,6 +364,11 @@ public class MessageTests : IDisposable
         powerOff.buffSlot.buffArray[0].buffId = 31;
         Sync(powerOff);
         Until(Panel2, "ShooterPowerOffTip(Clone)");
+        // power over the limit with the buffer used up; the match's end clears it
+        Sync(new RobotSyncData { curhp = 400, curPower = 90, shooterDetectNum = 1, shooterDetect0 = true });
+        Until(Masks, "OverPowerMask(Clone)");
+        Stage(6);
+        ClientFixture.RunUntil(() => Player.Dump(Masks) == Masks + "\n");
     }
 
     [Theory]

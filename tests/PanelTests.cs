@@ -287,8 +287,10 @@ public class PanelTests : IDisposable
         float volume = music.volume;
         Do("key P", "wait 0.2");
         Assert.Equal(new[] { "8.5.0.23", L("Message_Race"), "0" }, new[] { Text(Setting + "version"), Text(Setting + "mode"), Text(Setting + "speedRate") });
+        Func<string[]> values = () => new[] { Text(Setting + "BgVolumeValue"), Text(Setting + "volumeValue"), Text(Setting + "sensitiveValue") };
+        Assert.Equal(new[] { "50", "50", "50" }, values());
         Do("slide " + Setting + "bgvolumeSlider 80", "slide " + Setting + "volumeSlider 30", "slide " + Setting + "sensitiveslider 70");
-        Assert.Equal(new[] { "80", "30", "70" }, new[] { Text(Setting + "BgVolumeValue"), Text(Setting + "volumeValue"), Text(Setting + "sensitiveValue") });
+        Assert.Equal(new[] { "80", "30", "70" }, values());
         Assert.Equal(0.8f, music.volume, 3);
         Assert.Equal(new[] { 30, 70 }, new[] { DataManager.Instance.currentVolume, DataManager.Instance.MouseSensitive });
 

@@ -1,7 +1,8 @@
 // Stand-in for the match server (not the real server): it listens on the client's login port on
 // 127.0.0.1, frames and unframes with the client's own protocol classes, answers login requests by
-// seat (a free seat logs in, a taken seat already exists, a seat this match has not is refused)
-// and heartbeats, prints every frame it receives as `recv NAME {json}`, and sends what is typed:
+// seat (a free seat logs in, a taken seat already exists, a seat this match has not is refused;
+// after a login it sends the seat's performance data, every slot at 初始设置) and heartbeats,
+// prints every frame it receives as `recv NAME {json}`, and sends what is typed:
 //   send NAME {json}   the ProtoDef message NAME, fields as JSON (missing fields zero), to every client
 //   udp NAME {json}    the same as a datagram to 127.0.0.1 on the client's UDP port
 //   ack on|off         answer heartbeats or not
@@ -51,6 +52,7 @@ public static class MatchServer
 
     public static void Main(string[] args)
     {
+        Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
         foreach (FieldInfo f in typeof(ProtoDef).GetFields(BindingFlags.Public | BindingFlags.Static))
         {
             if (f.IsLiteral && f.FieldType == typeof(int))
@@ -197,6 +199,25 @@ public static class MatchServer
             }
         }
         Send(c, Frame(ProtoDef.LoginClientAck, ProtoManager.StructToBytes(new ClientLoginAck { result = result })));
+        if (result == 0)
+        {
+            Send(c, Frame(ProtoDef.S2C_性能体系_Notify_数据, ProtoManager.StructToBytes(Performance(req.seat))));
+        }
+    }
+
+    /// <summary>
+    /// 席位的性能数据：三项都是“初始设置”（还没有选择）
+    /// </summary>
+    private static S2C_性能体系_Notify_数据 Performance(int seat)
+    {
+        S2C_性能体系_Notify_数据 notify = new S2C_性能体系_Notify_数据();
+        notify.clientid = (byte)(seat < RobotUserID.ROBOT_BLUE1 ? UserID.CLIENT_RED1 + seat - RobotUserID.ROBOT_RED1 : UserID.CLIENT_BLUE1 + seat - RobotUserID.ROBOT_BLUE1);
+        notify.data = new 性能体系_数据[3];
+        for (int i = 0; i < notify.data.Length; i++)
+        {
+            notify.data[i].性能类型 = UserIDConvertor.GetBase64FromStr("初始设置");
+        }
+        return notify;
     }
 
     private static byte[] Read(Stream stream, int count)

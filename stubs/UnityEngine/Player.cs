@@ -306,13 +306,17 @@ namespace UnityEngine
                 error = a[0] + " is not interactable";
             }
             int n = int.Parse(a[1], CultureInfo.InvariantCulture);
+            if (error == null && (n < 0 || n >= d.options.Count))
+            {
+                error = a[0] + " has no option " + n;
+            }
             if (error == null && d.template != null)
             {
                 // the list opens for a frame, so the items' scripts can disable options
                 GameObject list;
                 List<Toggle> items = OpenList(d, out list);
                 Step();
-                if (n >= 0 && n < items.Count && !items[n].interactable)
+                if (!items[n].interactable)
                 {
                     error = a[0] + " option " + n + " is not interactable";
                 }
@@ -391,7 +395,7 @@ namespace UnityEngine
             return "";
         }
 
-        /// <summary>The active objects under PATH (the whole scene without one), one a line.</summary>
+        /// <summary>The active objects under PATH (the whole scene without one, then the cursor), one a line.</summary>
         public static string Dump(string path)
         {
             var sb = new StringBuilder();
@@ -401,6 +405,7 @@ namespace UnityEngine
                 {
                     DumpTree(root, root.name, sb);
                 }
+                sb.AppendFormat("Cursor {0} visible={1} image={2}\n", Cursor.lockState, Cursor.visible, Cursor.texture == null ? "none" : Cursor.texture.name);
             }
             else
             {

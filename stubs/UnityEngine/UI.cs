@@ -59,7 +59,14 @@ namespace UnityEngine.UI
 
         public Sprite sprite;
         public Type type;
-        public float fillAmount = 1f;
+        private float m_fillAmount = 1f;
+
+        /// <summary>Kept between 0 and 1, as the engine keeps it.</summary>
+        public float fillAmount
+        {
+            get { return m_fillAmount; }
+            set { m_fillAmount = Mathf.Clamp01(value); }
+        }
         public bool fillClockwise = true;
 
         public void SetNativeSize()
