@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using Talrazo;
 using UnityEngine;
 using Xunit;
 
@@ -28,13 +29,13 @@ public class ClientFixture : IDisposable
     }
 
     /// <summary>
-    /// Starts the program itself, fresh, in a process of its own in the temporary folder; what it
-    /// prints is added to output.
+    /// Starts the program itself, fresh, in a process of its own in this folder; what it prints is
+    /// added to output.
     /// </summary>
     public static Process StartProgram(StringBuilder output)
     {
         string exe = Path.Combine(AppContext.BaseDirectory, "Program.dll");
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + exe + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = Path.GetTempPath() };
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "\"" + exe + "\"") { RedirectStandardInput = true, RedirectStandardOutput = true };
         Process client = Process.Start(start);
         client.OutputDataReceived += (s, e) => { lock (output) { output.AppendLine(e.Data); } };
         client.BeginOutputReadLine();
@@ -60,6 +61,39 @@ public class ClientFixture : IDisposable
             }
         }
         throw new TimeoutException("no " + typeof(T).Name + " on MainLoop");
+    }
+
+    /// <summary>
+    /// Logs in through the settings panel with seat option N (0-5 RED1-6, 6-11 BLUE1-6), the peer
+    /// answering as the server, and closes the panel.
+    /// </summary>
+    public static void LogIn(Peer peer, int option)
+    {
+        string panel = "MainCanvas/BattlePanel/panel_1/SettingPanel(Clone)";
+        if (GameObject.Find(panel) == null)
+        {
+            Player.Execute("key P");
+        }
+        Player.Execute("select " + panel + "/combobox " + option);
+        Player.Execute("click " + panel + "/login");
+        peer.Read(ProtoDef.LoginClientReq);
+        peer.Send(ProtoDef.LoginClientAck, new ClientLoginAck { result = 0 });
+        RunUntil(() => ClientDataManager.Instance.LoginStatus == 1);
+        Player.Execute("key Escape");
+    }
+
+    /// <summary>
+    /// Runs frames as fast as they go for the given game time, the server's heartbeat acks keeping
+    /// the login.
+    /// </summary>
+    public static void Pass(Peer peer, float seconds)
+    {
+        for (float t = 0; t < seconds; t += 1)
+        {
+            peer.Send(ProtoDef.ClientHeartBeatAck, null);
+            System.Threading.Thread.Sleep(30);
+            Player.Wait(Math.Min(1, seconds - t));
+        }
     }
 
     /// <summary>

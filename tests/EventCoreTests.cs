@@ -18,15 +18,6 @@ public class EventCoreTests
         return peer;
     }
 
-    private static byte[] Frame(ushort protoid, byte[] payload)
-    {
-        byte[] header = ProtoManager.StructToBytes(new ProtoClientHeader { prefix = 0xF1, protoid = protoid, datalen = (ushort)payload.Length });
-        byte[] frame = new byte[header.Length + payload.Length];
-        header.CopyTo(frame, 0);
-        payload.CopyTo(frame, header.Length);
-        return frame;
-    }
-
     private static byte[] Concat(params byte[][] parts)
     {
         MemoryStream ms = new MemoryStream();
@@ -67,10 +58,10 @@ public class EventCoreTests
         listener.Start();
         using (TcpClient peer = ConnectTo(listener))
         {
-            byte[] a = Frame(ProtoDef.RuneNotify, new byte[] { 22, 4 });
-            byte[] b = Frame(ProtoDef.RuneNotify, new byte[] { 23, 5 });
-            byte[] c = Frame(ProtoDef.RuneNotify, new byte[] { 22, 6 });
-            byte[] d = Frame(ProtoDef.ClientHeartBeatAck, new byte[0]);
+            byte[] a = Peer.Frame(ProtoDef.RuneNotify, new RuneNotify { runeId = 22, state = 4 });
+            byte[] b = Peer.Frame(ProtoDef.RuneNotify, new RuneNotify { runeId = 23, state = 5 });
+            byte[] c = Peer.Frame(ProtoDef.RuneNotify, new RuneNotify { runeId = 22, state = 6 });
+            byte[] d = Peer.Frame(ProtoDef.ClientHeartBeatAck, null);
             NetworkStream s = peer.GetStream();
             byte[] twoInOne = Concat(a, b);
             s.Write(twoInOne, 0, twoInOne.Length);

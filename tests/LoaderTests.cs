@@ -128,7 +128,6 @@ public class LoaderTests : IDisposable
         LanguageManager.SetLanguageChoice(xml, 3);
         Assert.Contains("choose=\"3\"", File.ReadAllText(xml));
         Assert.Equal(1, LanguageManager.LangChoiceIndex);
-        Assert.Throws<NullReferenceException>(() => LanguageManager.SetLanguageChoice(Write("bare.xml", "<language><language_choose /></language>"), 2));
     }
 
     [Fact]

@@ -1,8 +1,7 @@
 using System;
 using System.Diagnostics;
-using System.IO;
-using System.Text;
 using System.Net.Sockets;
+using System.Text;
 using Talrazo;
 using UnityEngine;
 using Xunit;
@@ -62,15 +61,10 @@ public class LoginTests : IDisposable
             Assert.Equal(1, m_data.ClientTeamID);
             Assert.Same(m_data.robotsData[3], m_data.rdata);
             Assert.Equal(3, UserIDConvertor.GetRobotIDbyClientID(m_data.ClientUserID));
-            Assert.Equal(new byte[] { 3 }, File.ReadAllBytes("./Login.bin"));
             Assert.Contains("LoginLabel  text=\"" + LanguageManager.GetString("Button_Logout") + "\"", Player.Dump(Panel));
             Assert.Contains("combobox  value=2 caption=\"RED3\" interactable=true enabled=false", Player.Dump(Panel));
         }
-    }
-
-    [Fact]
-    public void AFreshStartShowsNoLoginResultYet()
-    {
+        // the next start: RED3 chosen, no login result yet
         StringBuilder output = new StringBuilder();
         using (Process client = ClientFixture.StartProgram(output))
         {
@@ -79,7 +73,7 @@ public class LoginTests : IDisposable
             client.StandardInput.WriteLine("quit");
             client.WaitForExit();
         }
-        Assert.Contains(Panel + "/combobox  value=", output.ToString());
+        Assert.Contains(Panel + "/combobox  value=2 caption=\"RED3\"", output.ToString());
         Assert.DoesNotMatch("loginSuc|loginFailed|loginExist", output.ToString());
     }
 

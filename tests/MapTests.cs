@@ -1,5 +1,4 @@
 using System;
-using Talrazo;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +12,6 @@ public class MapTests : IDisposable
 {
     private const string Map = "MainCanvas/MapItem";
     private const string Panel = "MainCanvas/BattlePanel/panel_1/MapPanel(Clone)";
-    private const string Settings = "MainCanvas/BattlePanel/panel_1/SettingPanel(Clone)";
     private const string Banner = "MainCanvas/BattlePanel/panel_0/MessageCenter(Clone)/middlePos/MiddleMessage(Clone)";
     private readonly ClientDataManager m_data = ClientDataManager.Instance;
 
@@ -40,40 +38,17 @@ public class MapTests : IDisposable
         m_data.rfidSync = default(RFIDSync);
     }
 
-    /// <summary>Logs in through the settings panel with seat option N (4 RED5, 10 BLUE5) and closes it.</summary>
-    private void LogIn(Peer peer, int option)
-    {
-        Player.Execute("key P");
-        Player.Execute("select " + Settings + "/combobox " + option);
-        Player.Execute("click " + Settings + "/login");
-        peer.Read(ProtoDef.LoginClientReq);
-        peer.Send(ProtoDef.LoginClientAck, new ClientLoginAck { result = 0 });
-        ClientFixture.RunUntil(() => m_data.LoginStatus == 1);
-        Player.Execute("key Escape");
-    }
-
     /// <summary>The aerial robot with the auto chassis may open the map panel: M opens it.</summary>
-    private void OpenMap()
+    private void OpenMap(Peer peer)
     {
+        ServerBaseSync bases = new ServerBaseSync { robotsBaseSyncData = new RobotBaseDataSync[22] };
+        bases.robotsBaseSyncData[UserIDConvertor.GetRobotIndexByID(UserIDConvertor.GetRobotIDbyClientID(m_data.ClientUserID))].type = 5;
         性能体系_数据 auto = new 性能体系_数据 { 性能类型 = UserIDConvertor.GetBase64FromStr(LanguageManager.GetString("Message_performance_5")) };
-        m_data.rdata.robotType = 5;
-        m_data.rdata.performance = new S2C_性能体系_Notify_数据 { data = new 性能体系_数据[] { auto, auto, auto } };
+        peer.Send(ProtoDef.ServerBaseSyncAck, bases);
+        peer.Send(ProtoDef.S2C_性能体系_Notify_数据, new S2C_性能体系_Notify_数据 { clientid = m_data.ClientUserID, data = new[] { auto, auto, auto } });
+        ClientFixture.RunUntil(() => m_data.rdata.performance.data != null);
         Player.Execute("key M");
         Assert.NotNull(GameObject.Find(Panel));
-    }
-
-    /// <summary>
-    /// Lets game time pass; the peer answers a heartbeat each second, which the client needs
-    /// within 3 s to stay logged in.
-    /// </summary>
-    private static void Pass(Peer peer, float seconds)
-    {
-        for (float t = 0; t < seconds; t += 1f)
-        {
-            peer.Send(ProtoDef.ClientHeartBeatAck, null);
-            ThreadPool.MainLoop.SendEvent(ClientFixture.WaitEvent<RecvProtoEvent>(e => e.id == ProtoDef.ClientHeartBeatAck));
-            Player.Wait(Math.Min(1f, seconds - t));
-        }
     }
 
     private static void Status(Peer peer, int id, bool online, bool alive)
@@ -137,7 +112,7 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 4);
+            ClientFixture.LogIn(peer, 4);
             Status(peer, 1, true, true);
             Status(peer, 2, true, false);
             Status(peer, 6, true, true);
@@ -163,10 +138,13 @@ public class MapTests : IDisposable
             Sits(Map, Line(Map + "/redAirplane", "pos=(106,-60)"), Line(Map + "/MapTeamItem", "pos=(106,-60)"),
                 Line(robot, "pos=(-106,-60)") + Line(robot + "/arrow", "pos=(0,0)  angle=270") + Line(robot, "pos=(106,60)"));
 
-            // the base under attack pulses
-            ThreadPool.MainLoop.PostEvent(new UIBaseBeHitEvent(1));
+            // the base under attack pulses, in the match once the alarm's 30 s cooldown has run out
+            peer.Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 5 });
+            ClientFixture.Pass(peer, 31);
+            peer.Send(ProtoDef.HitNotify, new HitNotify { robotId = 10, onHitType = 1 });
             ClientFixture.RunUntil(() => !Player.Dump(Map + "/redbaseAnimation").EndsWith("alpha=0\n"));
             Assert.EndsWith("alpha=0\n", Player.Dump(Map + "/bluebaseAnimation"));
+            peer.Send(ProtoDef.CurGameProgressAck, new CurrentProgress());
 
             UILoginManager.Instance.Logout();
             Shows(Map, Line(Map + "/rune", "sprite=map_island_red fill=1 alpha=0") + Line(Map + "/runeCountTime", "text=\"\" color=#FFFFFFFF"),
@@ -184,7 +162,7 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 4);
+            ClientFixture.LogIn(peer, 4);
             Status(peer, 103, true, false);
             peer.Send(ProtoDef.RaderInfoToClient, new RaderInfoToClient { targetRobotID = 103, targetPosX = 1.25f, targetPosY = 2.5f, torwardAngle = 45 });
             // a report of an own robot is not an enemy
@@ -195,9 +173,9 @@ public class MapTests : IDisposable
             Sits(Map, Line(enemy, "pos=(-140,0)") + Line(enemy + "/mapitem/arrow", "pos=(0,0)  angle=225"));
             Assert.Equal(2, Player.Dump(Map).Split(new[] { "/mapitem\n" }, StringSplitOptions.None).Length);
 
-            Pass(peer, 1.5f);
+            ClientFixture.Pass(peer, 1.5f);
             Assert.Contains(enemy + "/mapitem\n", Player.Dump(Map));
-            Pass(peer, 0.6f);
+            ClientFixture.Pass(peer, 0.6f);
             Assert.DoesNotContain(enemy + "/mapitem\n", Player.Dump(Map));
         }
     }
@@ -207,9 +185,9 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 4);
-            Pass(peer, 5);
-            OpenMap();
+            ClientFixture.LogIn(peer, 4);
+            ClientFixture.Pass(peer, 5);
+            OpenMap(peer);
             Player.Execute("pointer " + Panel + "/RobotTiles/Robot1 left");
             Player.Execute("pointer " + Panel + "/RobotTiles/Robot3 left");
             Assert.Contains(Line(Panel + "/RobotTiles/Robot3/mapSecletBG", "sprite=RedOwn fill=1 alpha=1"), Player.Dump(Panel + "/RobotTiles"));
@@ -250,8 +228,8 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 4);
-            OpenMap();
+            ClientFixture.LogIn(peer, 4);
+            OpenMap(peer);
             // no mark until one arrives
             Assert.Null(GameObject.Find(Map + "/PrefabMapMarkItem"));
             Assert.Null(GameObject.Find(Panel + "/PrefabMapMarkItem"));
@@ -266,9 +244,9 @@ public class MapTests : IDisposable
             Assert.Contains(Line(Map + "/PrefabMapMarkItem", "pos=(-174.14,-80)"), Player.Where(Map));
             Assert.Contains(Line(Panel + "/PrefabMapMarkItem", "pos=(-37,55)"), Player.Where(Panel));
 
-            Pass(peer, 9.5f);
+            ClientFixture.Pass(peer, 9.5f);
             Assert.NotNull(GameObject.Find(Map + "/PrefabMapMarkItem"));
-            Pass(peer, 0.6f);
+            ClientFixture.Pass(peer, 0.6f);
             Assert.Null(GameObject.Find(Map + "/PrefabMapMarkItem"));
             Assert.Null(GameObject.Find(Panel + "/PrefabMapMarkItem"));
             Assert.Contains(Line(tile + "/markerItemBG", "sprite=Transparent fill=1 alpha=1") + Line(tile + "/mapSecletBG", "sprite=Transparent fill=1 alpha=1") + Line(tile + "/CustomText", "text=\"\" color=#FFFFFFFF"), Player.Dump(tile));
@@ -280,8 +258,8 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 4);
-            OpenMap();
+            ClientFixture.LogIn(peer, 4);
+            OpenMap(peer);
             // the other team's point mark; a point mark for robot 3 only
             peer.Send(ProtoDef.MapClickInfo, new MapClickInfoNotify { teamid = 2, isSendAll = 1, mode = 1, type = 1, map_x = 1 });
             peer.Send(ProtoDef.MapClickInfo, new MapClickInfoNotify { teamid = 1, robotid = new byte[] { 3 }, mode = 1, type = 1, map_x = 1 });
@@ -304,7 +282,7 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 4);
+            ClientFixture.LogIn(peer, 4);
             Status(peer, 1, true, true);
             Status(peer, 6, true, true);
             Positions(peer, new float[] { 1, -5, -5, 0 }, new float[] { 6, 40, 20, 0 });
@@ -319,9 +297,9 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 4);
-            Pass(peer, 5);
-            OpenMap();
+            ClientFixture.LogIn(peer, 4);
+            ClientFixture.Pass(peer, 5);
+            OpenMap(peer);
             Player.Execute("pointer " + Panel + "/MapArea enter");
             foreach (string letter in new[] { "D", "E" })
             {
@@ -329,11 +307,11 @@ public class MapTests : IDisposable
                 Player.Execute("pointer " + Panel + "/MapArea right");
                 Player.Execute("up " + letter);
             }
-            Pass(peer, 4.5f);
+            ClientFixture.Pass(peer, 4.5f);
             Player.Execute("down F");
             Player.Execute("pointer " + Panel + "/MapArea right");
             Player.Execute("up F");
-            Pass(peer, 0.6f);
+            ClientFixture.Pass(peer, 0.6f);
             Player.Execute("down G");
             Player.Execute("pointer " + Panel + "/MapArea right");
             Player.Execute("up G");
@@ -350,9 +328,9 @@ public class MapTests : IDisposable
     {
         using (Peer peer = new Peer())
         {
-            LogIn(peer, 10);
-            Pass(peer, 5);
-            OpenMap();
+            ClientFixture.LogIn(peer, 10);
+            ClientFixture.Pass(peer, 5);
+            OpenMap(peer);
             Player.Execute("pointer " + Panel + "/RobotTiles/Robot101 left");
             Player.Execute("pointer " + Panel + "/RobotTiles/Robot102 left");
             // a left click on an enemy tile selects nothing; a right click there marks the robot
@@ -378,7 +356,7 @@ public class MapTests : IDisposable
             Player.Execute("pointer " + Panel + "/MapArea enter");
             Player.Execute("pointer " + Panel + "/MapArea right");
             Assert.Equal(new byte[] { 101, 0, 0, 0, 0, 0 }, Mark(peer).robotid);
-            Pass(peer, 3);
+            ClientFixture.Pass(peer, 3);
             Shows(Banner, Line(Banner, "sprite=message_blue fill=1 alpha=1") + Line(Banner + "/Text", "text=\"成功向B1 发送地图标记点\" color=#FFFFFFFF"));
             // a map mark clears the robot marks
             Assert.Contains(Line(tile + "/markerItemBG", "sprite=Transparent fill=1 alpha=1"), Player.Dump(tile));

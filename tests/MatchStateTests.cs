@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics;
-using System.IO;
 using System.Text;
 using Talrazo;
 using UnityEngine;
@@ -233,11 +232,8 @@ public class MatchStateTests : IDisposable
         Assert.Contains("ValidateItem(Clone)/round  text=\"Round 2/3\"", result);
         Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 1 });
         Assert.Equal("MainCanvas/BattlePanel/panel_2\n", Seen("MainCanvas/BattlePanel/panel_2"));
-    }
 
-    [Fact]
-    public void ADrawShowsTheBangThenTheText()
-    {
+        // a draw: the bang, then the text
         string draw = "MainCanvas/BattlePanel/panel_2/ValidateAnimationDraw(Clone)";
         Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 6 });
         m_peer.Send(ProtoDef.ResultDataAck, new ResultDataInfo { winner = 3, gameOverReasonID = 2 });

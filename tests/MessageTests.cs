@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Text.RegularExpressions;
-using Talrazo;
 using UnityEngine;
 using Xunit;
 
@@ -13,7 +12,6 @@ using Xunit;
 [Collection("Client")]
 public class MessageTests : IDisposable
 {
-    private const string Setting = "MainCanvas/BattlePanel/panel_1/SettingPanel(Clone)";
     private const string Panel0 = "MainCanvas/BattlePanel/panel_0";
     private const string Feed = Panel0 + "/BattleMessage(Clone)";
     private const string Middle = Panel0 + "/MessageCenter(Clone)/middlePos";
@@ -25,16 +23,7 @@ public class MessageTests : IDisposable
 
     public MessageTests()
     {
-        if (!GameObject.Find("MainCanvas/BattlePanel/panel_1").transform.Find("SettingPanel(Clone)").gameObject.activeSelf)
-        {
-            Player.Execute("key P");
-        }
-        Player.Execute("select " + Setting + "/combobox 2");
-        Player.Execute("click " + Setting + "/login");
-        m_peer.Read(ProtoDef.LoginClientReq);
-        m_peer.Send(ProtoDef.LoginClientAck, new ClientLoginAck { result = 0 });
-        ClientFixture.RunUntil(() => m_data.LoginStatus == 1);
-        Player.Execute("key Escape");
+        ClientFixture.LogIn(m_peer, 2);
     }
 
     /// <summary>
@@ -102,15 +91,9 @@ public class MessageTests : IDisposable
         return new RobotSyncData { curhp = 400, cachePower = 60, shooterDetectNum = 1, shooterDetect0 = true };
     }
 
-    /// <summary>Runs frames as fast as they go for the given game time, the server's heartbeat acks keeping the login.</summary>
     private void Pass(float seconds)
     {
-        for (float t = 0; t < seconds; t += 1)
-        {
-            Send(ProtoDef.ClientHeartBeatAck, null);
-            System.Threading.Thread.Sleep(30);
-            Player.Wait(Math.Min(1, seconds - t));
-        }
+        ClientFixture.Pass(m_peer, seconds);
     }
 
     /// <summary>Runs frames in real time until PATH shows what is looked for, the server acking a heartbeat each second.</summary>

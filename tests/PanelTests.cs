@@ -62,15 +62,7 @@ public class PanelTests : IDisposable
     private void LogIn(int seat)
     {
         m_seat = seat;
-        if (!Shown(Setting + "combobox"))
-        {
-            Do("key P");
-        }
-        Do("select " + Setting + "combobox " + (seat - 1), "click " + Setting + "login");
-        m_peer.Read(ProtoDef.LoginClientReq);
-        m_peer.Send(ProtoDef.LoginClientAck, new ClientLoginAck { result = 0 });
-        ClientFixture.RunUntil(() => m_data.LoginStatus == 1);
-        Do("key Escape");
+        ClientFixture.LogIn(m_peer, seat - 1);
     }
 
     /// <summary>The performance modes first (the settings panel reads them on each stage), the robot online, its type, the stage, the sync.</summary>
@@ -316,44 +308,6 @@ public class PanelTests : IDisposable
             "slide " + Setting + "bgvolumeSlider 50", "slide " + Setting + "volumeSlider 50", "slide " + Setting + "sensitiveslider 50");
         Assert.True(m_data.setGunSight && m_data.setControlType);
         music.volume = volume;
-    }
-
-    [Fact]
-    public void TheLinkStatusFollowsThePortAndTheTransmittersHeartbeat()
-    {
-        Do("key P");
-        Image port = GameObject.Find(Setting + "serialPort").GetComponent<Image>();
-        Image connect = GameObject.Find(Setting + "connect").GetComponent<Image>();
-        Video(1564, new VideoUpdateSerialPortStatusEvent("Connected : COM9"));
-        Beat(4, 12);
-        Video(ProtoDef.CMD_ID_QUERY_COUNTRY_CODE, new COUNTRY_CODE_ACK { country_code = 1 });
-        Assert.Equal(new[] { Color.green, Color.green }, new[] { port.color, connect.color });
-        Assert.Equal(new[] { "12", L("Message_ModeOne") }, new[] { Text(Setting + "speedRate"), Text(Setting + "mode") });
-        // any state but 4 is not connected and shows no speed; an unknown country code keeps the mode
-        Beat(3, 12);
-        Video(ProtoDef.CMD_ID_QUERY_COUNTRY_CODE, new COUNTRY_CODE_ACK { country_code = 9 });
-        Assert.Equal(Color.red, connect.color);
-        Assert.Equal(new[] { "0", L("Message_ModeOne") }, new[] { Text(Setting + "speedRate"), Text(Setting + "mode") });
-
-        Video(1564, new VideoUpdateSerialPortStatusEvent("Disconnected : COM9"));
-        Beat(0, 0);
-        Video(ProtoDef.CMD_ID_QUERY_COUNTRY_CODE, new COUNTRY_CODE_ACK());
-        Assert.Equal(Color.red, port.color);
-    }
-
-    /// <summary>What the video serial thread posts on the main loop; the panel shows it within 0.1 s.</summary>
-    private static void Video(int id, object proto)
-    {
-        ThreadPool.MainLoop.PostEvent(proto as BaseEvent ?? new RecvProtoEvent(id) { proto = proto });
-        Do("wait 0.2");
-    }
-
-    /// <summary>Heartbeat channels 6 (connection state), 7 (speed rate) and 15 (frequency).</summary>
-    private static void Beat(byte state, byte rate)
-    {
-        byte[] beat = new byte[54];
-        new byte[] { 6, state, 0, 7, rate, 0, 15, 0, 0 }.CopyTo(beat, 0);
-        Video(ProtoDef.CMD_ID_HEART_BEAT, new VideoHeartBeat { heart_beat_data = beat });
     }
     #endregion
 

@@ -281,6 +281,16 @@ public class SerialTests : IDisposable
             ClientFixture.RunUntil(() => Dump(Lamps + "/videolamp").Contains("sprite=statusbar_signallamp_yellow_single"));
             vtm_speed_sync sync = (vtm_speed_sync)ProtoManager.BytesToStruct(peer.Read(ProtoDef.TuchuanSpeed), 0, typeof(vtm_speed_sync));
             Assert.Equal(new[] { 3, 45, 2, 4, 300 }, new[] { sync.clientid, sync.current_tx_temperature, sync.current_freq, sync.tx_connect, sync.current_speed_rate });
+
+            // an unknown country code keeps the mode; any state but 4 is not connected and shows no speed
+            video.Write(Frame55(Video2019Cmd.CMD_ID_QUERY_COUNTRY_CODE, new COUNTRY_CODE_ACK { country_code = 9 }));
+            video.Write(Heartbeat(6, 3, 7, 300));
+            ClientFixture.RunUntil(() => Dump(Panel + "/connect").Contains("color=" + Color.red));
+            Assert.Contains("text=\"0\"", Dump(Panel + "/speedRate"));
+            Assert.Contains("text=\"" + LanguageManager.GetString("Message_ModeOne") + "\"", Dump(Panel + "/mode"));
+            // code 0 is the match mode, as before any code came
+            video.Write(Frame55(Video2019Cmd.CMD_ID_QUERY_COUNTRY_CODE, new COUNTRY_CODE_ACK()));
+            ClientFixture.RunUntil(() => Dump(Panel + "/mode").Contains("text=\"" + LanguageManager.GetString("Message_Race") + "\""));
         }
 
         // the device goes away: the port closes, the lamps turn red

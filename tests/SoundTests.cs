@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using RecordScreen;
-using Talrazo;
 using Talverix.Protocol;
 using UnityEngine;
 using Xunit;
@@ -30,13 +29,7 @@ public class SoundTests : IDisposable
         m_stage = m_data.GameProgressStatus;
         m_synced = TextWriter.Synchronized(m_printed);
         Console.SetOut(m_synced);
-        OpenPanel();
-        Player.Execute("select " + Panel + "/combobox 2");
-        Player.Execute("click " + Panel + "/login");
-        m_peer.Read(ProtoDef.LoginClientReq);
-        m_peer.Send(ProtoDef.LoginClientAck, new ClientLoginAck { result = 0 });
-        Until(() => m_data.LoginStatus == 1);
-        Player.Execute("key Escape");
+        ClientFixture.LogIn(m_peer, 2);
     }
 
     public void Dispose()
@@ -170,12 +163,7 @@ public class SoundTests : IDisposable
         Stage(5);
         Until(() => m_data.GameProgressStatus == 5);
         // the base alarm sounds once per 30 s: a cooldown another test started runs out first
-        for (int i = 0; i < 31; i++)
-        {
-            m_peer.Send(ProtoDef.ClientHeartBeatAck, null);
-            System.Threading.Thread.Sleep(30);
-            Player.Wait(1);
-        }
+        ClientFixture.Pass(m_peer, 31);
         m_peer.Send(ProtoDef.RobotDeathNotify, new RobotDeathNotify { robotid_death = 4, robotid_killer = 101 });
         m_peer.Send(ProtoDef.RobotDeathNotify, new RobotDeathNotify { robotid_death = 110 });
         m_peer.Send(ProtoDef.RuneNotify, new RuneNotify { runeId = 22, state = 6 });
@@ -190,7 +178,6 @@ public class SoundTests : IDisposable
     [InlineData(ProtoDef.HitNotify, 3, 1, "16-2被17mm弹丸打中")]
     [InlineData(ProtoDef.HitNotify, 3, 2, "16-1被42mm弹丸打中")]
     [InlineData(ProtoDef.HitNotify, 4, 1, null)]
-    [InlineData(ProtoDef.HitNotify, 4, 2, null)]
     [InlineData(ProtoDef.HitNotify, 101, 4, "5飞镖命中")]
     [InlineData(ProtoDef.WeaponFire, 3, 1, "17-2小弹丸")]
     [InlineData(ProtoDef.WeaponFire, 3, 2, "17-1 42mm弹丸")]

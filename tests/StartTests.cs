@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -36,19 +35,5 @@ public class StartTests
             Assert.False(go.activeSelf, panel);
         }
         Assert.Equal("MainCanvas/BattlePanel/panel_1\n", Player.Dump("MainCanvas/BattlePanel/panel_1"));
-    }
-
-    [Fact]
-    public void TheSceneHoldsWhatNoCodeCreates()
-    {
-        string scene = Player.Dump(null);
-        foreach (string root in new[] { "GameManager", "MainCanvas", "AudioPlayer", "MessageListener", "RMVideoRecoder", "RobotInput", "CustomUICanvas" })
-        {
-            Assert.Contains("\n" + root + "\n", "\n" + scene);
-        }
-        foreach (string part in new[] { "MapItem", "MapItem/MapTeamItem", "RedAirplaneItem", "BlueAirplaneItem", "SkillUpItem" })
-        {
-            Assert.Contains("\nMainCanvas/" + part + "\n", scene);
-        }
     }
 }

@@ -97,25 +97,18 @@ namespace UnityEngine
         public float w;
     }
 
-    /// <summary>Kept as its Euler angles: the scripts only build and read rotations.</summary>
+    /// <summary>The scripts only build the identity rotation: no turn.</summary>
     [Serializable]
     public struct Quaternion
     {
-        private Vector3 m_euler;
-
         public static Quaternion identity
         {
             get { return new Quaternion(); }
         }
 
-        public static Quaternion Euler(float x, float y, float z)
-        {
-            return new Quaternion { m_euler = new Vector3(x, y, z) };
-        }
-
         public Vector3 eulerAngles
         {
-            get { return m_euler; }
+            get { return new Vector3(); }
         }
     }
 

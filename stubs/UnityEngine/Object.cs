@@ -333,10 +333,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent(type);
         }
 
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
-        }
 
         public T GetComponentInChildren<T>()
         {

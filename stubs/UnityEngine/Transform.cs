@@ -65,7 +65,6 @@ namespace UnityEngine
 
         public Quaternion rotation
         {
-            get { return Quaternion.Euler(localEulerAngles.x, localEulerAngles.y, localEulerAngles.z); }
             set { localEulerAngles = value.eulerAngles; }
         }
 
