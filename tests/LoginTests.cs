@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Net.Sockets;
 using System.Text;
 using Talrazo;
@@ -61,6 +62,7 @@ public class LoginTests : IDisposable
             Assert.Equal(1, m_data.ClientTeamID);
             Assert.Same(m_data.robotsData[3], m_data.rdata);
             Assert.Equal(3, UserIDConvertor.GetRobotIDbyClientID(m_data.ClientUserID));
+            Assert.Equal(new byte[] { 3 }, File.ReadAllBytes("./Login.bin"));
             Assert.Contains("LoginLabel  text=\"" + LanguageManager.GetString("Button_Logout") + "\"", Player.Dump(Panel));
             Assert.Contains("combobox  value=2 caption=\"RED3\" interactable=true enabled=false", Player.Dump(Panel));
         }

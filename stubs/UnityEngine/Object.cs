@@ -333,7 +333,6 @@ namespace UnityEngine
             return m_gameObject.GetComponent(type);
         }
 
-
         public T GetComponentInChildren<T>()
         {
             return m_gameObject.GetComponentInChildren<T>(false);
