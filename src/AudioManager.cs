@@ -17,10 +17,9 @@ public class AudioManager : MonoBehaviour
     {
         if (Instance == null) 
         { 
-            // The instance is created with new, so it belongs to no GameObject and receives no
-            // Unity callbacks. Only the two play components sit on the new object.
-            Instance = new AudioManager();
+            // The instance sits on the new object beside the two play components.
             GameObject _AudiosGameObj = new GameObject("Audios");
+            Instance = _AudiosGameObj.AddComponent<AudioManager>();
             Instance._AudioSource = _AudiosGameObj.AddComponent<AudioSource>();
             Instance._cas = _AudiosGameObj.AddComponent<CustomAudioSource>();
         }
@@ -138,8 +137,8 @@ public class AudioManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the Audios object holding both components and clears the singleton. The next
-    /// GetInstance then builds a new one with an empty cache.
+    /// Destroys the Audios object holding the instance and both play components, and clears the
+    /// singleton. The next GetInstance then builds a new one with an empty cache.
     /// </summary>
     public void ForceKill()
     {

@@ -15,7 +15,6 @@ public class BaseRobotAnimation : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        this.m_count = 0;
         this.tickTiming = 1f;
         this.imgs = GetComponentsInChildren<Image>();
         foreach (Image img in imgs)

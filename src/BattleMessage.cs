@@ -111,9 +111,12 @@ public class BattleMessage : MonoBehaviour
         RFIDModuleFlag = 1;
         LightModuleFlag = 1;
 
+        if (messageQueue != null)
+        {
+            ClearMessage();
+        }
         messageQueue = new Queue<Text>(QueueSize);
         strQueue = new Queue<string>(QueueSize);
-        ClearMessage();
     }
 
     void UIElementInit()

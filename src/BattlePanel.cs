@@ -313,8 +313,7 @@ public class BattlePanel : MonoBehaviour
             }
         }
         // The tip is forced off unless logged in, progress is neither 5 nor 6, the robot is
-        // connected and gamemode is 1. Only then is CheckPerformanceSet evaluated, and it needs
-        // performance data to be present.
+        // connected and gamemode is 1. Only then is CheckPerformanceSet evaluated.
         if (m_data.LoginStatus != 1 || m_data.GameProgressStatus == 5 || m_data.GameProgressStatus == 6|| !m_data.rdata.robotStatus.connState || m_data.gamemode!=1)
         {
             if (performance_tip.activeSelf == true)
@@ -399,12 +398,17 @@ public class BattlePanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns false while any required slot still reads "初始设置". Slots 0 and 1 are always required.
+    /// Returns false while no performance data has arrived or any required slot still reads
+    /// "初始设置". Slots 0 and 1 are always required.
     /// Slot 2 is required only when shooterDetectNum is 2, and data must then hold at least three
     /// entries.
     /// </summary>
     public bool CheckPerformanceSet()
     {
+        if (m_data.rdata.performance.data == null)
+        {
+            return false;
+        }
         //解码base64模式
         if (
             (UserIDConvertor.GetGB2312FromBase64(m_data.rdata.performance.data[0].性能类型) == "初始设置") ||
@@ -989,9 +993,12 @@ public class BattlePanel : MonoBehaviour
         {
             if (myTeam == "敌方")
             {
-                MessageCenter.ShowGreenPop(LanguageManager.GetString("Rune_EnemyAdvancedRuneAttempt"));
+                MessageCenter.ShowRedPop(LanguageManager.GetString("Rune_EnemyAdvancedRuneAttempt"));
             }
-            MessageCenter.ShowGreenPop(LanguageManager.GetString("Message_BigEnergyActivating"));
+            else
+            {
+                MessageCenter.ShowGreenPop(LanguageManager.GetString("Message_BigEnergyActivating"));
+            }
         }
         if (notify.state == 3)
         {

@@ -109,7 +109,7 @@ public class Crosshair : MonoBehaviour
     /// </summary>
     void UpdateOffline()
     {
-        
+            SingleShooterType();
             showMaskTiming = 0;
             rightValue.text = "0";
             bulletNum.text = "0";
@@ -216,7 +216,7 @@ public class Crosshair : MonoBehaviour
 
                     // When the decoded performance type equals the localized Message_performance_5
                     // text, only the fired count is shown, with no limit.
-                    if (UserIDConvertor.GetGB2312FromBase64(data.rdata.performance.data[0].性能类型) == LanguageManager.GetString("Message_performance_5"))
+                    if (data.rdata.performance.data != null && UserIDConvertor.GetGB2312FromBase64(data.rdata.performance.data[0].性能类型) == LanguageManager.GetString("Message_performance_5"))
                     {
                         // sumbullet is the least of the quota (capped at 500), 500 minus shots
                         // fired, and coins, floored at 0. For example, quota 600, fired 120, coins
@@ -360,7 +360,7 @@ public class Crosshair : MonoBehaviour
             int id = data.ClientTeamID;
             if (id == 1 || id == 2)
             {
-                if (UserIDConvertor.GetGB2312FromBase64(data.rdata.performance.data[0].性能类型) == LanguageManager.GetString("Message_performance_5"))
+                if (data.rdata.performance.data != null && UserIDConvertor.GetGB2312FromBase64(data.rdata.performance.data[0].性能类型) == LanguageManager.GetString("Message_performance_5"))
                 {
                     int sumbullet = (data.teamInfos[id - 1].SmallBulletQuotaNum < 500 ? data.teamInfos[id - 1].SmallBulletQuotaNum : 500);
                     int quota = 500 - data.rdata.small_shooter1_sum;

@@ -250,6 +250,7 @@ public class MapItem : MonoBehaviour
         UpdateRfidArea();
         UpdateRedStatus();
         UpdateBlueStatus();
+        UpdateBaseAnimation();
         // Only the client's own ground robots, ids 1-5 or 101-105, get MapRobot icons. The
         // aircraft (6), sentry (7) and outpost (11) use fixed images instead.
         if (data.ClientTeamID == 1)
@@ -614,6 +615,7 @@ public class MapItem : MonoBehaviour
         if (notifier != null)
         {
             notifier.RemoveEvent(ProtoDef.MapClickInfo, OnMapClickInfo);
+            notifier.RemoveEvent(505, new Action<UIBaseBeHitEvent>(OnUIBaseBeHit));
         }
         Debuger.LogFormat(DebugLogEnum.GAMESERVICE, "OnMapClickInfo 回调被释放");
     }

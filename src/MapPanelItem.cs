@@ -257,7 +257,15 @@ public class MapPanelItem : MonoBehaviour
 
         UpdateRedStatus();
         UpdateBlueStatus();
-
+        UpdateBaseAnimation();
+        if (data.ClientTeamID == 1)
+        {
+            UpdateRobot(1, 5);
+        }
+        if (data.ClientTeamID == 2)
+        {
+            UpdateRobot(101, 105);
+        }
     }
 
 

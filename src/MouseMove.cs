@@ -393,6 +393,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
         // While the map is hidden, the border and the recipient selection are dropped every frame.
         if (!DataManager.Instance.isMiddleMapShow)
         {
+            this.isSelected = false;
             this.mapSecletBG.sprite = SpriteManager.Get("Transparent");
             if (MapMarkData.Instance.GetOwnSideCount() != 0)
             {

@@ -15,16 +15,16 @@ public class NasConfig : MonoBehaviour
         {
             if (m_instance == null)
             {
-                m_instance = new NasConfig();
+                m_instance = new GameObject("NasConfig").AddComponent<NasConfig>();
             }
 
             return m_instance;
         }
     }
 
-    private NasConfig()
+    private void Awake()
     {
-        // Loading runs in the constructor, so a missing file makes Instance throw.
+        // Loading runs when Instance adds the component, so a missing file throws there.
         LoadConfig();
     }
 
@@ -36,7 +36,7 @@ public class NasConfig : MonoBehaviour
         {
             throw new Exception("RecordToNas.txtt does not exist");
         }
-        // The whole file becomes the path verbatim; nothing trims a trailing newline or spaces.
-        NasPath = File.ReadAllText(nasConfigPath, Encoding.GetEncoding("gb2312"));
+        // The whole file becomes the path, less a trailing newline or spaces.
+        NasPath = File.ReadAllText(nasConfigPath, Encoding.GetEncoding("gb2312")).TrimEnd();
     }
 }

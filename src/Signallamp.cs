@@ -125,7 +125,7 @@ public class Signallamp : MonoBehaviour
             if (ClientDataManager.Instance.tx_connect == 4 && VideoSerialPortManager.Instance.IsConnected)
             {
                 videolamp.sprite = SpriteManager.Get("statusbar_signallamp_green_single");
-                if (videoAlphaItem.IsRunning())
+                if (videoAlphaItem.IsRunning() && ClientDataManager.Instance.current_speed_rate >= 250)
                 {
                     videoAlphaItem.StopAndFull();
                 }

@@ -159,6 +159,8 @@ public class StandSupplyItem2022RMUL : MonoBehaviour
             SetButtonEnable(Add200, false);
             return;
         }
+        AvailableBullets.color = UnityEngine.Color.white;
+        middle_messgeLabel.text = string.Empty;
 
         // With buff 39 present, at least one of shooter slots 0 and 2 must be detected before
         // buying.

@@ -51,9 +51,9 @@ public class ModuleInfo : MonoBehaviour
         }
         updateTimeSpan = 0;
 
-        // Only the light-indicator and armor counts are compared. A change in any other module
-        // count does not rebuild the list.
-        if ((lamps.Length != data.rdata.robotModule.bloodNum) || (armors.Length != data.rdata.robotModule.strikeNum))
+        // The list is rebuilt after a DestroyModule or when the light-indicator or armor count
+        // changes. A change in any other module count does not rebuild it.
+        if (lamps == null || (lamps.Length != data.rdata.robotModule.bloodNum) || (armors.Length != data.rdata.robotModule.strikeNum))
         {
             CreateModule();
         }
@@ -96,7 +96,7 @@ public class ModuleInfo : MonoBehaviour
             GameObject temp = Instantiate(prefab, grid, false);
             armors[i] = new ModuleItem_(ref temp, "Module_Armor", i + "");
         }
-        // Any shooterDetectNum other than 1 or 2 leaves shooters as it was.
+        // Any shooterDetectNum other than 1 or 2 builds no shooter item.
         if (data.rdata.robotModule.shooterDetectNum == 1)
         {
             shooters = new ModuleItem_[1];
@@ -163,7 +163,7 @@ public class ModuleInfo : MonoBehaviour
     }
 
     /// <summary>
-    /// Destroys the GameObjects but keeps the wrapper references and arrays. Unity performs the
+    /// Destroys the GameObjects and drops the wrapper references and arrays. Unity performs the
     /// destruction at the end of the frame.
     /// </summary>
     void DestroyModule()
@@ -194,6 +194,8 @@ public class ModuleInfo : MonoBehaviour
             maincontrol.DoDestroy();
         if (pm != null)
             pm.DoDestroy();
+        uwb = rfid = dart = r_camera = cap = maincontrol = pm = null;
+        lamps = armors = shooters = null;
     }
 
     void UpdateModule()

@@ -88,8 +88,11 @@ public class UINetThread : WorkerThread
     private void OnDestroy()
     {
         if (m_tcpclient == null) return;
-        m_tcpclient.Client.Disconnect(false);
-        m_tcpstream.Close();
+        if (m_tcpclient.Connected)
+        {
+            m_tcpclient.Client.Disconnect(false);
+        }
+        m_tcpstream?.Close();
         m_tcpclient.Close();
         m_tcpstream = null;
         m_tcpclient = null;
@@ -113,6 +116,11 @@ public class UINetThread : WorkerThread
         else
         {
             Debuger.Log(DebugLogEnum.GAMESERVICE, "Tcp Failed");
+            if (m_tcpclient != null)
+            {
+                m_tcpclient.Close();
+                m_tcpclient = null;
+            }
             ThreadPool.MainLoop.PostEvent(new UILoginStatusEvent("TCP连接失败"));
         }
         // Cleared on both outcomes so that the next connect request is accepted.
@@ -127,13 +135,12 @@ public class UINetThread : WorkerThread
         
             try
             {
-                // A request that arrives while a connect is in flight reports success at once,
-                // without waiting for the pending result.
+                // A request that arrives while a connect is in flight is left to the pending
+                // result, which reports success or failure.
                 if (m_bConnecting == true)
                 {
                     //连接中...
                     Debuger.Log(DebugLogEnum.GAMESERVICE, "TCP为连接状态");
-                    ThreadPool.MainLoop.PostEvent(new ConnectClientTcpSuccssEvent(m_tcpclient));
                     return;
                 }
                 
@@ -157,7 +164,7 @@ public class UINetThread : WorkerThread
             {
                 if (m_tcpclient != null)
                 {
-                    m_tcpclient.Client.Disconnect(false);
+                    m_tcpclient.Close();
                     m_tcpclient = null;
                     m_tcpstream = null;
                 }
@@ -171,7 +178,7 @@ public class UINetThread : WorkerThread
             {
                 if (m_tcpclient != null)
                 {
-                    m_tcpclient.Client.Disconnect(false);
+                    m_tcpclient.Close();
                     m_tcpclient = null;
                     m_tcpstream = null;
                 }
@@ -205,8 +212,11 @@ public class UINetThread : WorkerThread
         {
             if (m_tcpclient != null)
             {
-                m_tcpclient.Client.Disconnect(false);
-                m_tcpstream.Close();
+                if (m_tcpclient.Connected)
+                {
+                    m_tcpclient.Client.Disconnect(false);
+                }
+                m_tcpstream?.Close();
                 m_tcpclient.Close();
                 m_tcpstream = null;
                 m_tcpclient = null;
@@ -218,8 +228,7 @@ public class UINetThread : WorkerThread
         }
         catch
         {
-            m_tcpclient.Client.Disconnect(false);
-            m_tcpstream.Close();
+            m_tcpstream?.Close();
             m_tcpclient.Close();
             m_tcpstream = null;
             m_tcpclient = null;

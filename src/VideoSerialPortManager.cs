@@ -141,9 +141,9 @@ public class VideoSerialPortManager
             }
         }
 
-        // A value of 0 on channel 15 gives freq 0. Any other value is mapped back to a key of
-        // videoFreq, and freq stays 0 when no entry matches.
-        if (channel_info[15] == 0)
+        // A value of 0 on channel 15, or no report of it yet, gives freq 0. Any other value is
+        // mapped back to a key of videoFreq, and freq stays 0 when no entry matches.
+        if (!channel_info.ContainsKey(15) || channel_info[15] == 0)
         {
             freq = 0;
         }
@@ -169,14 +169,14 @@ public class VideoSerialPortManager
             m_data.current_freq = freq;
         } 
 
-        // The value of channel 6 is copied into tx_connect and the value of channel 7 into
-        // current_speed_rate.
-        if (channel_info[6] != m_data.tx_connect)
+        // Once reported, the value of channel 6 is copied into tx_connect and the value of
+        // channel 7 into current_speed_rate.
+        if (channel_info.ContainsKey(6) && channel_info[6] != m_data.tx_connect)
         {
             m_data.tx_connect = channel_info[6];
         }
 
-        if (channel_info[7] != m_data.current_speed_rate)
+        if (channel_info.ContainsKey(7) && channel_info[7] != m_data.current_speed_rate)
         {
             m_data.current_speed_rate = channel_info[7];
         }

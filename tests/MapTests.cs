@@ -254,6 +254,31 @@ public class MapTests : IDisposable
     }
 
     [Fact]
+    public void TheMapPanelShowsOwnRobotsAndPulsesTheBaseWhenItLosesHp()
+    {
+        using (Peer peer = new Peer())
+        {
+            ClientFixture.LogIn(peer, 4);
+            OpenMap(peer);
+            Status(peer, 1, true, true);
+            Shows(Panel, Panel + "/robotArea/MapRobot(Clone)\n");
+            // with the outpost down, the base losing HP in the match pulses
+            Status(peer, 11, true, false);
+            peer.Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 5 });
+            ServerSync sync = new ServerSync { teaminfo = new TeamInfo[2], robotsSyncData = new RobotSyncData[22] };
+            foreach (ushort hp in new ushort[] { 5000, 4000 })
+            {
+                sync.robotsSyncData[UserIDConvertor.GetRobotIndexByID(10)].curhp = hp;
+                peer.Send(ProtoDef.ServerSyncAck, sync);
+                ClientFixture.RunUntil(() => m_data.robotsData[10].curHP == hp);
+                ClientFixture.Run(0.2f);
+            }
+            ClientFixture.RunUntil(() => !Player.Dump(Panel + "/redbaseAnimation").EndsWith("alpha=0\n"));
+            peer.Send(ProtoDef.CurGameProgressAck, new CurrentProgress());
+        }
+    }
+
+    [Fact]
     public void OnlyMarksOfOwnTeammatesForThisRobotOnEnemyTilesAreShown()
     {
         using (Peer peer = new Peer())

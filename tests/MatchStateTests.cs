@@ -35,9 +35,12 @@ public class MatchStateTests : IDisposable
 
     public void Dispose()
     {
-        Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 1 });
-        UILoginManager.Instance.Logout();
-        ClientFixture.RunUntil(() => m_data.LoginStatus == 0 && !m_data.isLogouting);
+        if (m_data.LoginStatus == 1)
+        {
+            Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 1 });
+            UILoginManager.Instance.Logout();
+            ClientFixture.RunUntil(() => m_data.LoginStatus == 0 && !m_data.isLogouting);
+        }
         m_peer.Dispose();
     }
 
@@ -188,6 +191,21 @@ public class MatchStateTests : IDisposable
     }
 
     [Fact]
+    public void LoggedOutTheCrosshairShowsTheSingleLayoutEvenAfterARobotWithoutLaunchers()
+    {
+        Send(ProtoDef.ServerBaseSyncAck, Base((3, RobotType.INFANTRY, 200)));
+        Send(ProtoDef.ServerSyncAck, Sync((3, new RobotSyncData { curhp = 200 })));
+        Assert.DoesNotContain("CrosshairItem(Clone)/background", Seen(Hud + "CrosshairItem(Clone)"));
+        UILoginManager.Instance.Logout();
+        ClientFixture.RunUntil(() => m_data.LoginStatus == 0 && !m_data.isLogouting);
+        ClientFixture.Run(0.2f);
+        string cross = Seen(Hud + "CrosshairItem(Clone)");
+        Assert.Contains("CrosshairItem(Clone)/background  sprite=crosshair_bg_single", cross);
+        Assert.Contains("bulletNum  text=\"0\"", cross);
+        Assert.Contains("rightValue  text=\"0\"", cross);
+    }
+
+    [Fact]
     public void TeamViewsShowTeammatesTheTabPanelAndModules()
     {
         Send(ProtoDef.ServerBaseSyncAck, Base((1, RobotType.HERO, 300), (3, RobotType.AIRPLANE, 200)));
@@ -207,6 +225,15 @@ public class MatchStateTests : IDisposable
         Player.Execute("up BackQuote");
         Assert.Contains("Label  text=\"" + LanguageManager.GetString("Module_RFID") + "\"", sundry);
         Assert.Contains("ModuleItem(Clone)/Icon  sprite=sundry_online fill=1 alpha=1\nMainCanvas/BattlePanel/panel_1/SundryItem(Clone)/grid/ModuleItem(Clone)/Label  text=\"" + LanguageManager.GetString("Robot_Dart") + "\"", sundry);
+
+        // the robot drops off and comes back while the list is open: its modules are built again
+        Player.Execute("down BackQuote");
+        Send(ProtoDef.RobotStatusNotifiy, new RobotStatusNotify { robotUserId = 3, joinState = true, survivalState = true });
+        Assert.DoesNotContain("ModuleItem(Clone)", Seen("MainCanvas/BattlePanel/panel_1/SundryItem(Clone)"));
+        Send(ProtoDef.RobotStatusNotifiy, new RobotStatusNotify { robotUserId = 3, connState = true, joinState = true, survivalState = true });
+        sundry = Seen("MainCanvas/BattlePanel/panel_1/SundryItem(Clone)");
+        Player.Execute("up BackQuote");
+        Assert.Contains("Label  text=\"" + LanguageManager.GetString("Module_RFID") + "\"", sundry);
     }
 
     [Fact]

@@ -316,6 +316,9 @@ public class PanelTests : IDisposable
     public void ChoosingAModeSendsItWithTheRobotsTarget()
     {
         LogIn(3);
+        // online before the server told the modes: the tip asks for them until both are chosen
+        m_peer.Send(ProtoDef.RobotStatusNotifiy, new RobotStatusNotify { robotUserId = m_seat, connState = true, joinState = true, survivalState = true });
+        ClientFixture.RunUntil(() => Shown(Panel0 + "PerformanceTip(Clone)"));
         Play(RobotType.INFANTRY, 1, NewSync(1, 0));
         Do("key P");
         AssertDropdown("Chassis", L("Message_performance_2"), true);
@@ -323,6 +326,9 @@ public class PanelTests : IDisposable
         Assert.Equal("血量优先 步兵 0", Chosen());
         Do("select " + Setting + "Shoot1Op 2");
         Assert.Equal("弹速优先 17mm 0", Chosen());
+        Assert.True(Shown(Panel0 + "PerformanceTip(Clone)"));
+        Modes("血量优先", "弹速优先");
+        Assert.False(Shown(Panel0 + "PerformanceTip(Clone)"));
     }
 
     [Fact]
@@ -415,6 +421,10 @@ public class PanelTests : IDisposable
         Sync(NewSync(1, 40));
         Assert.Equal(new[] { false }, Enabled(supply, "Add50"));
         Assert.Equal(L("ReloadingPanel_NoEnoughCoin"), Text(supply + "middle_messgeLabel"));
+        Sync(NewSync(1, 120));
+        Assert.Equal(new[] { true, true, false, false }, Enabled(supply, "Add50", "Add100", "Add150", "Add200"));
+        Assert.Equal("", Text(supply + "middle_messgeLabel"));
+        Assert.Equal(Color.white, GameObject.Find(supply + "AvailableBullets").GetComponent<Text>().color);
         // buff 39 needs a 17 mm launcher
         ServerSync sync = NewSync(1, 500);
         Me(sync).buffSlot.buffArray[0].buffId = 39;

@@ -267,8 +267,11 @@ public class SerialTests : IDisposable
         byte[] keepAlive = video.Next(f => f[10] == Video2019Cmd.CMD_ID_HEART_BEAT);
         Assert.Equal(13, keepAlive.Length);
 
-        // link state 4, speed rate 300, temperature 45, channel 2's frequency; country code 1
-        video.Write(Heartbeat(6, 4, 7, 300, 12, 45, 15, VideoRobotIDChannel.videoFreq[2]));
+        // speed rate 300 and temperature 45 before any report of the link state or the frequency
+        video.Write(Heartbeat(7, 300, 12, 45));
+        ClientFixture.RunUntil(() => m_data.current_speed_rate == 300 && m_data.current_tx_temperature == 45);
+        // link state 4, channel 2's frequency; country code 1
+        video.Write(Heartbeat(6, 4, 15, VideoRobotIDChannel.videoFreq[2]));
         video.Write(Frame55(Video2019Cmd.CMD_ID_QUERY_COUNTRY_CODE, new COUNTRY_CODE_ACK { country_code = 1 }));
         using (Peer peer = new Peer())
         {
