@@ -113,6 +113,16 @@ public class LoginTests : IDisposable
         Player.Execute("click " + Panel + "/login");
         ClientFixture.RunUntil(() => Shown("loginFailed"));
         Assert.Equal(0, m_data.LoginStatus);
+        // a client whose login failed still quits cleanly
+        using (Process client = ClientFixture.StartProgram(new StringBuilder()))
+        {
+            client.StandardInput.WriteLine("key P");
+            client.StandardInput.WriteLine("click " + Panel + "/login");
+            client.StandardInput.WriteLine("wait 1");
+            client.StandardInput.WriteLine("quit");
+            client.WaitForExit();
+            Assert.Equal(0, client.ExitCode);
+        }
     }
 
     [Fact]
