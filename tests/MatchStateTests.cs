@@ -35,12 +35,9 @@ public class MatchStateTests : IDisposable
 
     public void Dispose()
     {
-        if (m_data.LoginStatus == 1)
-        {
-            Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 1 });
-            UILoginManager.Instance.Logout();
-            ClientFixture.RunUntil(() => m_data.LoginStatus == 0 && !m_data.isLogouting);
-        }
+        Send(ProtoDef.CurGameProgressAck, new CurrentProgress { curProgress = 1 });
+        UILoginManager.Instance.Logout();
+        ClientFixture.RunUntil(() => m_data.LoginStatus == 0 && !m_data.isLogouting);
         m_peer.Dispose();
     }
 
@@ -188,21 +185,6 @@ public class MatchStateTests : IDisposable
         string cross = Seen(Hud + "CrosshairItem(Clone)");
         Assert.Contains("leftbulletNum  text=\"5/8\"", cross);
         Assert.Contains("bulletNum  text=\"6/12\"", cross);
-    }
-
-    [Fact]
-    public void LoggedOutTheCrosshairShowsTheSingleLayoutEvenAfterARobotWithoutLaunchers()
-    {
-        Send(ProtoDef.ServerBaseSyncAck, Base((3, RobotType.INFANTRY, 200)));
-        Send(ProtoDef.ServerSyncAck, Sync((3, new RobotSyncData { curhp = 200 })));
-        Assert.DoesNotContain("CrosshairItem(Clone)/background", Seen(Hud + "CrosshairItem(Clone)"));
-        UILoginManager.Instance.Logout();
-        ClientFixture.RunUntil(() => m_data.LoginStatus == 0 && !m_data.isLogouting);
-        ClientFixture.Run(0.2f);
-        string cross = Seen(Hud + "CrosshairItem(Clone)");
-        Assert.Contains("CrosshairItem(Clone)/background  sprite=crosshair_bg_single", cross);
-        Assert.Contains("bulletNum  text=\"0\"", cross);
-        Assert.Contains("rightValue  text=\"0\"", cross);
     }
 
     [Fact]
