@@ -109,7 +109,7 @@ public class MessageListener : MonoBehaviour
                         MessageCenter.ShowMiddleRed(LanguageManager.GetString("Message_BaseBeAttack"));
                         AudioManager.GetInstance ().PlayByName ( "7-1警报声", false);
 
-                        this.notifier.SendEvent ( new UIBaseBeHitEvent ((byte)1));
+                        this.notifier.SendEvent ( new UIBaseBeHitEvent (1));
                     }
 
                 } else if (this.data.ClientTeamID == 2 && hitNotify.robotId == 110) {
@@ -118,7 +118,7 @@ public class MessageListener : MonoBehaviour
                         MessageCenter.ShowMiddleBlue(LanguageManager.GetString("Message_BaseBeAttack"));
                         AudioManager.GetInstance ().PlayByName ( "7-1警报声", false);
 
-                        this.notifier.SendEvent ( new UIBaseBeHitEvent ((byte)2));
+                        this.notifier.SendEvent ( new UIBaseBeHitEvent (2));
                     }
                 }
             }
