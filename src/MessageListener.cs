@@ -34,7 +34,7 @@ public class MessageListener : MonoBehaviour
     void Update()
     {
         // Timers only advance while LoginStatus is 1, so the alarm cooldown pauses otherwise.
-        if (this.data.LoginStatus != 1)
+        if (this.data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
             return;
         if (redShowBaseLogTiming > 0)
         {
@@ -73,19 +73,19 @@ public class MessageListener : MonoBehaviour
     void DoUpdate()
     {
         // Base HP and shield are cached only after index 11 (or 111) reports not surviving.
-        if (!this.data.robotsData [11].robotStatus.survivalState) { //红方前哨站死后
-            if (redCurBasehp != this.data.robotsData[10].curHP || redShield != this.data.baseShield.redShield)
+        if (!this.data.robotsData [RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState) { //红方前哨站死后
+            if (redCurBasehp != this.data.robotsData[RobotUserID.ROBOT_REDBASE].curHP || redShield != this.data.baseShield.redShield)
             {
                 this.redShield = this.data.baseShield.redShield;
-                this.redCurBasehp = this.data.robotsData[10].curHP;
+                this.redCurBasehp = this.data.robotsData[RobotUserID.ROBOT_REDBASE].curHP;
             }
         }
 
-        if (!this.data.robotsData [111].robotStatus.survivalState) { //蓝方前哨站死后
-            if (blueCurBasehp != this.data.robotsData[110].curHP || blueShield != this.data.baseShield.blueShield)
+        if (!this.data.robotsData [RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState) { //蓝方前哨站死后
+            if (blueCurBasehp != this.data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP || blueShield != this.data.baseShield.blueShield)
             {
                 this.blueShield = this.data.baseShield.blueShield;
-                this.blueCurBasehp = this.data.robotsData[110].curHP;
+                this.blueCurBasehp = this.data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP;
             }
         }
     }
@@ -96,29 +96,29 @@ public class MessageListener : MonoBehaviour
             return;
 
         // Only hit types 1, 2 and 4 matter.
-        if (hitNotify.onHitType != 1 && hitNotify.onHitType != 4 && hitNotify.onHitType != 2 )
+        if (hitNotify.onHitType != HitType.HIT_BULLET && hitNotify.onHitType != HitType.HIT_MISSILE && hitNotify.onHitType != HitType.HIT_GOLF )
             return;
 
-        if (hitNotify.robotId == 10 || hitNotify.robotId == 110) {
+        if (hitNotify.robotId == RobotUserID.ROBOT_REDBASE || hitNotify.robotId == RobotUserID.ROBOT_BLUEBASE) {
             // One cooldown covers both teams. A hit while the immunity buff is active neither
             // alarms nor restarts the cooldown.
             if ( Mathf.Floor(updateHitSpan) >= 30.0) { //30秒内不重复报警
-                if (this.data.ClientTeamID == 1 && hitNotify.robotId == 10) {
-                    if (!Utility.CheckBuffExist(10,(byte)BuffType.IMMUNITY_BASE_HP_DEDUCTION) ) {
+                if (this.data.ClientTeamID == TeamIDType.TeamRed && hitNotify.robotId == RobotUserID.ROBOT_REDBASE) {
+                    if (!Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,(byte)BuffType.IMMUNITY_BASE_HP_DEDUCTION) ) {
                         updateHitSpan = 0.0f;
                         MessageCenter.ShowMiddleRed(LanguageManager.GetString("Message_BaseBeAttack"));
                         AudioManager.GetInstance ().PlayByName ( "7-1警报声", false);
 
-                        this.notifier.SendEvent ( new UIBaseBeHitEvent (1));
+                        this.notifier.SendEvent ( new UIBaseBeHitEvent (TeamIDType.TeamRed));
                     }
 
-                } else if (this.data.ClientTeamID == 2 && hitNotify.robotId == 110) {
-                    if (!Utility.CheckBuffExist(110,(byte)BuffType.IMMUNITY_BASE_HP_DEDUCTION) ) {
+                } else if (this.data.ClientTeamID == TeamIDType.TeamBlue && hitNotify.robotId == RobotUserID.ROBOT_BLUEBASE) {
+                    if (!Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE,(byte)BuffType.IMMUNITY_BASE_HP_DEDUCTION) ) {
                         updateHitSpan = 0.0f;
                         MessageCenter.ShowMiddleBlue(LanguageManager.GetString("Message_BaseBeAttack"));
                         AudioManager.GetInstance ().PlayByName ( "7-1警报声", false);
 
-                        this.notifier.SendEvent ( new UIBaseBeHitEvent (2));
+                        this.notifier.SendEvent ( new UIBaseBeHitEvent (TeamIDType.TeamBlue));
                     }
                 }
             }
@@ -126,23 +126,23 @@ public class MessageListener : MonoBehaviour
         }
 
         //导弹击打基地和前哨站
-        if (hitNotify.onHitType == 4) {
+        if (hitNotify.onHitType == HitType.HIT_MISSILE) {
             // A type 4 hit on 10 or 110 can also raise the alarm above, so two banners may be
             // queued. The banner colour is the side opposite the hit id.
-            if (hitNotify.robotId == 10 || hitNotify.robotId == 11 ||  hitNotify.robotId == 110 || hitNotify.robotId == 111) {
-                if (hitNotify.robotId == 10) {
+            if (hitNotify.robotId == RobotUserID.ROBOT_REDBASE || hitNotify.robotId == RobotUserID.ROBOT_REDOUTPOST ||  hitNotify.robotId == RobotUserID.ROBOT_BLUEBASE || hitNotify.robotId == RobotUserID.ROBOT_BLUEOUTPOST) {
+                if (hitNotify.robotId == RobotUserID.ROBOT_REDBASE) {
                     MessageCenter.ShowMiddleBlue(LanguageManager.GetString("MessageCenter_BlueMissileHitRedBase"));
                 }
 
-                if (hitNotify.robotId == 11) {
+                if (hitNotify.robotId == RobotUserID.ROBOT_REDOUTPOST) {
                     MessageCenter.ShowMiddleBlue(LanguageManager.GetString("MessageCenter_BlueMissileHitRedOutpost"));
                 }
 
-                if (hitNotify.robotId == 110) {
+                if (hitNotify.robotId == RobotUserID.ROBOT_BLUEBASE) {
                     MessageCenter.ShowMiddleRed(LanguageManager.GetString("MessageCenter_RedMissileHitBlueBase"));
                 }
 
-                if (hitNotify.robotId == 111) {
+                if (hitNotify.robotId == RobotUserID.ROBOT_BLUEOUTPOST) {
                     MessageCenter.ShowMiddleRed(LanguageManager.GetString("MessageCenter_RedMissileHitBlueOutpost"));
                 }
 
