@@ -67,14 +67,14 @@ public class AudioPlayer : MonoBehaviour
             source.volume = BGVolume / 100.0f;
         }
 
-        if (m_data.GameLeftTime > 6 && m_data.GameLeftTime < 6 && isleft5 == false && m_data.GameProgressStatus == 5) //测试 
+        if (m_data.GameLeftTime > 6 && m_data.GameLeftTime < 6 && isleft5 == false && m_data.GameProgressStatus == GameProgressType.BATTLE) //测试 
         {
             isleft5 = true;
             AudioManager.GetInstance().PlayByName("2自检", false);
         }
 
         // Any login status other than 1 silences the music and skips the progress check below.
-        if (m_data.LoginStatus != 1)
+        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             if (source.isPlaying)
             {
@@ -86,7 +86,7 @@ public class AudioPlayer : MonoBehaviour
         // At progress 5 a playing countdown is left to finish. Once it ends, or if any other clip
         // is loaded, looping game music starts. CheckGameProgress does nothing for 5, so only this
         // starts the game music.
-        if (m_data.GameProgressStatus == 5)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
 
             if (source.clip == Music_CountDown && source.isPlaying == true)
@@ -107,14 +107,14 @@ public class AudioPlayer : MonoBehaviour
     private  void OnRobotDeathNotify(RecvProtoEvent ev)
     {
 
-        if (m_data.GameProgressStatus != 5)
+        if (m_data.GameProgressStatus != GameProgressType.BATTLE)
             return;
 
         RobotDeathNotify RobotDeathNotify = (RobotDeathNotify)ev.proto;
 
         // Robot IDs 10 and 110 are treated as the two bases, one in each range that GetTeamID
         // uses. The sound plays only during progress 5.
-        if (RobotDeathNotify.robotid_death == 10 || RobotDeathNotify.robotid_death == 110)//基地
+        if (RobotDeathNotify.robotid_death == RobotUserID.ROBOT_REDBASE || RobotDeathNotify.robotid_death == RobotUserID.ROBOT_BLUEBASE)//基地
         {
             AudioManager.GetInstance().PlayByName("7-2基地被打爆", false);
         }
@@ -138,12 +138,12 @@ public class AudioPlayer : MonoBehaviour
 
 
         // Type 4 plays for every hit. Types 1 and 2 play only when robotId is the local robot.
-        if (HitNotify.onHitType == 4)
+        if (HitNotify.onHitType == HitType.HIT_MISSILE)
         {
              // 飞镖命中 玩家被击打
             AudioManager.GetInstance().PlayByName("5飞镖命中", false);
         }
-        else if (HitNotify.onHitType == 2)
+        else if (HitNotify.onHitType == HitType.HIT_GOLF)
         {
             // 红方弹丸打中 被击打
             if (data.rdata.robotID != HitNotify.robotId)
@@ -152,7 +152,7 @@ public class AudioPlayer : MonoBehaviour
             }
             AudioManager.GetInstance().PlayByName("16-1被42mm弹丸打中", false);
         }
-        else if (HitNotify.onHitType == 1)
+        else if (HitNotify.onHitType == HitType.HIT_BULLET)
         {
             // 蓝方弹丸打中 被击打
             if (data.rdata.robotID != HitNotify.robotId)
@@ -180,14 +180,14 @@ public class AudioPlayer : MonoBehaviour
         // Repeated progress values are not filtered here. Progress 4 and 6 restart a non-looping
         // clip from the start. Progress 2 and 3 keep the waiting music running if it is already
         // playing. Progress 1 stops the music.
-        if (curProgress == 4) //开始  10秒
+        if (curProgress == GameProgressType.FREEZE) //开始  10秒
         {
             source.Stop();
             source.clip = Music_CountDown;
             source.loop = false;
             source.Play();
          }
-        else if (curProgress == 2 || curProgress == 3) // 等待开始 3s 房间状态
+        else if (curProgress == GameProgressType.PREPARE || curProgress == GameProgressType.SELFCHECK) // 等待开始 3s 房间状态
         {
 
             if (source.isPlaying && source.clip == Music_3min)
@@ -198,19 +198,19 @@ public class AudioPlayer : MonoBehaviour
             source.Play();
            
           }
-        else if (curProgress == 5)  //系统初始化 战斗中 
+        else if (curProgress == GameProgressType.BATTLE)  //系统初始化 战斗中 
         {
             //  music 预热  倒数
              //由条件开始
         }
-        else if (curProgress == 6)  //验票
+        else if (curProgress == GameProgressType.BATTLE_VALIDATE)  //验票
         {
             source.Stop();
             source.clip = Music_Validate;
             source.loop = false;
             source.Play();
         }
-        else if (curProgress == 1) //初始化 未开始
+        else if (curProgress == GameProgressType.FREE) //初始化 未开始
         {
             source.Stop();
         }
@@ -251,22 +251,22 @@ public class AudioPlayer : MonoBehaviour
         // Sums curHP of joined robots, skipping robotType 5. Team 1 reads IDs 1–7 and team 2 reads
         // IDs 101–107, and robotsData needs entries for all seven. Any other team returns 0.
         int hp = 0;
-        if (team == 1)
+        if (team == TeamIDType.TeamRed)
         {
             for (int i = 1; i <= 7; i++)
             {
-                if (m_data.robotsData[i].robotType == 5)
+                if (m_data.robotsData[i].robotType == RobotType.AIRPLANE)
                     continue;
                 if (m_data.robotsData[i].robotStatus.joinState == false)
                     continue;
                 hp += m_data.robotsData[i].curHP;
             }
         }
-        else if (team == 2)
+        else if (team == TeamIDType.TeamBlue)
         {
             for (int i = 101; i <= 100 + 7; i++)
             {
-                if (m_data.robotsData[i].robotType == 5)
+                if (m_data.robotsData[i].robotType == RobotType.AIRPLANE)
                     continue;
                 if (m_data.robotsData[i].robotStatus.joinState == false)
                     continue;
@@ -284,11 +284,11 @@ public class AudioPlayer : MonoBehaviour
         // This range is wider than the 1–7 and 101–107 summed for HP. Any other ID maps to team 0.
         if (robotid >= 1 && robotid <= 11) //1-11红方
         {
-            return 1;
+            return TeamIDType.TeamRed;
         }
         else if (robotid >= 101 && robotid <= 111) //101-111蓝方
         {
-            return 2;
+            return TeamIDType.TeamBlue;
         }
         return 0;
     }
