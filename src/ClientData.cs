@@ -34,10 +34,10 @@ public class ClientDataManager
     }
 
     /// <summary>
-    /// Indexed directly by robot ID, and the length 200 equals RobotUserID.ROBOT_MAX. Only 1 to 11
-    /// and 101 to 111 are filled in the constructor; every other slot stays null.
+    /// Indexed directly by robot ID. Only 1 to 11 and 101 to 111 are filled in the constructor;
+    /// every other slot stays null.
     /// </summary>
-    public RobotUIData[] robotsData = new RobotUIData[200];
+    public RobotUIData[] robotsData = new RobotUIData[RobotUserID.ROBOT_MAX];
 
     public int[] Version = { 8, 5, 0, 23 };
     public TeamInfoData[] teamInfos = new TeamInfoData[2];
@@ -86,12 +86,9 @@ public class ClientDataManager
     public bool WarningLevel4;
     public bool IsSettingPanelOpening;
     public float MapYawOffset = 0.0f;
-    /// <summary>
-    /// Length 7 equals MAXGAMEROUND, and the same length is used for result_records.
-    /// </summary>
     public byte[] winnerArr = new byte[5];
-    public int[] records = new int[7];
-    public int[] result_records = new int[7];
+    public int[] records = new int[MAXGAMEROUND];
+    public int[] result_records = new int[MAXGAMEROUND];
     public byte gunType;
     public int result_total_round;
     public long result_game_id;
@@ -108,15 +105,14 @@ public class ClientDataManager
     public int airplaneFixTime;
     private ClientDataManager()
     {
-        // The bound 12 equals RobotUserID.ROBOT_REDMAX and 112 equals ROBOT_BLUEMAX. Every ID fits
-        // in a byte.
-        for (int i = 1; i < 12; ++i)
+        // Every ID fits in a byte.
+        for (int i = 1; i < RobotUserID.ROBOT_REDMAX; ++i)
         {
             robotsData[i] = new RobotUIData();
             robotsData[i].robotID = (byte)i;
         }
 
-        for (int i = 101; i < 112; ++i)
+        for (int i = RobotUserID.ROBOT_BLUE1; i < RobotUserID.ROBOT_BLUEMAX; ++i)
         {
             robotsData[i] = new RobotUIData();
             robotsData[i].robotID = (byte)i;
