@@ -75,7 +75,7 @@ public class LanguageManager
         // Must be set before LoadLanguage, which reads the pack with this encoding.
         gb2312 = Encoding.GetEncoding("GB2312");
         string choice = Path.Combine(Application.streamingAssetsPath,
-            "Config/Language/language.xml");
+            LanguageXml);
         string lanFile = Path.Combine(Application.streamingAssetsPath,
             LanguagePackPath);
         m_lanDic.Clear();
