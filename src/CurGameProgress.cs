@@ -3,7 +3,7 @@
 /// </summary>
 public enum CurGameProgress
 {
-    BEFORESTART = 4,
-    RESULTING = 6,
-    RESULTDELAY = 7,
+    BEFORESTART = GameProgressType.FREEZE,
+    RESULTING = GameProgressType.BATTLE_VALIDATE,
+    RESULTDELAY = GameProgressType.BATTLE_CONFIRM,
 }

@@ -3,8 +3,8 @@
 /// </summary>
 public enum GameObjLayer
 {
-    RedBegin = 1,
-    RedEnd = 11,
-    BlueBegin = 101,
-    BlueEnd = 111,
+    RedBegin = RobotUserID.ROBOT_RED1,
+    RedEnd = RobotUserID.ROBOT_RED11,
+    BlueBegin = RobotUserID.ROBOT_BLUE1,
+    BlueEnd = RobotUserID.ROBOT_BLUE11,
 }

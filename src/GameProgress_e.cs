@@ -3,5 +3,5 @@
 /// </summary>
 public enum GameProgress_e
 {
-    Fight = 5,
+    Fight = GameProgressType.BATTLE,
 }

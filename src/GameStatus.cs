@@ -3,5 +3,5 @@
 /// </summary>
 public class GameStatus
 {
-    public const int Gaming = 5;
+    public const int Gaming = GameProgressType.BATTLE;
 }

@@ -3,6 +3,6 @@
 /// </summary>
 public class LoginStatus
 {
-    public const int CONNECTED = 1;
-    public const int Logined = 1;
+    public const int CONNECTED = ClientDataManager.LOGIN_STATUS_LOGINED;
+    public const int Logined = ClientDataManager.LOGIN_STATUS_LOGINED;
 }
