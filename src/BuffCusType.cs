@@ -3,7 +3,7 @@
 /// </summary>
 public enum BuffCusType
 {
-    BstHpUP = 3,
-    BstFireUp = 17,
-    BstInvincible = 20,
+    BstHpUP = BuffID.BuffID_AddHPStatPCT_LV1,
+    BstFireUp = BuffID.BuffID_AccCoolRatePCT,
+    BstInvincible = BuffID.BuffID_InCincibilityInTime,
 }

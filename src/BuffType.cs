@@ -3,5 +3,5 @@
 /// </summary>
 public enum BuffType
 {
-    IMMUNITY_BASE_HP_DEDUCTION = 14,
+    IMMUNITY_BASE_HP_DEDUCTION = BuffID.BuffID_InCincibilityForever,
 }

@@ -5,7 +5,7 @@ namespace GameNetStates
     /// </summary>
     public enum BuffTypeEnum
     {
-        CAN_USE_BLOOD_PACK_BUFF = 36,
-        COMMON_BLOOD_PACK_LIMIT_BUFF = 37,
+        CAN_USE_BLOOD_PACK_BUFF = RobotBuffItem.BuffMode.BloodPackUseBeforeBuff,
+        COMMON_BLOOD_PACK_LIMIT_BUFF = RobotBuffItem.BuffMode.BloodPackUseIngBuff,
     }
 }

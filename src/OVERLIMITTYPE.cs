@@ -5,6 +5,6 @@ namespace Proto
     /// </summary>
     public enum OVERLIMITTYPE
     {
-        OverSpeed = 8,
+        OverSpeed = BattleTypeID.OVER_SPEED,
     }
 }
