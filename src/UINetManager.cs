@@ -106,8 +106,8 @@ public class UINetManager
     {
         Debuger.Log(DebugLogEnum.GAMESERVICE, "Disconnect Server");
         ThreadPool.UINetLoop.PostEvent(new StopClientUdpListenEvent());
-        if (m_data.LoginStatus == 1)
-            m_data.LoginStatus = 0;
+        if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
+            m_data.LoginStatus = ClientDataManager.LOGIN_STATUS_NORMAL;
         ThreadPool.MainLoop.SendEvent(new ResetAllModuleEvent());
     }
 
