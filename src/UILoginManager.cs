@@ -107,7 +107,7 @@ public class UILoginManager : MonoBehaviour
         }
         int team = Utility.GetTeamByRobotId(m_seat);
         m_data.ClientTeamID = (byte)team;
-        m_data.ClientUserID = (byte)(team == 1 ? UserID.CLIENT_RED1 + m_seat - RobotUserID.ROBOT_RED1 : UserID.CLIENT_BLUE1 + m_seat - RobotUserID.ROBOT_BLUE1);
+        m_data.ClientUserID = (byte)(team == TeamIDType.TeamRed ? UserID.CLIENT_RED1 + m_seat - RobotUserID.ROBOT_RED1 : UserID.CLIENT_BLUE1 + m_seat - RobotUserID.ROBOT_BLUE1);
         m_data.rdata = m_data.robotsData[m_seat];
         m_data.LoginStatus = ClientDataManager.LOGIN_STATUS_LOGINED;
         m_heartBeatTimer = 0;

@@ -25,11 +25,11 @@ public class Utility
     {
         if (robotId >= RobotUserID.ROBOT_RED1 && robotId < RobotUserID.ROBOT_REDMAX)
         {
-            return 1;
+            return TeamIDType.TeamRed;
         }
         if (robotId >= RobotUserID.ROBOT_BLUE1 && robotId < RobotUserID.ROBOT_BLUEMAX)
         {
-            return 2;
+            return TeamIDType.TeamBlue;
         }
         return 0;
     }
