@@ -318,14 +318,14 @@ public class UINetThread : WorkerThread
             // A datalen that could never fit the 15000-byte cache is treated as a false start
             // byte. Parsing then resyncs on the next 0xF1 instead of waiting for data that cannot
             // fit.
-            if (head_size + (int)header.datalen > m_tcpcache.Length)
+            if (head_size + header.datalen > m_tcpcache.Length)
             {
                 //包长度超出缓存，丢弃此包头并重新定位
                 RelocateTcpHeader();
                 continue;
             }
             //头部接收到则append到事件队列
-            if (m_tcpcacheLen < head_size + (int)header.datalen)
+            if (m_tcpcacheLen < head_size + header.datalen)
             {
                 // The header is left in place, and the next read appends the rest of the frame.
                 return; //数据不够，等待后续数据
@@ -345,7 +345,7 @@ public class UINetThread : WorkerThread
             ev.header = header;
             ev.proto = proto;
             ThreadPool.MainLoop.PostEvent(ev);
-            if (m_tcpcacheLen == (int)(proto_data.Length + head_size))
+            if (m_tcpcacheLen == proto_data.Length + head_size)
             {
                 m_tcpcacheLen = 0;
                 break;
@@ -356,7 +356,7 @@ public class UINetThread : WorkerThread
                 // 40-byte frame, the remaining 60 bytes move to offset 0 and are parsed on the
                 // next pass.
                 Array.Copy(m_tcpcache, head_size + proto_data.Length, m_tcpcache, 0, m_tcpcacheLen - proto_data.Length - head_size);
-                m_tcpcacheLen -= (int)(proto_data.Length + head_size);
+                m_tcpcacheLen -= proto_data.Length + head_size;
             }
         }
     }
@@ -460,7 +460,7 @@ public class UINetThread : WorkerThread
             // datalen ends parsing, and the caller's reset then discards it.
             ProtoClientHeader header = (ProtoClientHeader)ProtoManager.BytesToStruct(m_udpcache, 0, typeof(ProtoClientHeader));
             //头部接收到則append到事件隊列
-            if (m_udpcacheLen < head_size + (int)header.datalen)
+            if (m_udpcacheLen < head_size + header.datalen)
             {
                 return;//數據不夠，等待後續數據
             }
@@ -477,7 +477,7 @@ public class UINetThread : WorkerThread
             ev.header = header;
             ev.proto = proto;
             ThreadPool.MainLoop.PostEvent(ev);
-            if (m_udpcacheLen == (int)(proto_data.Length + head_size))
+            if (m_udpcacheLen == proto_data.Length + head_size)
             {
                 m_udpcacheLen = 0;
                 break;
@@ -485,7 +485,7 @@ public class UINetThread : WorkerThread
             else
             {
                 Array.Copy(m_udpcache, head_size + proto_data.Length, m_udpcache, 0, m_udpcacheLen - proto_data.Length - head_size);
-                m_udpcacheLen -= (int)(proto_data.Length + head_size);
+                m_udpcacheLen -= proto_data.Length + head_size;
             }
         }
     }
