@@ -99,7 +99,7 @@ public class VideoSerialPortThread : WorkerThread
         // payload of a 0x55 frame addressed to the vision receiver.
         data.cmd = 0x0304;
         byte[] package = CommunicationCompiler.Encoder_A5_WithTail(data);
-        this.SendVideoProto(0x09, (ushort)Video2019Cmd.CMD_ID_TC_INPUT_STATUS, 0x00, package, (ushort)package.Length, (int)Video2019Cmd.DEVICE_TYPE.VISION, (int)Video2019Cmd.MODULE_ID_VISION_CMD_APP.RECEIVER_V3);
+        this.SendVideoProto(0x09, Video2019Cmd.CMD_ID_TC_INPUT_STATUS, 0x00, package, (ushort)package.Length, (int)Video2019Cmd.DEVICE_TYPE.VISION, (int)Video2019Cmd.MODULE_ID_VISION_CMD_APP.RECEIVER_V3);
     }
 
     //开启自瞄
@@ -351,7 +351,7 @@ public class VideoSerialPortThread : WorkerThread
                 int sz = header.sof.v1.Length;
                 // The CRC16 covers every byte except its own two.
                 ushort verFinal = CRCCheck_VideoSerialPort.GetCRC16(m_cache, header.sof.v1.Length - 2);
-                if (((verFinal & 0xFF) != (ushort)m_cache[header.sof.v1.Length - 2]) || (((verFinal >> 8 ) & 0xFF) != (ushort)m_cache[header.sof.v1.Length - 1]))
+                if (((verFinal & 0xFF) != m_cache[header.sof.v1.Length - 2]) || (((verFinal >> 8 ) & 0xFF) != m_cache[header.sof.v1.Length - 1]))
                 {
                     // On a bad CRC the whole claimed frame is discarded, not just one byte.
                     Array.Copy(m_cache, sz, m_cache, 0, m_len - sz);
@@ -377,7 +377,7 @@ public class VideoSerialPortThread : WorkerThread
                     }
                     else
                     {
-                        recv_proto = (object)ProtoManager.BytesToStruct(proto_data, 0, t);
+                        recv_proto = ProtoManager.BytesToStruct(proto_data, 0, t);
                     }
 
                     RecvProtoEvent ev = new RecvProtoEvent(id);
@@ -528,14 +528,14 @@ public class VideoSerialPortThread : WorkerThread
         // start-of-frame block, and only then is the header serialized.
         header.crc8 = CRCCheck_VideoSerialPort.GetCRC8(svFrame, svFrame.Length);
 
-        Array.Copy((byte[])ProtoManager.StructToBytes(header), protocol_packet_total, header_size);
+        Array.Copy(ProtoManager.StructToBytes(header), protocol_packet_total, header_size);
         if (data != null && sendlen > 0)
         {
             Array.Copy(data, 0, protocol_packet_total, header_size, sendlen);
         }
         // The CRC16 covers header and payload and is appended last. The receiving side checks it
         // low byte first.
-        byte[] crc_bytes = (byte[])ProtoManager.StructToBytes(CRCCheck_VideoSerialPort.GetCRC16(protocol_packet_total, header_size + sendlen));
+        byte[] crc_bytes = ProtoManager.StructToBytes(CRCCheck_VideoSerialPort.GetCRC16(protocol_packet_total, header_size + sendlen));
         Array.Copy(crc_bytes, 0, protocol_packet_total, header_size + sendlen, crc_bytes.Length);
 
         SendProto(protocol_packet_total);
@@ -582,12 +582,12 @@ public class VideoSerialPortThread : WorkerThread
         byte[] svFrame = ProtoManager.StructToBytes(header.sof);
         header.crc8 = CRCCheck_VideoSerialPort.GetCRC8(svFrame, svFrame.Length);
 
-        Array.Copy((byte[])ProtoManager.StructToBytes(header), protocol_packet_total, header_size);
+        Array.Copy(ProtoManager.StructToBytes(header), protocol_packet_total, header_size);
         if (data != null && sendlen > 0)
         {
             Array.Copy(data, 0, protocol_packet_total, header_size, sendlen);
         }
-        byte[] crc_bytes = (byte[])ProtoManager.StructToBytes(CRCCheck_VideoSerialPort.GetCRC16(protocol_packet_total, header_size + sendlen));
+        byte[] crc_bytes = ProtoManager.StructToBytes(CRCCheck_VideoSerialPort.GetCRC16(protocol_packet_total, header_size + sendlen));
         Array.Copy(crc_bytes, 0, protocol_packet_total, header_size + sendlen, crc_bytes.Length);
 
         SendProto(protocol_packet_total);
