@@ -413,8 +413,6 @@ public class VideoSerialPortThread : WorkerThread
     //返回值 - 是否可以读下一个整包
     private bool SearchHeader(ref T_V1_HEADER header)
     {
-        int header_size = Marshal.SizeOf(typeof(T_V1_HEADER));
-
         byte mark = m_cache[0];
         if (mark != 0x55)
         {
