@@ -172,7 +172,7 @@ public class VideoSerialPortThread : WorkerThread
 
             // Empty-payload command 0x0061 goes out every second. It is dropped silently while no
             // port is open.
-            this.SendVideoProto(0x09, 0x0061, 0x0000, null, 0);
+            this.SendVideoProto(0x09, Video2019Cmd.CMD_ID_HEART_BEAT, 0x0000, null, 0);
         }
     }
     private void OnSendProto(VideoSendSerialProtoEvent ev )
