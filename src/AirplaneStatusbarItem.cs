@@ -94,7 +94,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
     }
     private void DoUpdate(){
         this.updateTimeSpan = 0;
-        if(this.data.LoginStatus != 1){
+        if(this.data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED){
             this.UpdateOffline();
             return ;
         }

@@ -232,7 +232,7 @@ public class BattlePanel : MonoBehaviour
             // auto performance type.
             if (m_data.rdata.robotID == 5 || m_data.rdata.robotID == 105)
             {
-                if (m_data.LoginStatus == 1 && IsAutoRobot())
+                if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && IsAutoRobot())
                 {
                     SinglePanel.TransEnable(mapPanel);
                 }
@@ -250,7 +250,7 @@ public class BattlePanel : MonoBehaviour
         }
 
 
-        if (m_data.LoginStatus == 1)
+        if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             m_heartTime += Time.deltaTime;
             // Heartbeat timeout. After 3 s with no ServerSync or heartbeat ack, the client logs
@@ -265,7 +265,7 @@ public class BattlePanel : MonoBehaviour
             }
         }
 
-        if(m_data.LoginStatus == 1)
+        if(m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             m_tuchuanTimer += Time.deltaTime;
             if(m_tuchuanTimer >= 0.5f)
@@ -300,7 +300,7 @@ public class BattlePanel : MonoBehaviour
             }
         }
         // Gun selection with keys 1 and 2 applies only to robot type 2.
-        if (m_data.LoginStatus == 1 && m_data.rdata.robotType == 2)
+        if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.rdata.robotType == 2)
         {
             if (Input.GetKeyDown(KeyCode.Alpha1))
             {
@@ -314,7 +314,7 @@ public class BattlePanel : MonoBehaviour
         }
         // The tip is forced off unless logged in, progress is neither 5 nor 6, the robot is
         // connected and gamemode is 1. Only then is CheckPerformanceSet evaluated.
-        if (m_data.LoginStatus != 1 || m_data.GameProgressStatus == 5 || m_data.GameProgressStatus == 6|| !m_data.rdata.robotStatus.connState || m_data.gamemode!=1)
+        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || m_data.GameProgressStatus == 5 || m_data.GameProgressStatus == 6|| !m_data.rdata.robotStatus.connState || m_data.gamemode!=1)
         {
             if (performance_tip.activeSelf == true)
             {
@@ -387,7 +387,7 @@ public class BattlePanel : MonoBehaviour
             }
 
         }
-        else if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == 5 && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == 1 && m_data.siloData.silotDevStatus != null
+        else if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == 5 && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.siloData.silotDevStatus != null
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].opened_time_count < 2
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].is_can_open == true && siloItem == null)
         {
@@ -1177,13 +1177,13 @@ public class BattlePanel : MonoBehaviour
         {
             if (m_data.ClientUserID != CommunicationUtility.TransfromCommunicationID(t.receiverid))
             {
-                if (m_data.LoginStatus != 1) return;
+                if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED) return;
                 UINetManager.Instance.SendProto(ProtoDef.ClientToServer, ProtoManager.StructToBytes(protoData));
             }
         }
         else
         {
-            if (m_data.LoginStatus != 1) return;
+            if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED) return;
             UINetManager.Instance.SendProto(ProtoDef.ClientToServer, ProtoManager.StructToBytes(protoData));
         }
     }

@@ -233,7 +233,7 @@ public class CallHelp:MonoBehaviour
     /// </summary>
     void CheckGameStatus()
     {
-        if(!m_data.rdata.robotStatus.connState||!m_data.rdata.robotStatus.joinState||m_data.GameProgressStatus!=GameProgressType.BATTLE||m_data.LoginStatus!=1||!m_data.rdata.robotStatus.survivalState||!cancallhelp)
+        if(!m_data.rdata.robotStatus.connState||!m_data.rdata.robotStatus.joinState||m_data.GameProgressStatus!=GameProgressType.BATTLE||m_data.LoginStatus!=ClientDataManager.LOGIN_STATUS_LOGINED||!m_data.rdata.robotStatus.survivalState||!cancallhelp)
         {
             if (Check.activeSelf)
             {
