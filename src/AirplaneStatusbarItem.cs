@@ -120,7 +120,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
             return;
         }
         // h is visible only while GameProgressStatus is 5.
-        if(data.GameProgressStatus != 5){
+        if(data.GameProgressStatus != GameProgressType.BATTLE){
             if(h.activeSelf){
                 h.gameObject.SetActive(false);
             }

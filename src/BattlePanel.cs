@@ -314,7 +314,7 @@ public class BattlePanel : MonoBehaviour
         }
         // The tip is forced off unless logged in, progress is neither 5 nor 6, the robot is
         // connected and gamemode is 1. Only then is CheckPerformanceSet evaluated.
-        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || m_data.GameProgressStatus == 5 || m_data.GameProgressStatus == 6|| !m_data.rdata.robotStatus.connState || m_data.gamemode!=1)
+        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || m_data.GameProgressStatus == GameProgressType.BATTLE || m_data.GameProgressStatus == GameProgressType.BATTLE_VALIDATE|| !m_data.rdata.robotStatus.connState || m_data.gamemode!=1)
         {
             if (performance_tip.activeSelf == true)
             {
@@ -377,7 +377,7 @@ public class BattlePanel : MonoBehaviour
     /// </summary>
     void CheckSiloStatus()
     {
-        if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == 5 && m_data.GamePassTime < 15.0f)
+        if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime < 15.0f)
         {
             if (siloItem != null)
             {
@@ -387,7 +387,7 @@ public class BattlePanel : MonoBehaviour
             }
 
         }
-        else if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == 5 && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.siloData.silotDevStatus != null
+        else if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.siloData.silotDevStatus != null
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].opened_time_count < 2
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].is_can_open == true && siloItem == null)
         {
@@ -435,17 +435,17 @@ public class BattlePanel : MonoBehaviour
         {
             UnityEngine.Object.Destroy(freezeItem);
         }
-        if (m_data.GameProgressStatus == 4)
+        if (m_data.GameProgressStatus == GameProgressType.FREEZE)
         {
             m_data.lasttime = 0f;
             freezeItem = m_uiFactory.CreateFreezeItem(panel_0);
         }
-        if (m_data.GameProgressStatus == 5)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
             m_data.lasttime = 0f;
         }
 
-        if (m_data.GameProgressStatus == 2 || m_data.GameProgressStatus == 3)
+        if (m_data.GameProgressStatus == GameProgressType.PREPARE || m_data.GameProgressStatus == GameProgressType.SELFCHECK)
         {
             if (gameStatusPanel == null)
             {
@@ -461,8 +461,8 @@ public class BattlePanel : MonoBehaviour
             }
         }
 
-        if (m_data.GameProgressStatus == 1 || m_data.GameProgressStatus == 4 || m_data.GameProgressStatus == 5
-            || m_data.GameProgressStatus == 2 || m_data.GameProgressStatus == 3)
+        if (m_data.GameProgressStatus == GameProgressType.FREE || m_data.GameProgressStatus == GameProgressType.FREEZE || m_data.GameProgressStatus == GameProgressType.BATTLE
+            || m_data.GameProgressStatus == GameProgressType.PREPARE || m_data.GameProgressStatus == GameProgressType.SELFCHECK)
         {
             if (validateAnimation != null)
             {
@@ -541,7 +541,7 @@ public class BattlePanel : MonoBehaviour
         // leftTime means game time only in progress 5. Otherwise it is the preparation countdown,
         // and GameLeftTime is held at 7 * 60 = 420 s. Ceiling keeps the shown count from hitting 0
         // early: 12.1 s shows as 13 and 0.3 s as 1.
-        if (m_data.GameProgressStatus == 5)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
             m_data.GameCountDownTime = (int)Math.Ceiling(ss2.leftTime);
             m_data.GameLeftTime = ss2.leftTime;
@@ -734,7 +734,7 @@ public class BattlePanel : MonoBehaviour
 
         CurrentProgress cp = ev.proto as CurrentProgress;
         // At progress 6 any open single panel is closed.
-        if (cp.curProgress == 6)
+        if (cp.curProgress == GameProgressType.BATTLE_VALIDATE)
         {
             SinglePanel.HideCurrent();
         }
@@ -1090,7 +1090,7 @@ public class BattlePanel : MonoBehaviour
                 kickoff_byserver.SetActive(true);
             }
         }
-        else if(m_data.GameProgressStatus != 5)
+        else if(m_data.GameProgressStatus != GameProgressType.BATTLE)
         {
             if (kickoff_byjudge.activeSelf == false)
             {

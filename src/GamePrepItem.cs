@@ -30,7 +30,7 @@ public class GamePrepItem : MonoBehaviour
     void Start()
     {
         data = ClientDataManager.Instance;
-        if(data.GameProgressStatus == 3)
+        if(data.GameProgressStatus == GameProgressType.SELFCHECK)
         {
             // Entering mid self-check seeds the elapsed time from the server countdown, e.g. 9
             // seconds left gives 6 seconds elapsed.
@@ -50,7 +50,7 @@ public class GamePrepItem : MonoBehaviour
 
     private void DoUpdate()
     {
-        if (data.GameProgressStatus == 2)
+        if (data.GameProgressStatus == GameProgressType.PREPARE)
         {
             pauseTiming = 0;
             if (data.isPaused == true)
@@ -64,7 +64,7 @@ public class GamePrepItem : MonoBehaviour
 
             mask.gameObject.SetActive(false);
         }
-        else if (data.GameProgressStatus == 3)
+        else if (data.GameProgressStatus == GameProgressType.SELFCHECK)
         {
             mask.gameObject.SetActive(true);
             if (data.isPaused)
