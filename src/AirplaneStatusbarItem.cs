@@ -71,10 +71,10 @@ public class AirplaneStatusbarItem : MonoBehaviour
         this.slid1.rectTransform.sizeDelta = Vector2.zero;
         this.slid2.rectTransform.sizeDelta = Vector2.zero;
         // Only team ids 1 and 2 pick an empty avatar. Any other value keeps the previous sprite.
-        if(this.data.ClientTeamID == 1){
+        if(this.data.ClientTeamID == TeamIDType.TeamRed){
             this.avatar.sprite = SpriteManager.Get("red_statusbar_avatar_empty");
         }
-        if(this.data.ClientTeamID == 2){
+        if(this.data.ClientTeamID == TeamIDType.TeamBlue){
             this.avatar.sprite = SpriteManager.Get("blue_statusbar_avatar_empty");
         }
         // The offline layout uses its own size and offset. DoUpdate restores 148x128 at the origin

@@ -284,11 +284,11 @@ public class BattleMessage : MonoBehaviour
         int teamID = 0;
         if (robotid >= 1 && robotid <= 11)
         {
-            teamID = 1;
+            teamID = TeamIDType.TeamRed;
         }
         else if (robotid >= 101 && robotid <= 111)
         {
-            teamID = 2;
+            teamID = TeamIDType.TeamBlue;
         }
 
         return teamID;
@@ -299,11 +299,11 @@ public class BattleMessage : MonoBehaviour
         RobotDeathNotify proto = (RobotDeathNotify)ev.proto;
         // Only robot 8 for team 1, or robot 108 for team 2, with this death reason, produces a
         // message. Every other death notice is ignored here.
-        if (proto.robotid_death == 8 && proto.deathReason == 0x0C && data.ClientTeamID == 1)
+        if (proto.robotid_death == 8 && proto.deathReason == 0x0C && data.ClientTeamID == TeamIDType.TeamRed)
         {
             AppendMessage("飞镖系统因严重违规被罚下", MessageColorType.Red);
         }
-        else if (proto.robotid_death == 108 && proto.deathReason == 0x0C && data.ClientTeamID == 2)
+        else if (proto.robotid_death == 108 && proto.deathReason == 0x0C && data.ClientTeamID == TeamIDType.TeamBlue)
         {
             AppendMessage("飞镖系统因严重违规被罚下", MessageColorType.Red);
         }
@@ -502,7 +502,7 @@ public class BattleMessage : MonoBehaviour
     {
         string teamColor = LanguageManager.GetString("Message_Red");
         // Team 0 is labelled red as well as team 1.
-        if (GetTeamID(robotid) == 2)
+        if (GetTeamID(robotid) == TeamIDType.TeamBlue)
         {
             teamColor = LanguageManager.GetString("Message_Blue");
         }

@@ -883,15 +883,15 @@ public class BattlePanel : MonoBehaviour
         // shown.
         if (validateAnimation == null)
         {
-            if (m_data.ClientTeamID == 1 && m_data.WinTeamID != 3)
+            if (m_data.ClientTeamID == TeamIDType.TeamRed && m_data.WinTeamID != GameWinType.Tie)
             {
                 validateAnimation = m_uiFactory.CreateValidateAnimationRedWin();
             }
-            else if (m_data.ClientTeamID == 2 && m_data.WinTeamID != 3)
+            else if (m_data.ClientTeamID == TeamIDType.TeamBlue && m_data.WinTeamID != GameWinType.Tie)
             {
                 validateAnimation = m_uiFactory.CreateValidateAnimationBlueWin();
             }
-            else if (m_data.WinTeamID == 3)
+            else if (m_data.WinTeamID == GameWinType.Tie)
             {
                 if (m_data.GameOverReason == 8)
                 {
@@ -948,9 +948,9 @@ public class BattlePanel : MonoBehaviour
         string myTeam = string.Empty;
         // Rune 22 belongs to team 1 and rune 23 to team 2. Any rune not owned by the other team is
         // treated as the client's own.
-        if (m_data.ClientTeamID == 1 && notify.runeId == 23)
+        if (m_data.ClientTeamID == TeamIDType.TeamRed && notify.runeId == 23)
             myTeam = "敌方";
-        if (m_data.ClientTeamID == 2 && notify.runeId == 22)
+        if (m_data.ClientTeamID == TeamIDType.TeamBlue && notify.runeId == 22)
             myTeam = "敌方";
         // States 4, 5 and 6 are the small rune and states 1, 2 and 3 the advanced rune: available,
         // activating, activated. "Available" messages are suppressed for the enemy's rune.
@@ -1044,9 +1044,9 @@ public class BattlePanel : MonoBehaviour
     private int GetTeamID(int robotid)
     {
         if (robotid >= 1 && robotid <= 11)
-            return 1;   // red
+            return TeamIDType.TeamRed;
         if (robotid >= 101 && robotid <= 111)
-            return 2;
+            return TeamIDType.TeamBlue;
         return 0;
     }
 

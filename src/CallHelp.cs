@@ -48,7 +48,7 @@ public class CallHelp:MonoBehaviour
     /// </summary>
     public void GetAirplaneData()
     {        
-        if(m_data.ClientTeamID==1)
+        if(m_data.ClientTeamID==TeamIDType.TeamRed)
         {
             leftShootingTime = m_data.redAirplaneStatus.curshoottime;
             if (leftShootingTime < 0)
@@ -63,7 +63,7 @@ public class CallHelp:MonoBehaviour
             usefultime = m_data.redAirplaneStatus.countleft;
             isfiring = m_data.redAirplaneStatus.isFire;
         }
-        if (m_data.ClientTeamID==2)
+        if (m_data.ClientTeamID==TeamIDType.TeamBlue)
         {
             leftShootingTime = m_data.blueAirplaneStatus.curshoottime;
             if (leftShootingTime < 0)

@@ -146,11 +146,11 @@ public class Crosshair : MonoBehaviour
         // 30, not a per-robot limit.
         if (data.rdata.robotType == 5)//飞机
         {
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 bulletNum.text = data.redAirplaneStatus.curbullet  + "/" + data.redAirplaneStatus.maxbullet ;
             }
-            else if (data.ClientTeamID == 2)
+            else if (data.ClientTeamID == TeamIDType.TeamBlue)
             {
                 bulletNum.text = data.blueAirplaneStatus.curbullet  + "/" + data.blueAirplaneStatus.maxbullet ;
             }
@@ -203,7 +203,7 @@ public class Crosshair : MonoBehaviour
             if (data.rdata.robotType == 2)//步兵
             {
                 int id = data.ClientTeamID;
-                if (id == 1 || id == 2)
+                if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
                 {
                     bulletNum.text = data.rdata.golfSum + "/" + (data.rdata.bigFrequence < 0 ? 0 : data.rdata.bigFrequence);
                 }
@@ -211,7 +211,7 @@ public class Crosshair : MonoBehaviour
             else
             {
                 int id = data.ClientTeamID;
-                if (id == 1 || id == 2)
+                if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
                 {
 
                     // When the decoded performance type equals the localized Message_performance_5
@@ -349,7 +349,7 @@ public class Crosshair : MonoBehaviour
         if (data.rdata.robotType == 2)//步兵
         {
             int id = data.ClientTeamID;
-            if (id == 1 || id == 2)
+            if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
             {
                 leftbulletNum.text = data.rdata.golfSum + "/" + data.rdata.bigFrequence;
                 bulletNum.text = data.rdata.small_shooter2_sum + "/" + data.rdata.smallFrequence2;
@@ -358,7 +358,7 @@ public class Crosshair : MonoBehaviour
         else
         {
             int id = data.ClientTeamID;
-            if (id == 1 || id == 2)
+            if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
             {
                 if (data.rdata.performance.data != null && UserIDConvertor.GetGB2312FromBase64(data.rdata.performance.data[0].性能类型) == LanguageManager.GetString("Message_performance_5"))
                 {
