@@ -196,13 +196,13 @@ public class BattlePanel : MonoBehaviour
         }
         // The supply panel is refused for type 5 robots, for disconnected or dead robots, and in
         // 1v1 mode (gamemode 7, set by OnServerVersion).
-        if (Input.GetKeyDown(KeyCode.O) && m_data.rdata.robotType != 5 && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState == true
+        if (Input.GetKeyDown(KeyCode.O) && m_data.rdata.robotType != RobotType.AIRPLANE && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState == true
             && m_data.gamemode != 7)
         {
             SinglePanel.TransEnable(supplyItem);
         }
         // The second supply panel is only for robot type 2.
-        if (Input.GetKeyDown(KeyCode.I) && m_data.rdata.robotType == 2 && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState)
+        if (Input.GetKeyDown(KeyCode.I) && m_data.rdata.robotType == RobotType.HERO && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState)
         {
             SinglePanel.TransEnable(supplyHeroItem);
         }
@@ -300,7 +300,7 @@ public class BattlePanel : MonoBehaviour
             }
         }
         // Gun selection with keys 1 and 2 applies only to robot type 2.
-        if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.rdata.robotType == 2)
+        if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.rdata.robotType == RobotType.HERO)
         {
             if (Input.GetKeyDown(KeyCode.Alpha1))
             {
@@ -377,7 +377,7 @@ public class BattlePanel : MonoBehaviour
     /// </summary>
     void CheckSiloStatus()
     {
-        if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime < 15.0f)
+        if (m_data.rdata.robotType == RobotType.AIRPLANE && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime < 15.0f)
         {
             if (siloItem != null)
             {
@@ -387,7 +387,7 @@ public class BattlePanel : MonoBehaviour
             }
 
         }
-        else if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.siloData.silotDevStatus != null
+        else if (m_data.rdata.robotType == RobotType.AIRPLANE && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.siloData.silotDevStatus != null
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].opened_time_count < 2
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].is_can_open == true && siloItem == null)
         {
@@ -822,7 +822,7 @@ public class BattlePanel : MonoBehaviour
         {
             return;
         }
-        if (m_data.rdata.robotType == 5)
+        if (m_data.rdata.robotType == RobotType.AIRPLANE)
         {
             if (robotStatusbar != null)
             {
@@ -1125,7 +1125,7 @@ public class BattlePanel : MonoBehaviour
                 UnityEngine.Object.Destroy(hp_package);
                 hp_package = null;
             }
-            if (m_data.rdata.robotType == 5)
+            if (m_data.rdata.robotType == RobotType.AIRPLANE)
             {
                 if (airplaneStatusbar != null)
                 {
@@ -1242,7 +1242,7 @@ public class BattlePanel : MonoBehaviour
         RobotDeathNotify notify = (RobotDeathNotify)ev.proto;
         // When this client's own robot dies, the sundry panel opens unless the robot type is 5.
         // OnRobotResurgence closes it again.
-        if (notify.robotid_death == m_data.rdata.robotID && m_data.rdata.robotType != 5)
+        if (notify.robotid_death == m_data.rdata.robotID && m_data.rdata.robotType != RobotType.AIRPLANE)
         {
             SinglePanel.Show(sundryItem);
         }

@@ -144,7 +144,7 @@ public class Crosshair : MonoBehaviour
         float speed;
         // For robotType 5 the ammo text is built but then hidden. Speed turns red above a fixed
         // 30, not a per-robot limit.
-        if (data.rdata.robotType == 5)//飞机
+        if (data.rdata.robotType == RobotType.AIRPLANE)//飞机
         {
             if (data.ClientTeamID == TeamIDType.TeamRed)
             {
@@ -200,7 +200,7 @@ public class Crosshair : MonoBehaviour
 
             // robotType 2 shows big-projectile counts, speed and heat; other types use small
             // shooter 1. A negative frequency is shown as 0.
-            if (data.rdata.robotType == 2)//步兵
+            if (data.rdata.robotType == RobotType.HERO)//英雄
             {
                 int id = data.ClientTeamID;
                 if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
@@ -245,7 +245,7 @@ public class Crosshair : MonoBehaviour
                 }
             }
 
-            if (data.rdata.robotType == 2)//步兵的射速，显示大弹丸射速
+            if (data.rdata.robotType == RobotType.HERO)//英雄的射速，显示大弹丸射速
             {
                 speed1 = data.rdata.bigSpeed;
                 max = data.rdata.bigFixSpeed;
@@ -346,7 +346,7 @@ public class Crosshair : MonoBehaviour
         // robotType 2 shows big projectiles on the left and small shooter 2 on the right.
         // robotType 1 shows both small shooters. Other types keep the zero defaults, so speeds
         // read 0.0 and the bars are empty.
-        if (data.rdata.robotType == 2)//步兵
+        if (data.rdata.robotType == RobotType.HERO)//英雄
         {
             int id = data.ClientTeamID;
             if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
@@ -391,7 +391,7 @@ public class Crosshair : MonoBehaviour
             }
         }
 
-        if (data.rdata.robotType == 2)//步兵的射速数据
+        if (data.rdata.robotType == RobotType.HERO)//英雄的射速数据
         {
             speed1 = data.rdata.bigSpeed;
             max = data.rdata.bigFixSpeed;
@@ -403,7 +403,7 @@ public class Crosshair : MonoBehaviour
             cur2 = data.rdata.smallCurHeat2;
             fix2 = data.rdata.smallFixHeat2;
         }
-        if (data.rdata.robotType == 1) {
+        if (data.rdata.robotType == RobotType.INFANTRY) {
             speed1 = data.rdata.smallSpeed;
             max = data.rdata.smallFixSpeed;
             cur = data.rdata.smallCurHeat;

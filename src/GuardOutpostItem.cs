@@ -141,7 +141,7 @@ public class GuardOutpostItem : MonoBehaviour
     /// </summary>
     private void UpdateGuardLogic()
     {
-        if (data.robotsData[robotId].robotType != 4)
+        if (data.robotsData[robotId].robotType != RobotType.GUARD)
         {
             return;
         }
@@ -203,7 +203,7 @@ public class GuardOutpostItem : MonoBehaviour
     /// </summary>
     private void UpdateOutpostLogic()
     {
-        if (data.robotsData[robotId].robotType != 8)
+        if (data.robotsData[robotId].robotType != RobotType.OUTPOST)
         {
             return;
         }
