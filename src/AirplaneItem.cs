@@ -30,7 +30,7 @@ public class AirplaneItem : MonoBehaviour
         this.data = ClientDataManager.Instance;
         // Red uses 6 and every other team uses 106. Until Start runs, id stays 0, and DoUpdate
         // returns early on 0.
-        this.id = team == TeamType.Red ? 6 : 106;
+        this.id = team == TeamType.Red ? RobotUserID.ROBOT_REDAIRPLANE : RobotUserID.ROBOT_BLUEAIRPLANE;
 
         this.white = new Color(1, 1, 1, 1);
         // Same white at about 27.5% alpha. The avatar uses it while cooldown remains.

@@ -140,7 +140,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
         bool isfire = false;
         // Only robotIDs 6 and 106 fill these values. Any other id leaves them at zero and keeps
         // the previous avatar sprite.
-        if(this.data.rdata.robotID == 6){
+        if(this.data.rdata.robotID == RobotUserID.ROBOT_REDAIRPLANE){
             energy = this.data.redAirplaneStatus.energy;
             isfire = this.data.redAirplaneStatus.isFire;
             maxbullet = this.data.redAirplaneStatus.maxbullet;
@@ -150,7 +150,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
             cooltime = this.data.redAirplaneStatus.cdleft;
             this.avatar.sprite = SpriteManager.Get("red_airplane_statusbar_avatar");
         }
-        if(this.data.rdata.robotID == 106){
+        if(this.data.rdata.robotID == RobotUserID.ROBOT_BLUEAIRPLANE){
             energy = this.data.blueAirplaneStatus.energy;
             isfire = this.data.blueAirplaneStatus.isFire;
             maxbullet = this.data.blueAirplaneStatus.maxbullet;

@@ -130,7 +130,7 @@ public class BaseItem : MonoBehaviour
     private void UpdateRedShield()
     {
         //没有护盾 护盾为0 或者 机器人死亡
-        if(!data.baseShield.redHasShield || data.baseShield.redShield == 0 || data.robotsData[11].robotStatus.survivalState)
+        if(!data.baseShield.redHasShield || data.baseShield.redShield == 0 || data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
             ShieldMaterial.SetFloat("_Percent", 0);
             this.bloodValue.gameObject.SetActive(!this.bloodInvincible.gameObject.activeSelf);
@@ -140,7 +140,7 @@ public class BaseItem : MonoBehaviour
             }
             return;
         }
-        else if(Utility.CheckBuffExist(10,19) || Utility.CheckBuffExist(10,21)){
+        else if(Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,19) || Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,21)){
             ShieldMaterial.SetFloat("_Percent", 0);
             if (this.ShieldLabel.activeSelf)
             {
@@ -165,8 +165,8 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateRedBlood()
     {
-        int hp = data.robotsData[10].curHP;
-        int fhp = data.robotsData[10].fixHP;
+        int hp = data.robotsData[RobotUserID.ROBOT_REDBASE].curHP;
+        int fhp = data.robotsData[RobotUserID.ROBOT_REDBASE].fixHP;
 
         // Zero HP or zero max collapses the bar. This also avoids dividing by fhp when it is 0.
         if (hp == 0 || fhp == 0)
@@ -215,7 +215,7 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateRedInvincibleEffect()
     {
-        if(Utility.CheckBuffExist(10,19) || Utility.CheckBuffExist(10,21)){
+        if(Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,19) || Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,21)){
             this.bloodInvincible.gameObject.SetActive(true);
         }else{
             this.bloodInvincible.gameObject.SetActive(false);
@@ -295,7 +295,7 @@ public class BaseItem : MonoBehaviour
     private void UpdateBlueShield()
     {
         //没有护盾 护盾为0 或者 机器人死亡
-        if (!data.baseShield.blueHasShield || data.baseShield.blueShield == 0 || data.robotsData[111].robotStatus.survivalState)
+        if (!data.baseShield.blueHasShield || data.baseShield.blueShield == 0 || data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
             ShieldMaterial.SetFloat("_Percent", 0);
             this.bloodValue.gameObject.SetActive(!this.bloodInvincible.gameObject.activeSelf);
@@ -305,7 +305,7 @@ public class BaseItem : MonoBehaviour
             }
             return;
         }
-        else if (Utility.CheckBuffExist(110,19)|| Utility.CheckBuffExist(110, 21))
+        else if (Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE,19)|| Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE, 21))
         {
             ShieldMaterial.SetFloat("_Percent", 0);
             if(this.ShieldLabel.activeSelf){
@@ -331,8 +331,8 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateBlueBlood()
     {
-        int hp = data.robotsData[110].curHP;
-        int fhp = data.robotsData[110].fixHP;
+        int hp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP;
+        int fhp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].fixHP;
 
         if (hp == 0 || fhp == 0)
         {
@@ -376,7 +376,7 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateBlueInvincibleEffect()
     {
-        if (Utility.CheckBuffExist(110, 19)|| Utility.CheckBuffExist(110, 21))
+        if (Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE, 19)|| Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE, 21))
         {
             this.bloodInvincible.gameObject.SetActive(true);
         }

@@ -282,11 +282,11 @@ public class BattleMessage : MonoBehaviour
     {
         // IDs 1 to 11 map to team 1 and 101 to 111 to team 2. Anything else returns 0.
         int teamID = 0;
-        if (robotid >= 1 && robotid <= 11)
+        if (robotid >= RobotUserID.ROBOT_RED1 && robotid <= RobotUserID.ROBOT_RED11)
         {
             teamID = TeamIDType.TeamRed;
         }
-        else if (robotid >= 101 && robotid <= 111)
+        else if (robotid >= RobotUserID.ROBOT_BLUE1 && robotid <= RobotUserID.ROBOT_BLUE11)
         {
             teamID = TeamIDType.TeamBlue;
         }

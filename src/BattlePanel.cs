@@ -494,7 +494,7 @@ public class BattlePanel : MonoBehaviour
             return;
         }
 
-        if (rsn.robotUserId >= 200 || rsn.robotUserId < 1)
+        if (rsn.robotUserId >= RobotUserID.ROBOT_MAX || rsn.robotUserId < 1)
         {
             return;
         }
@@ -854,11 +854,11 @@ public class BattlePanel : MonoBehaviour
     {
         AirplaneStatusNotify asn = ev.proto as AirplaneStatusNotify;
         // Only robots 6 and 106 are stored. Any other ID is ignored.
-        if (asn.robotid == 6)
+        if (asn.robotid == RobotUserID.ROBOT_REDAIRPLANE)
         {
             m_data.redAirplaneStatus = asn;
         }
-        if (asn.robotid == 106)
+        if (asn.robotid == RobotUserID.ROBOT_BLUEAIRPLANE)
         {
             m_data.blueAirplaneStatus = asn;
         }
@@ -932,11 +932,11 @@ public class BattlePanel : MonoBehaviour
     private void OnRuneSync(RecvProtoEvent ev)
     {
         RuneSync sync = ev.proto as RuneSync;
-        if (sync.runeId == 22)
+        if (sync.runeId == UserID.ENV_MAINBUFF1)
         {
             m_data.redRune = sync;
         }
-        if (sync.runeId == 23)
+        if (sync.runeId == UserID.ENV_MAINBUFF2)
         {
             m_data.blueRune = sync;
         }
@@ -948,9 +948,9 @@ public class BattlePanel : MonoBehaviour
         string myTeam = string.Empty;
         // Rune 22 belongs to team 1 and rune 23 to team 2. Any rune not owned by the other team is
         // treated as the client's own.
-        if (m_data.ClientTeamID == TeamIDType.TeamRed && notify.runeId == 23)
+        if (m_data.ClientTeamID == TeamIDType.TeamRed && notify.runeId == UserID.ENV_MAINBUFF2)
             myTeam = "敌方";
-        if (m_data.ClientTeamID == TeamIDType.TeamBlue && notify.runeId == 22)
+        if (m_data.ClientTeamID == TeamIDType.TeamBlue && notify.runeId == UserID.ENV_MAINBUFF1)
             myTeam = "敌方";
         // States 4, 5 and 6 are the small rune and states 1, 2 and 3 the advanced rune: available,
         // activating, activated. "Available" messages are suppressed for the enemy's rune.
@@ -1021,9 +1021,9 @@ public class BattlePanel : MonoBehaviour
         // Only onHitType 4 is shown. Robots 10/110 report a base hit and 11/111 an outpost hit.
         if (notify.onHitType != 4)
             return;
-        if (notify.robotId == 10 || notify.robotId == 110)
+        if (notify.robotId == RobotUserID.ROBOT_REDBASE || notify.robotId == RobotUserID.ROBOT_BLUEBASE)
             m_uiFactory.CreateMissleTipItem(panel_0).GetComponent<MissileItem>().SetDartHitBase(GetTeamID(notify.robotId));
-        if (notify.robotId == 11 || notify.robotId == 111)
+        if (notify.robotId == RobotUserID.ROBOT_REDOUTPOST || notify.robotId == RobotUserID.ROBOT_BLUEOUTPOST)
             m_uiFactory.CreateMissleTipItem(panel_0).GetComponent<MissileItem>().SetDartHitOutpost(GetTeamID(notify.robotId));
     }
 
@@ -1043,9 +1043,9 @@ public class BattlePanel : MonoBehaviour
     /// </summary>
     private int GetTeamID(int robotid)
     {
-        if (robotid >= 1 && robotid <= 11)
+        if (robotid >= RobotUserID.ROBOT_RED1 && robotid <= RobotUserID.ROBOT_RED11)
             return TeamIDType.TeamRed;
-        if (robotid >= 101 && robotid <= 111)
+        if (robotid >= RobotUserID.ROBOT_BLUE1 && robotid <= RobotUserID.ROBOT_BLUE11)
             return TeamIDType.TeamBlue;
         return 0;
     }
@@ -1227,11 +1227,11 @@ public class BattlePanel : MonoBehaviour
     {
         AirportSync sync = ev.proto as AirportSync;
         // Only environments 24 and 25 are stored. Any other ID is ignored.
-        if (sync.envId == 24)
+        if (sync.envId == UserID.ENV_AIRPORT1)
         {
             m_data.redAirport = sync;
         }
-        if (sync.envId == 25)
+        if (sync.envId == UserID.ENV_AIRPORT2)
         {
             m_data.blueAirport = sync;
         }

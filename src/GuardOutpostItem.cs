@@ -28,9 +28,9 @@ public class GuardOutpostItem : MonoBehaviour
     {
         data = ClientDataManager.Instance;
 
-        if (robotId == 7 || robotId == 11)
+        if (robotId == RobotUserID.ROBOT_REDGUARD || robotId == RobotUserID.ROBOT_REDOUTPOST)
             teamType = "red";
-        if (robotId == 107 || robotId == 111)
+        if (robotId == RobotUserID.ROBOT_BLUEGUARD || robotId == RobotUserID.ROBOT_BLUEOUTPOST)
             teamType = "blue";
     }
 
@@ -117,7 +117,7 @@ public class GuardOutpostItem : MonoBehaviour
             return;
         }
         // Only ids 7 and 107 treat a robot that has not joined as abnormal here.
-        bool abnormal = (robotId == 7 || robotId == 107) ? !data.robotsData[robotId].robotStatus.joinState : false;
+        bool abnormal = (robotId == RobotUserID.ROBOT_REDGUARD || robotId == RobotUserID.ROBOT_BLUEGUARD) ? !data.robotsData[robotId].robotStatus.joinState : false;
         int bulletSum = data.robotsData[robotId].bulletSum;
         // Shows what is left of a 500-shot allowance, floored at 0, e.g. bulletSum 120 shows 380.
         bullet.text = abnormal ? "-" : "" + (bulletSum >= 500 ? 0 : 500 - bulletSum);
@@ -165,8 +165,8 @@ public class GuardOutpostItem : MonoBehaviour
             }
             if (lowBloodEffect.running) lowBloodEffect.StopAndFull();
         }
-        else if ((robotId == 7 && data.robotsData[11].robotStatus.survivalState) ||
-                    (robotId == 107 && data.robotsData[111].robotStatus.survivalState))
+        else if ((robotId == RobotUserID.ROBOT_REDGUARD && data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState) ||
+                    (robotId == RobotUserID.ROBOT_BLUEGUARD && data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState))
         {
 
             bg_name += "_invincible";
