@@ -299,11 +299,11 @@ public class BattleMessage : MonoBehaviour
         RobotDeathNotify proto = (RobotDeathNotify)ev.proto;
         // Only robot 8 for team 1, or robot 108 for team 2, with this death reason, produces a
         // message. Every other death notice is ignored here.
-        if (proto.robotid_death == 8 && proto.deathReason == 0x0C && data.ClientTeamID == TeamIDType.TeamRed)
+        if (proto.robotid_death == 8 && proto.deathReason == DeathType.SERVER_KILL && data.ClientTeamID == TeamIDType.TeamRed)
         {
             AppendMessage("飞镖系统因严重违规被罚下", MessageColorType.Red);
         }
-        else if (proto.robotid_death == 108 && proto.deathReason == 0x0C && data.ClientTeamID == TeamIDType.TeamBlue)
+        else if (proto.robotid_death == 108 && proto.deathReason == DeathType.SERVER_KILL && data.ClientTeamID == TeamIDType.TeamBlue)
         {
             AppendMessage("飞镖系统因严重违规被罚下", MessageColorType.Red);
         }
@@ -315,7 +315,7 @@ public class BattleMessage : MonoBehaviour
         string msg = "";
         // Types 6, 8 and 9 each have their own flag, so one type being muted never suppresses
         // another. Any other type is ignored.
-        if (proto.type == 6)
+        if (proto.type == BattleTypeID.OVER_POWER)
         {//底盘功率
             if (powerFlag == true)
             {
@@ -324,7 +324,7 @@ public class BattleMessage : MonoBehaviour
             powerFlag = true;
             msg = LanguageManager.GetString("Message_PowerOverLimit");
         }
-        else if (proto.type == 8)
+        else if (proto.type == BattleTypeID.OVER_SPEED)
         {//射速
             if (speedFlag == true)
             {
@@ -333,7 +333,7 @@ public class BattleMessage : MonoBehaviour
             speedFlag = true;
             msg = LanguageManager.GetString("Message_ShootSpeedOVerLimit");
         }
-        else if (proto.type == 9)
+        else if (proto.type == BattleTypeID.OVER_HEAT)
         {//热量
             if (heatFlag == true)
             {

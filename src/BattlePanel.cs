@@ -1019,7 +1019,7 @@ public class BattlePanel : MonoBehaviour
     {
         HitNotify notify = ev.proto as HitNotify;
         // Only onHitType 4 is shown. Robots 10/110 report a base hit and 11/111 an outpost hit.
-        if (notify.onHitType != 4)
+        if (notify.onHitType != HitType.HIT_MISSILE)
             return;
         if (notify.robotId == RobotUserID.ROBOT_REDBASE || notify.robotId == RobotUserID.ROBOT_BLUEBASE)
             m_uiFactory.CreateMissleTipItem(panel_0).GetComponent<MissileItem>().SetDartHitBase(GetTeamID(notify.robotId));
