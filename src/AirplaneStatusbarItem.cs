@@ -201,7 +201,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
         if(cur <= 0){
             return ;
         }
-        float val = (float)cur / (float)max * this.bulletsNumber;
+        float val = (float)cur / max * this.bulletsNumber;
         int full = (int)(System.Math.Floor(val));
         float left = val - full;
         int i = 0;

@@ -188,7 +188,7 @@ public class BaseItem : MonoBehaviour
         {
             // Width is 39 px plus 841 px scaled by HP. For example, 500/1000 gives 459.5 px. Any
             // nonzero HP shows at least 39 px, and full HP reaches 880.
-            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / (float)fhp * 841 + 39, 80);
+            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / fhp * 841 + 39, 80);
             // Low HP means 20% or less, for example 200 or below out of 1000. The pulse replaces
             // the trailing bar while it runs.
             if (hp <= fhp * 0.2f)
@@ -237,7 +237,7 @@ public class BaseItem : MonoBehaviour
                 logoTexture = new Texture2D(64, 64);
                 logoTexture.LoadImage(data.logodata);
                 // Pivot is the bottom-left corner.
-                logo = Sprite.Create(logoTexture, new Rect(0.0f, 0.0f, (float)logoTexture.width, (float)logoTexture.height), new Vector2(0, 0));
+                logo = Sprite.Create(logoTexture, new Rect(0.0f, 0.0f, logoTexture.width, logoTexture.height), new Vector2(0, 0));
                 this.schoolIcon.sprite = logo;
                 if (team == Team.Red)
                 {
@@ -351,7 +351,7 @@ public class BaseItem : MonoBehaviour
         }
         else
         {
-            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / (float)fhp * 841 + 39, 80);
+            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / fhp * 841 + 39, 80);
             if (hp <= fhp * 0.2f)
             {
                 this.bloodAnimation.gameObject.SetActive(false);

@@ -165,7 +165,7 @@ public class BattlePanel : MonoBehaviour
         // Only the component is hidden. The GameObject stays active, and OnServerVersion may still
         // destroy it.
         hp_package = m_uiFactory.CreateHPPackage(panel_0);
-        (hp_package.GetComponent<HpPackage>() as HpPackage).Hide();
+        hp_package.GetComponent<HpPackage>().Hide();
     }
 
     private void Update()
@@ -661,12 +661,12 @@ public class BattlePanel : MonoBehaviour
         m_data.robotsData[robotIndex].customData1 = syncpack.robotsSyncData[syncIndex].coustomData1;
         m_data.robotsData[robotIndex].customData2 = syncpack.robotsSyncData[syncIndex].coustomData2;
         m_data.robotsData[robotIndex].customData3 = syncpack.robotsSyncData[syncIndex].coustomData3;
-        m_data.robotsData[robotIndex].mask = (byte)syncpack.robotsSyncData[syncIndex].mask;
+        m_data.robotsData[robotIndex].mask = syncpack.robotsSyncData[syncIndex].mask;
 
         m_data.robotsData[robotIndex].exp = syncpack.robotsSyncData[syncIndex].curExp;
         m_data.robotsData[robotIndex].RTSHpChangeVal = syncpack.robotsSyncData[syncIndex].rtsDmgData;
-        m_data.robotsData[robotIndex].byAttackTotal = (int)syncpack.robotsSyncData[syncIndex].byAttackTotal;
-        m_data.robotsData[robotIndex].murderId = (byte)syncpack.robotsSyncData[syncIndex].murderId;
+        m_data.robotsData[robotIndex].byAttackTotal = syncpack.robotsSyncData[syncIndex].byAttackTotal;
+        m_data.robotsData[robotIndex].murderId = syncpack.robotsSyncData[syncIndex].murderId;
         m_data.robotsData[robotIndex].buffSlots = syncpack.robotsSyncData[syncIndex].buffSlot.buffArray;
         m_data.robotsData[robotIndex].warningCredit = syncpack.robotsSyncData[syncIndex].warningCredit;
 
@@ -707,7 +707,7 @@ public class BattlePanel : MonoBehaviour
             robotUI.fixCachePowerRecoverableThreshold = ss.robotsBaseSyncData[index].fixPowerBufferRecoverable;
             robotUI.fixCachePowerUnrecoverableThreshold = ss.robotsBaseSyncData[index].fixPowerBufferUnrecoverable;
 
-            robotUI.level = (byte)ss.robotsBaseSyncData[index].level;
+            robotUI.level = ss.robotsBaseSyncData[index].level;
             robotUI.levelUpExp = ss.robotsBaseSyncData[index].fixExpUpgradeNeed;
             robotUI.curRebornCD = ss.robotsBaseSyncData[index].curRebornCD;
             robotUI.expOffer = ss.robotsBaseSyncData[index].expOffer;
@@ -757,7 +757,7 @@ public class BattlePanel : MonoBehaviour
         foreach (var robotUI in ClientDataManager.Instance.GetRobotDataIterator())
         {
             int index = UserIDConvertor.GetRobotIndexByID(robotUI.robotID);
-            RobotStatus ss = m_data.robotsData[(int)robotUI.robotID].robotStatus;
+            RobotStatus ss = m_data.robotsData[robotUI.robotID].robotStatus;
             ss.connState = fs.robotstatus[index].connState;
             //参与状态
             ss.joinState = fs.robotstatus[index].joinState;
@@ -1168,7 +1168,7 @@ public class BattlePanel : MonoBehaviour
         // The sender is always rewritten to this client's ID. Only the struct's bytes are written
         // back over the start of data, so data must be at least that long, and any bytes after the
         // struct are sent unchanged.
-        t.senderid = (ushort)CommunicationUtility.TransfromCommunicationID((int)m_data.ClientUserID);
+        t.senderid = (ushort)CommunicationUtility.TransfromCommunicationID(m_data.ClientUserID);
         byte[] ret = ProtoManager.StructToBytes(t);
         Array.Copy(ret, 0, protoData.data, 0, ret.Length);
         // A student message addressed to this client's own ID is not echoed back to the server.

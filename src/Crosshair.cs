@@ -56,7 +56,7 @@ public class Crosshair : MonoBehaviour
     {
         updateTimeSpan = 0f;//置零更新时间间隔
         //离线
-        if (data.LoginStatus != (int)LoginStatus.CONNECTED)
+        if (data.LoginStatus != LoginStatus.CONNECTED)
         {
             UpdateOffline();
         }
@@ -535,7 +535,7 @@ public class Crosshair : MonoBehaviour
         HitNotify proto = (HitNotify)ev.proto;
         if (data.rdata.robotID != proto.robotId) return;
         if (proto.armorNumber < 0 || proto.armorNumber >= attackeds.Length) return;
-        attackeds[(int)proto.armorNumber].Show();
+        attackeds[proto.armorNumber].Show();
     }
 
     /// <summary>
