@@ -75,10 +75,8 @@ public class GuardOutpostItem : MonoBehaviour
     /// </summary>
     private void UpdateBlood()
     {
-        int curValue = 0;
-        int fixValue = 0;
-        curValue = data.robotsData[robotId].curHP;
-        fixValue = data.robotsData[robotId].fixHP;
+        int curValue = data.robotsData[robotId].curHP;
+        int fixValue = data.robotsData[robotId].fixHP;
 
         // Zero max or current HP also avoids the division below. An abnormal robot shows a full
         // bar with its number hidden; otherwise a gray "0" shows over an empty bar.
