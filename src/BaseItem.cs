@@ -224,18 +224,18 @@ public class BaseItem : MonoBehaviour
 
     private void OnTeamLogoNotify(RecvProtoEvent ev)
     {
-        TeamLogoNotify data = (TeamLogoNotify)ev.proto;
+        TeamLogoNotify notify = (TeamLogoNotify)ev.proto;
         // Notifications for the other team are ignored.
-        if ((byte)team != data.TeamID)
+        if ((byte)team != notify.TeamID)
             return;
-        if (data.dataLen != 0)
+        if (notify.dataLen != 0)
         {
             try
             {
                 // LoadImage replaces the 64x64 placeholder size with the decoded image's size, so
                 // the sprite rect is read after loading.
                 logoTexture = new Texture2D(64, 64);
-                logoTexture.LoadImage(data.logodata);
+                logoTexture.LoadImage(notify.logodata);
                 // Pivot is the bottom-left corner.
                 logo = Sprite.Create(logoTexture, new Rect(0.0f, 0.0f, logoTexture.width, logoTexture.height), new Vector2(0, 0));
                 this.schoolIcon.sprite = logo;
@@ -388,9 +388,9 @@ public class BaseItem : MonoBehaviour
 
     private void OnTeamInfoAck(RecvProtoEvent ev)
     {
-        TeamNameAndLogos data = (TeamNameAndLogos)ev.proto;
+        TeamNameAndLogos teamInfo = (TeamNameAndLogos)ev.proto;
 
-        if (data.isLocal == 1)
+        if (teamInfo.isLocal == 1)
         {
             if (team == Team.Red)
             {

@@ -1200,15 +1200,15 @@ public class BattlePanel : MonoBehaviour
         m_data.supplyStatus[supplySync.supplyId] = supplySync;
     }
 
-    private void OnElevatorNotify(RecvProtoEvent notify)
+    private void OnElevatorNotify(RecvProtoEvent ev)
     {
-        ElevatorNotify notify2 = notify.proto as ElevatorNotify;
-        if (notify2.state == 511U)//只有第三单元格上的机器人有权限触发这个通知
+        ElevatorNotify notify = ev.proto as ElevatorNotify;
+        if (notify.state == 511U)//只有第三单元格上的机器人有权限触发这个通知
             MessageCenter.Show(LanguageManager.GetString("Message_FullLift"));
         // Elevator states other than the three listed produce no message.
-        if (notify2.state == 186u)
+        if (notify.state == 186u)
             MessageCenter.Show(LanguageManager.GetString("Message_FirstWaveUp"));
-        if (notify2.state == 0)
+        if (notify.state == 0)
             MessageCenter.Show(LanguageManager.GetString("Message_ElevatorLanding"));
     }
 
