@@ -1058,10 +1058,10 @@ public class BattlePanel : MonoBehaviour
 
     private void OnVersionQuery(RecvProtoEvent ev)
     {
-        ClientVersion ren = new ClientVersion();
-        ren.version =  m_data.Version;
+        ClientVersion reply = new ClientVersion();
+        reply.version =  m_data.Version;
 
-        byte[] b = ProtoManager.StructToBytes(ren);
+        byte[] b = ProtoManager.StructToBytes(reply);
         UINetManager.Instance.SendProto(ProtoDef.ClientVersionAck, b);
     }
 
