@@ -71,10 +71,10 @@ public class AirplaneStatusbarItem : MonoBehaviour
         this.slid1.rectTransform.sizeDelta = Vector2.zero;
         this.slid2.rectTransform.sizeDelta = Vector2.zero;
         // Only team ids 1 and 2 pick an empty avatar. Any other value keeps the previous sprite.
-        if(this.data.ClientTeamID == 1){
+        if(this.data.ClientTeamID == TeamIDType.TeamRed){
             this.avatar.sprite = SpriteManager.Get("red_statusbar_avatar_empty");
         }
-        if(this.data.ClientTeamID == 2){
+        if(this.data.ClientTeamID == TeamIDType.TeamBlue){
             this.avatar.sprite = SpriteManager.Get("blue_statusbar_avatar_empty");
         }
         // The offline layout uses its own size and offset. DoUpdate restores 148x128 at the origin
@@ -94,7 +94,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
     }
     private void DoUpdate(){
         this.updateTimeSpan = 0;
-        if(this.data.LoginStatus != 1){
+        if(this.data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED){
             this.UpdateOffline();
             return ;
         }
@@ -120,7 +120,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
             return;
         }
         // h is visible only while GameProgressStatus is 5.
-        if(data.GameProgressStatus != 5){
+        if(data.GameProgressStatus != GameProgressType.BATTLE){
             if(h.activeSelf){
                 h.gameObject.SetActive(false);
             }
@@ -140,7 +140,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
         bool isfire = false;
         // Only robotIDs 6 and 106 fill these values. Any other id leaves them at zero and keeps
         // the previous avatar sprite.
-        if(this.data.rdata.robotID == 6){
+        if(this.data.rdata.robotID == RobotUserID.ROBOT_REDAIRPLANE){
             energy = this.data.redAirplaneStatus.energy;
             isfire = this.data.redAirplaneStatus.isFire;
             maxbullet = this.data.redAirplaneStatus.maxbullet;
@@ -150,7 +150,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
             cooltime = this.data.redAirplaneStatus.cdleft;
             this.avatar.sprite = SpriteManager.Get("red_airplane_statusbar_avatar");
         }
-        if(this.data.rdata.robotID == 106){
+        if(this.data.rdata.robotID == RobotUserID.ROBOT_BLUEAIRPLANE){
             energy = this.data.blueAirplaneStatus.energy;
             isfire = this.data.blueAirplaneStatus.isFire;
             maxbullet = this.data.blueAirplaneStatus.maxbullet;
@@ -201,7 +201,7 @@ public class AirplaneStatusbarItem : MonoBehaviour
         if(cur <= 0){
             return ;
         }
-        float val = (float)cur / (float)max * this.bulletsNumber;
+        float val = (float)cur / max * this.bulletsNumber;
         int full = (int)(System.Math.Floor(val));
         float left = val - full;
         int i = 0;

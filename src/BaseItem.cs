@@ -130,7 +130,7 @@ public class BaseItem : MonoBehaviour
     private void UpdateRedShield()
     {
         //没有护盾 护盾为0 或者 机器人死亡
-        if(!data.baseShield.redHasShield || data.baseShield.redShield == 0 || data.robotsData[11].robotStatus.survivalState)
+        if(!data.baseShield.redHasShield || data.baseShield.redShield == 0 || data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
             ShieldMaterial.SetFloat("_Percent", 0);
             this.bloodValue.gameObject.SetActive(!this.bloodInvincible.gameObject.activeSelf);
@@ -140,7 +140,7 @@ public class BaseItem : MonoBehaviour
             }
             return;
         }
-        else if(Utility.CheckBuffExist(10,19) || Utility.CheckBuffExist(10,21)){
+        else if(Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,19) || Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,21)){
             ShieldMaterial.SetFloat("_Percent", 0);
             if (this.ShieldLabel.activeSelf)
             {
@@ -165,8 +165,8 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateRedBlood()
     {
-        int hp = data.robotsData[10].curHP;
-        int fhp = data.robotsData[10].fixHP;
+        int hp = data.robotsData[RobotUserID.ROBOT_REDBASE].curHP;
+        int fhp = data.robotsData[RobotUserID.ROBOT_REDBASE].fixHP;
 
         // Zero HP or zero max collapses the bar. This also avoids dividing by fhp when it is 0.
         if (hp == 0 || fhp == 0)
@@ -188,7 +188,7 @@ public class BaseItem : MonoBehaviour
         {
             // Width is 39 px plus 841 px scaled by HP. For example, 500/1000 gives 459.5 px. Any
             // nonzero HP shows at least 39 px, and full HP reaches 880.
-            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / (float)fhp * 841 + 39, 80);
+            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / fhp * 841 + 39, 80);
             // Low HP means 20% or less, for example 200 or below out of 1000. The pulse replaces
             // the trailing bar while it runs.
             if (hp <= fhp * 0.2f)
@@ -215,7 +215,7 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateRedInvincibleEffect()
     {
-        if(Utility.CheckBuffExist(10,19) || Utility.CheckBuffExist(10,21)){
+        if(Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,19) || Utility.CheckBuffExist(RobotUserID.ROBOT_REDBASE,21)){
             this.bloodInvincible.gameObject.SetActive(true);
         }else{
             this.bloodInvincible.gameObject.SetActive(false);
@@ -224,20 +224,20 @@ public class BaseItem : MonoBehaviour
 
     private void OnTeamLogoNotify(RecvProtoEvent ev)
     {
-        TeamLogoNotify data = (TeamLogoNotify)ev.proto;
+        TeamLogoNotify notify = (TeamLogoNotify)ev.proto;
         // Notifications for the other team are ignored.
-        if ((byte)team != data.TeamID)
+        if ((byte)team != notify.TeamID)
             return;
-        if (data.dataLen != 0)
+        if (notify.dataLen != 0)
         {
             try
             {
                 // LoadImage replaces the 64x64 placeholder size with the decoded image's size, so
                 // the sprite rect is read after loading.
                 logoTexture = new Texture2D(64, 64);
-                logoTexture.LoadImage(data.logodata);
+                logoTexture.LoadImage(notify.logodata);
                 // Pivot is the bottom-left corner.
-                logo = Sprite.Create(logoTexture, new Rect(0.0f, 0.0f, (float)logoTexture.width, (float)logoTexture.height), new Vector2(0, 0));
+                logo = Sprite.Create(logoTexture, new Rect(0.0f, 0.0f, logoTexture.width, logoTexture.height), new Vector2(0, 0));
                 this.schoolIcon.sprite = logo;
                 if (team == Team.Red)
                 {
@@ -295,7 +295,7 @@ public class BaseItem : MonoBehaviour
     private void UpdateBlueShield()
     {
         //没有护盾 护盾为0 或者 机器人死亡
-        if (!data.baseShield.blueHasShield || data.baseShield.blueShield == 0 || data.robotsData[111].robotStatus.survivalState)
+        if (!data.baseShield.blueHasShield || data.baseShield.blueShield == 0 || data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
             ShieldMaterial.SetFloat("_Percent", 0);
             this.bloodValue.gameObject.SetActive(!this.bloodInvincible.gameObject.activeSelf);
@@ -305,7 +305,7 @@ public class BaseItem : MonoBehaviour
             }
             return;
         }
-        else if (Utility.CheckBuffExist(110,19)|| Utility.CheckBuffExist(110, 21))
+        else if (Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE,19)|| Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE, 21))
         {
             ShieldMaterial.SetFloat("_Percent", 0);
             if(this.ShieldLabel.activeSelf){
@@ -331,8 +331,8 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateBlueBlood()
     {
-        int hp = data.robotsData[110].curHP;
-        int fhp = data.robotsData[110].fixHP;
+        int hp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP;
+        int fhp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].fixHP;
 
         if (hp == 0 || fhp == 0)
         {
@@ -351,7 +351,7 @@ public class BaseItem : MonoBehaviour
         }
         else
         {
-            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / (float)fhp * 841 + 39, 80);
+            this.blood.rectTransform.sizeDelta = new Vector2((float)hp / fhp * 841 + 39, 80);
             if (hp <= fhp * 0.2f)
             {
                 this.bloodAnimation.gameObject.SetActive(false);
@@ -376,7 +376,7 @@ public class BaseItem : MonoBehaviour
 
     private void UpdateBlueInvincibleEffect()
     {
-        if (Utility.CheckBuffExist(110, 19)|| Utility.CheckBuffExist(110, 21))
+        if (Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE, 19)|| Utility.CheckBuffExist(RobotUserID.ROBOT_BLUEBASE, 21))
         {
             this.bloodInvincible.gameObject.SetActive(true);
         }
@@ -388,9 +388,9 @@ public class BaseItem : MonoBehaviour
 
     private void OnTeamInfoAck(RecvProtoEvent ev)
     {
-        TeamNameAndLogos data = (TeamNameAndLogos)ev.proto;
+        TeamNameAndLogos teamInfo = (TeamNameAndLogos)ev.proto;
 
-        if (data.isLocal == 1)
+        if (teamInfo.isLocal == 1)
         {
             if (team == Team.Red)
             {

@@ -165,7 +165,7 @@ public class BattlePanel : MonoBehaviour
         // Only the component is hidden. The GameObject stays active, and OnServerVersion may still
         // destroy it.
         hp_package = m_uiFactory.CreateHPPackage(panel_0);
-        (hp_package.GetComponent<HpPackage>() as HpPackage).Hide();
+        hp_package.GetComponent<HpPackage>().Hide();
     }
 
     private void Update()
@@ -196,13 +196,13 @@ public class BattlePanel : MonoBehaviour
         }
         // The supply panel is refused for type 5 robots, for disconnected or dead robots, and in
         // 1v1 mode (gamemode 7, set by OnServerVersion).
-        if (Input.GetKeyDown(KeyCode.O) && m_data.rdata.robotType != 5 && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState == true
+        if (Input.GetKeyDown(KeyCode.O) && m_data.rdata.robotType != RobotType.AIRPLANE && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState == true
             && m_data.gamemode != 7)
         {
             SinglePanel.TransEnable(supplyItem);
         }
         // The second supply panel is only for robot type 2.
-        if (Input.GetKeyDown(KeyCode.I) && m_data.rdata.robotType == 2 && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState)
+        if (Input.GetKeyDown(KeyCode.I) && m_data.rdata.robotType == RobotType.HERO && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState)
         {
             SinglePanel.TransEnable(supplyHeroItem);
         }
@@ -232,7 +232,7 @@ public class BattlePanel : MonoBehaviour
             // auto performance type.
             if (m_data.rdata.robotID == 5 || m_data.rdata.robotID == 105)
             {
-                if (m_data.LoginStatus == 1 && IsAutoRobot())
+                if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && IsAutoRobot())
                 {
                     SinglePanel.TransEnable(mapPanel);
                 }
@@ -250,7 +250,7 @@ public class BattlePanel : MonoBehaviour
         }
 
 
-        if (m_data.LoginStatus == 1)
+        if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             m_heartTime += Time.deltaTime;
             // Heartbeat timeout. After 3 s with no ServerSync or heartbeat ack, the client logs
@@ -265,7 +265,7 @@ public class BattlePanel : MonoBehaviour
             }
         }
 
-        if(m_data.LoginStatus == 1)
+        if(m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             m_tuchuanTimer += Time.deltaTime;
             if(m_tuchuanTimer >= 0.5f)
@@ -300,7 +300,7 @@ public class BattlePanel : MonoBehaviour
             }
         }
         // Gun selection with keys 1 and 2 applies only to robot type 2.
-        if (m_data.LoginStatus == 1 && m_data.rdata.robotType == 2)
+        if (m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.rdata.robotType == RobotType.HERO)
         {
             if (Input.GetKeyDown(KeyCode.Alpha1))
             {
@@ -314,7 +314,7 @@ public class BattlePanel : MonoBehaviour
         }
         // The tip is forced off unless logged in, progress is neither 5 nor 6, the robot is
         // connected and gamemode is 1. Only then is CheckPerformanceSet evaluated.
-        if (m_data.LoginStatus != 1 || m_data.GameProgressStatus == 5 || m_data.GameProgressStatus == 6|| !m_data.rdata.robotStatus.connState || m_data.gamemode!=1)
+        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || m_data.GameProgressStatus == GameProgressType.BATTLE || m_data.GameProgressStatus == GameProgressType.BATTLE_VALIDATE|| !m_data.rdata.robotStatus.connState || m_data.gamemode!=1)
         {
             if (performance_tip.activeSelf == true)
             {
@@ -377,7 +377,7 @@ public class BattlePanel : MonoBehaviour
     /// </summary>
     void CheckSiloStatus()
     {
-        if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == 5 && m_data.GamePassTime < 15.0f)
+        if (m_data.rdata.robotType == RobotType.AIRPLANE && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime < 15.0f)
         {
             if (siloItem != null)
             {
@@ -387,7 +387,7 @@ public class BattlePanel : MonoBehaviour
             }
 
         }
-        else if (m_data.rdata.robotType == 5 && m_data.GameProgressStatus == 5 && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == 1 && m_data.siloData.silotDevStatus != null
+        else if (m_data.rdata.robotType == RobotType.AIRPLANE && m_data.GameProgressStatus == GameProgressType.BATTLE && m_data.GamePassTime >= 15.0f && m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED && m_data.siloData.silotDevStatus != null
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].opened_time_count < 2
         && m_data.siloData.silotDevStatus[m_data.ClientTeamID - 1].is_can_open == true && siloItem == null)
         {
@@ -435,17 +435,17 @@ public class BattlePanel : MonoBehaviour
         {
             UnityEngine.Object.Destroy(freezeItem);
         }
-        if (m_data.GameProgressStatus == 4)
+        if (m_data.GameProgressStatus == GameProgressType.FREEZE)
         {
             m_data.lasttime = 0f;
             freezeItem = m_uiFactory.CreateFreezeItem(panel_0);
         }
-        if (m_data.GameProgressStatus == 5)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
             m_data.lasttime = 0f;
         }
 
-        if (m_data.GameProgressStatus == 2 || m_data.GameProgressStatus == 3)
+        if (m_data.GameProgressStatus == GameProgressType.PREPARE || m_data.GameProgressStatus == GameProgressType.SELFCHECK)
         {
             if (gameStatusPanel == null)
             {
@@ -461,8 +461,8 @@ public class BattlePanel : MonoBehaviour
             }
         }
 
-        if (m_data.GameProgressStatus == 1 || m_data.GameProgressStatus == 4 || m_data.GameProgressStatus == 5
-            || m_data.GameProgressStatus == 2 || m_data.GameProgressStatus == 3)
+        if (m_data.GameProgressStatus == GameProgressType.FREE || m_data.GameProgressStatus == GameProgressType.FREEZE || m_data.GameProgressStatus == GameProgressType.BATTLE
+            || m_data.GameProgressStatus == GameProgressType.PREPARE || m_data.GameProgressStatus == GameProgressType.SELFCHECK)
         {
             if (validateAnimation != null)
             {
@@ -494,7 +494,7 @@ public class BattlePanel : MonoBehaviour
             return;
         }
 
-        if (rsn.robotUserId >= 200 || rsn.robotUserId < 1)
+        if (rsn.robotUserId >= RobotUserID.ROBOT_MAX || rsn.robotUserId < 1)
         {
             return;
         }
@@ -541,7 +541,7 @@ public class BattlePanel : MonoBehaviour
         // leftTime means game time only in progress 5. Otherwise it is the preparation countdown,
         // and GameLeftTime is held at 7 * 60 = 420 s. Ceiling keeps the shown count from hitting 0
         // early: 12.1 s shows as 13 and 0.3 s as 1.
-        if (m_data.GameProgressStatus == 5)
+        if (m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
             m_data.GameCountDownTime = (int)Math.Ceiling(ss2.leftTime);
             m_data.GameLeftTime = ss2.leftTime;
@@ -661,12 +661,12 @@ public class BattlePanel : MonoBehaviour
         m_data.robotsData[robotIndex].customData1 = syncpack.robotsSyncData[syncIndex].coustomData1;
         m_data.robotsData[robotIndex].customData2 = syncpack.robotsSyncData[syncIndex].coustomData2;
         m_data.robotsData[robotIndex].customData3 = syncpack.robotsSyncData[syncIndex].coustomData3;
-        m_data.robotsData[robotIndex].mask = (byte)syncpack.robotsSyncData[syncIndex].mask;
+        m_data.robotsData[robotIndex].mask = syncpack.robotsSyncData[syncIndex].mask;
 
         m_data.robotsData[robotIndex].exp = syncpack.robotsSyncData[syncIndex].curExp;
         m_data.robotsData[robotIndex].RTSHpChangeVal = syncpack.robotsSyncData[syncIndex].rtsDmgData;
-        m_data.robotsData[robotIndex].byAttackTotal = (int)syncpack.robotsSyncData[syncIndex].byAttackTotal;
-        m_data.robotsData[robotIndex].murderId = (byte)syncpack.robotsSyncData[syncIndex].murderId;
+        m_data.robotsData[robotIndex].byAttackTotal = syncpack.robotsSyncData[syncIndex].byAttackTotal;
+        m_data.robotsData[robotIndex].murderId = syncpack.robotsSyncData[syncIndex].murderId;
         m_data.robotsData[robotIndex].buffSlots = syncpack.robotsSyncData[syncIndex].buffSlot.buffArray;
         m_data.robotsData[robotIndex].warningCredit = syncpack.robotsSyncData[syncIndex].warningCredit;
 
@@ -707,7 +707,7 @@ public class BattlePanel : MonoBehaviour
             robotUI.fixCachePowerRecoverableThreshold = ss.robotsBaseSyncData[index].fixPowerBufferRecoverable;
             robotUI.fixCachePowerUnrecoverableThreshold = ss.robotsBaseSyncData[index].fixPowerBufferUnrecoverable;
 
-            robotUI.level = (byte)ss.robotsBaseSyncData[index].level;
+            robotUI.level = ss.robotsBaseSyncData[index].level;
             robotUI.levelUpExp = ss.robotsBaseSyncData[index].fixExpUpgradeNeed;
             robotUI.curRebornCD = ss.robotsBaseSyncData[index].curRebornCD;
             robotUI.expOffer = ss.robotsBaseSyncData[index].expOffer;
@@ -734,7 +734,7 @@ public class BattlePanel : MonoBehaviour
 
         CurrentProgress cp = ev.proto as CurrentProgress;
         // At progress 6 any open single panel is closed.
-        if (cp.curProgress == 6)
+        if (cp.curProgress == GameProgressType.BATTLE_VALIDATE)
         {
             SinglePanel.HideCurrent();
         }
@@ -757,7 +757,7 @@ public class BattlePanel : MonoBehaviour
         foreach (var robotUI in ClientDataManager.Instance.GetRobotDataIterator())
         {
             int index = UserIDConvertor.GetRobotIndexByID(robotUI.robotID);
-            RobotStatus ss = m_data.robotsData[(int)robotUI.robotID].robotStatus;
+            RobotStatus ss = m_data.robotsData[robotUI.robotID].robotStatus;
             ss.connState = fs.robotstatus[index].connState;
             //参与状态
             ss.joinState = fs.robotstatus[index].joinState;
@@ -822,7 +822,7 @@ public class BattlePanel : MonoBehaviour
         {
             return;
         }
-        if (m_data.rdata.robotType == 5)
+        if (m_data.rdata.robotType == RobotType.AIRPLANE)
         {
             if (robotStatusbar != null)
             {
@@ -854,11 +854,11 @@ public class BattlePanel : MonoBehaviour
     {
         AirplaneStatusNotify asn = ev.proto as AirplaneStatusNotify;
         // Only robots 6 and 106 are stored. Any other ID is ignored.
-        if (asn.robotid == 6)
+        if (asn.robotid == RobotUserID.ROBOT_REDAIRPLANE)
         {
             m_data.redAirplaneStatus = asn;
         }
-        if (asn.robotid == 106)
+        if (asn.robotid == RobotUserID.ROBOT_BLUEAIRPLANE)
         {
             m_data.blueAirplaneStatus = asn;
         }
@@ -883,15 +883,15 @@ public class BattlePanel : MonoBehaviour
         // shown.
         if (validateAnimation == null)
         {
-            if (m_data.ClientTeamID == 1 && m_data.WinTeamID != 3)
+            if (m_data.ClientTeamID == TeamIDType.TeamRed && m_data.WinTeamID != GameWinType.Tie)
             {
                 validateAnimation = m_uiFactory.CreateValidateAnimationRedWin();
             }
-            else if (m_data.ClientTeamID == 2 && m_data.WinTeamID != 3)
+            else if (m_data.ClientTeamID == TeamIDType.TeamBlue && m_data.WinTeamID != GameWinType.Tie)
             {
                 validateAnimation = m_uiFactory.CreateValidateAnimationBlueWin();
             }
-            else if (m_data.WinTeamID == 3)
+            else if (m_data.WinTeamID == GameWinType.Tie)
             {
                 if (m_data.GameOverReason == 8)
                 {
@@ -932,11 +932,11 @@ public class BattlePanel : MonoBehaviour
     private void OnRuneSync(RecvProtoEvent ev)
     {
         RuneSync sync = ev.proto as RuneSync;
-        if (sync.runeId == 22)
+        if (sync.runeId == UserID.ENV_MAINBUFF1)
         {
             m_data.redRune = sync;
         }
-        if (sync.runeId == 23)
+        if (sync.runeId == UserID.ENV_MAINBUFF2)
         {
             m_data.blueRune = sync;
         }
@@ -948,9 +948,9 @@ public class BattlePanel : MonoBehaviour
         string myTeam = string.Empty;
         // Rune 22 belongs to team 1 and rune 23 to team 2. Any rune not owned by the other team is
         // treated as the client's own.
-        if (m_data.ClientTeamID == 1 && notify.runeId == 23)
+        if (m_data.ClientTeamID == TeamIDType.TeamRed && notify.runeId == UserID.ENV_MAINBUFF2)
             myTeam = "敌方";
-        if (m_data.ClientTeamID == 2 && notify.runeId == 22)
+        if (m_data.ClientTeamID == TeamIDType.TeamBlue && notify.runeId == UserID.ENV_MAINBUFF1)
             myTeam = "敌方";
         // States 4, 5 and 6 are the small rune and states 1, 2 and 3 the advanced rune: available,
         // activating, activated. "Available" messages are suppressed for the enemy's rune.
@@ -1019,11 +1019,11 @@ public class BattlePanel : MonoBehaviour
     {
         HitNotify notify = ev.proto as HitNotify;
         // Only onHitType 4 is shown. Robots 10/110 report a base hit and 11/111 an outpost hit.
-        if (notify.onHitType != 4)
+        if (notify.onHitType != HitType.HIT_MISSILE)
             return;
-        if (notify.robotId == 10 || notify.robotId == 110)
+        if (notify.robotId == RobotUserID.ROBOT_REDBASE || notify.robotId == RobotUserID.ROBOT_BLUEBASE)
             m_uiFactory.CreateMissleTipItem(panel_0).GetComponent<MissileItem>().SetDartHitBase(GetTeamID(notify.robotId));
-        if (notify.robotId == 11 || notify.robotId == 111)
+        if (notify.robotId == RobotUserID.ROBOT_REDOUTPOST || notify.robotId == RobotUserID.ROBOT_BLUEOUTPOST)
             m_uiFactory.CreateMissleTipItem(panel_0).GetComponent<MissileItem>().SetDartHitOutpost(GetTeamID(notify.robotId));
     }
 
@@ -1043,10 +1043,10 @@ public class BattlePanel : MonoBehaviour
     /// </summary>
     private int GetTeamID(int robotid)
     {
-        if (robotid >= 1 && robotid <= 11)
-            return 1;   // red
-        if (robotid >= 101 && robotid <= 111)
-            return 2;
+        if (robotid >= RobotUserID.ROBOT_RED1 && robotid <= RobotUserID.ROBOT_RED11)
+            return TeamIDType.TeamRed;
+        if (robotid >= RobotUserID.ROBOT_BLUE1 && robotid <= RobotUserID.ROBOT_BLUE11)
+            return TeamIDType.TeamBlue;
         return 0;
     }
 
@@ -1058,10 +1058,10 @@ public class BattlePanel : MonoBehaviour
 
     private void OnVersionQuery(RecvProtoEvent ev)
     {
-        ClientVersion ren = new ClientVersion();
-        ren.version =  m_data.Version;
+        ClientVersion reply = new ClientVersion();
+        reply.version =  m_data.Version;
 
-        byte[] b = ProtoManager.StructToBytes(ren);
+        byte[] b = ProtoManager.StructToBytes(reply);
         UINetManager.Instance.SendProto(ProtoDef.ClientVersionAck, b);
     }
 
@@ -1090,7 +1090,7 @@ public class BattlePanel : MonoBehaviour
                 kickoff_byserver.SetActive(true);
             }
         }
-        else if(m_data.GameProgressStatus != 5)
+        else if(m_data.GameProgressStatus != GameProgressType.BATTLE)
         {
             if (kickoff_byjudge.activeSelf == false)
             {
@@ -1125,7 +1125,7 @@ public class BattlePanel : MonoBehaviour
                 UnityEngine.Object.Destroy(hp_package);
                 hp_package = null;
             }
-            if (m_data.rdata.robotType == 5)
+            if (m_data.rdata.robotType == RobotType.AIRPLANE)
             {
                 if (airplaneStatusbar != null)
                 {
@@ -1168,7 +1168,7 @@ public class BattlePanel : MonoBehaviour
         // The sender is always rewritten to this client's ID. Only the struct's bytes are written
         // back over the start of data, so data must be at least that long, and any bytes after the
         // struct are sent unchanged.
-        t.senderid = (ushort)CommunicationUtility.TransfromCommunicationID((int)m_data.ClientUserID);
+        t.senderid = (ushort)CommunicationUtility.TransfromCommunicationID(m_data.ClientUserID);
         byte[] ret = ProtoManager.StructToBytes(t);
         Array.Copy(ret, 0, protoData.data, 0, ret.Length);
         // A student message addressed to this client's own ID is not echoed back to the server.
@@ -1177,13 +1177,13 @@ public class BattlePanel : MonoBehaviour
         {
             if (m_data.ClientUserID != CommunicationUtility.TransfromCommunicationID(t.receiverid))
             {
-                if (m_data.LoginStatus != 1) return;
+                if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED) return;
                 UINetManager.Instance.SendProto(ProtoDef.ClientToServer, ProtoManager.StructToBytes(protoData));
             }
         }
         else
         {
-            if (m_data.LoginStatus != 1) return;
+            if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED) return;
             UINetManager.Instance.SendProto(ProtoDef.ClientToServer, ProtoManager.StructToBytes(protoData));
         }
     }
@@ -1200,15 +1200,15 @@ public class BattlePanel : MonoBehaviour
         m_data.supplyStatus[supplySync.supplyId] = supplySync;
     }
 
-    private void OnElevatorNotify(RecvProtoEvent notify)
+    private void OnElevatorNotify(RecvProtoEvent ev)
     {
-        ElevatorNotify notify2 = notify.proto as ElevatorNotify;
-        if (notify2.state == 511U)//只有第三单元格上的机器人有权限触发这个通知
+        ElevatorNotify notify = ev.proto as ElevatorNotify;
+        if (notify.state == 511U)//只有第三单元格上的机器人有权限触发这个通知
             MessageCenter.Show(LanguageManager.GetString("Message_FullLift"));
         // Elevator states other than the three listed produce no message.
-        if (notify2.state == 186u)
+        if (notify.state == 186u)
             MessageCenter.Show(LanguageManager.GetString("Message_FirstWaveUp"));
-        if (notify2.state == 0)
+        if (notify.state == 0)
             MessageCenter.Show(LanguageManager.GetString("Message_ElevatorLanding"));
     }
 
@@ -1227,11 +1227,11 @@ public class BattlePanel : MonoBehaviour
     {
         AirportSync sync = ev.proto as AirportSync;
         // Only environments 24 and 25 are stored. Any other ID is ignored.
-        if (sync.envId == 24)
+        if (sync.envId == UserID.ENV_AIRPORT1)
         {
             m_data.redAirport = sync;
         }
-        if (sync.envId == 25)
+        if (sync.envId == UserID.ENV_AIRPORT2)
         {
             m_data.blueAirport = sync;
         }
@@ -1242,7 +1242,7 @@ public class BattlePanel : MonoBehaviour
         RobotDeathNotify notify = (RobotDeathNotify)ev.proto;
         // When this client's own robot dies, the sundry panel opens unless the robot type is 5.
         // OnRobotResurgence closes it again.
-        if (notify.robotid_death == m_data.rdata.robotID && m_data.rdata.robotType != 5)
+        if (notify.robotid_death == m_data.rdata.robotID && m_data.rdata.robotType != RobotType.AIRPLANE)
         {
             SinglePanel.Show(sundryItem);
         }

@@ -48,7 +48,7 @@ public class CallHelp:MonoBehaviour
     /// </summary>
     public void GetAirplaneData()
     {        
-        if(m_data.ClientTeamID==1)
+        if(m_data.ClientTeamID==TeamIDType.TeamRed)
         {
             leftShootingTime = m_data.redAirplaneStatus.curshoottime;
             if (leftShootingTime < 0)
@@ -63,7 +63,7 @@ public class CallHelp:MonoBehaviour
             usefultime = m_data.redAirplaneStatus.countleft;
             isfiring = m_data.redAirplaneStatus.isFire;
         }
-        if (m_data.ClientTeamID==2)
+        if (m_data.ClientTeamID==TeamIDType.TeamBlue)
         {
             leftShootingTime = m_data.blueAirplaneStatus.curshoottime;
             if (leftShootingTime < 0)
@@ -233,7 +233,7 @@ public class CallHelp:MonoBehaviour
     /// </summary>
     void CheckGameStatus()
     {
-        if(!m_data.rdata.robotStatus.connState||!m_data.rdata.robotStatus.joinState||m_data.GameProgressStatus!=GameProgressType.BATTLE||m_data.LoginStatus!=1||!m_data.rdata.robotStatus.survivalState||!cancallhelp)
+        if(!m_data.rdata.robotStatus.connState||!m_data.rdata.robotStatus.joinState||m_data.GameProgressStatus!=GameProgressType.BATTLE||m_data.LoginStatus!=ClientDataManager.LOGIN_STATUS_LOGINED||!m_data.rdata.robotStatus.survivalState||!cancallhelp)
         {
             if (Check.activeSelf)
             {

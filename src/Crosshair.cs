@@ -56,7 +56,7 @@ public class Crosshair : MonoBehaviour
     {
         updateTimeSpan = 0f;//置零更新时间间隔
         //离线
-        if (data.LoginStatus != (int)LoginStatus.CONNECTED)
+        if (data.LoginStatus != LoginStatus.CONNECTED)
         {
             UpdateOffline();
         }
@@ -144,13 +144,13 @@ public class Crosshair : MonoBehaviour
         float speed;
         // For robotType 5 the ammo text is built but then hidden. Speed turns red above a fixed
         // 30, not a per-robot limit.
-        if (data.rdata.robotType == 5)//飞机
+        if (data.rdata.robotType == RobotType.AIRPLANE)//飞机
         {
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 bulletNum.text = data.redAirplaneStatus.curbullet  + "/" + data.redAirplaneStatus.maxbullet ;
             }
-            else if (data.ClientTeamID == 2)
+            else if (data.ClientTeamID == TeamIDType.TeamBlue)
             {
                 bulletNum.text = data.blueAirplaneStatus.curbullet  + "/" + data.blueAirplaneStatus.maxbullet ;
             }
@@ -200,10 +200,10 @@ public class Crosshair : MonoBehaviour
 
             // robotType 2 shows big-projectile counts, speed and heat; other types use small
             // shooter 1. A negative frequency is shown as 0.
-            if (data.rdata.robotType == 2)//步兵
+            if (data.rdata.robotType == RobotType.HERO)//英雄
             {
                 int id = data.ClientTeamID;
-                if (id == 1 || id == 2)
+                if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
                 {
                     bulletNum.text = data.rdata.golfSum + "/" + (data.rdata.bigFrequence < 0 ? 0 : data.rdata.bigFrequence);
                 }
@@ -211,7 +211,7 @@ public class Crosshair : MonoBehaviour
             else
             {
                 int id = data.ClientTeamID;
-                if (id == 1 || id == 2)
+                if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
                 {
 
                     // When the decoded performance type equals the localized Message_performance_5
@@ -245,7 +245,7 @@ public class Crosshair : MonoBehaviour
                 }
             }
 
-            if (data.rdata.robotType == 2)//步兵的射速，显示大弹丸射速
+            if (data.rdata.robotType == RobotType.HERO)//英雄的射速，显示大弹丸射速
             {
                 speed1 = data.rdata.bigSpeed;
                 max = data.rdata.bigFixSpeed;
@@ -346,10 +346,10 @@ public class Crosshair : MonoBehaviour
         // robotType 2 shows big projectiles on the left and small shooter 2 on the right.
         // robotType 1 shows both small shooters. Other types keep the zero defaults, so speeds
         // read 0.0 and the bars are empty.
-        if (data.rdata.robotType == 2)//步兵
+        if (data.rdata.robotType == RobotType.HERO)//英雄
         {
             int id = data.ClientTeamID;
-            if (id == 1 || id == 2)
+            if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
             {
                 leftbulletNum.text = data.rdata.golfSum + "/" + data.rdata.bigFrequence;
                 bulletNum.text = data.rdata.small_shooter2_sum + "/" + data.rdata.smallFrequence2;
@@ -358,7 +358,7 @@ public class Crosshair : MonoBehaviour
         else
         {
             int id = data.ClientTeamID;
-            if (id == 1 || id == 2)
+            if (id == TeamIDType.TeamRed || id == TeamIDType.TeamBlue)
             {
                 if (data.rdata.performance.data != null && UserIDConvertor.GetGB2312FromBase64(data.rdata.performance.data[0].性能类型) == LanguageManager.GetString("Message_performance_5"))
                 {
@@ -391,7 +391,7 @@ public class Crosshair : MonoBehaviour
             }
         }
 
-        if (data.rdata.robotType == 2)//步兵的射速数据
+        if (data.rdata.robotType == RobotType.HERO)//英雄的射速数据
         {
             speed1 = data.rdata.bigSpeed;
             max = data.rdata.bigFixSpeed;
@@ -403,7 +403,7 @@ public class Crosshair : MonoBehaviour
             cur2 = data.rdata.smallCurHeat2;
             fix2 = data.rdata.smallFixHeat2;
         }
-        if (data.rdata.robotType == 1) {
+        if (data.rdata.robotType == RobotType.INFANTRY) {
             speed1 = data.rdata.smallSpeed;
             max = data.rdata.smallFixSpeed;
             cur = data.rdata.smallCurHeat;
@@ -535,7 +535,7 @@ public class Crosshair : MonoBehaviour
         HitNotify proto = (HitNotify)ev.proto;
         if (data.rdata.robotID != proto.robotId) return;
         if (proto.armorNumber < 0 || proto.armorNumber >= attackeds.Length) return;
-        attackeds[(int)proto.armorNumber].Show();
+        attackeds[proto.armorNumber].Show();
     }
 
     /// <summary>

@@ -28,9 +28,9 @@ public class GuardOutpostItem : MonoBehaviour
     {
         data = ClientDataManager.Instance;
 
-        if (robotId == 7 || robotId == 11)
+        if (robotId == RobotUserID.ROBOT_REDGUARD || robotId == RobotUserID.ROBOT_REDOUTPOST)
             teamType = "red";
-        if (robotId == 107 || robotId == 111)
+        if (robotId == RobotUserID.ROBOT_BLUEGUARD || robotId == RobotUserID.ROBOT_BLUEOUTPOST)
             teamType = "blue";
     }
 
@@ -75,10 +75,8 @@ public class GuardOutpostItem : MonoBehaviour
     /// </summary>
     private void UpdateBlood()
     {
-        int curValue = 0;
-        int fixValue = 0;
-        curValue = data.robotsData[robotId].curHP;
-        fixValue = data.robotsData[robotId].fixHP;
+        int curValue = data.robotsData[robotId].curHP;
+        int fixValue = data.robotsData[robotId].fixHP;
 
         // Zero max or current HP also avoids the division below. An abnormal robot shows a full
         // bar with its number hidden; otherwise a gray "0" shows over an empty bar.
@@ -117,7 +115,7 @@ public class GuardOutpostItem : MonoBehaviour
             return;
         }
         // Only ids 7 and 107 treat a robot that has not joined as abnormal here.
-        bool abnormal = (robotId == 7 || robotId == 107) ? !data.robotsData[robotId].robotStatus.joinState : false;
+        bool abnormal = (robotId == RobotUserID.ROBOT_REDGUARD || robotId == RobotUserID.ROBOT_BLUEGUARD) ? !data.robotsData[robotId].robotStatus.joinState : false;
         int bulletSum = data.robotsData[robotId].bulletSum;
         // Shows what is left of a 500-shot allowance, floored at 0, e.g. bulletSum 120 shows 380.
         bullet.text = abnormal ? "-" : "" + (bulletSum >= 500 ? 0 : 500 - bulletSum);
@@ -141,7 +139,7 @@ public class GuardOutpostItem : MonoBehaviour
     /// </summary>
     private void UpdateGuardLogic()
     {
-        if (data.robotsData[robotId].robotType != 4)
+        if (data.robotsData[robotId].robotType != RobotType.GUARD)
         {
             return;
         }
@@ -165,8 +163,8 @@ public class GuardOutpostItem : MonoBehaviour
             }
             if (lowBloodEffect.running) lowBloodEffect.StopAndFull();
         }
-        else if ((robotId == 7 && data.robotsData[11].robotStatus.survivalState) ||
-                    (robotId == 107 && data.robotsData[111].robotStatus.survivalState))
+        else if ((robotId == RobotUserID.ROBOT_REDGUARD && data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState) ||
+                    (robotId == RobotUserID.ROBOT_BLUEGUARD && data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState))
         {
 
             bg_name += "_invincible";
@@ -203,7 +201,7 @@ public class GuardOutpostItem : MonoBehaviour
     /// </summary>
     private void UpdateOutpostLogic()
     {
-        if (data.robotsData[robotId].robotType != 8)
+        if (data.robotsData[robotId].robotType != RobotType.OUTPOST)
         {
             return;
         }
