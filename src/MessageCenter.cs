@@ -378,11 +378,11 @@ public class MessageCenter : MonoBehaviour {
         info.robotid_killer = dn.robotid_killer;
         info.isFirstboold = dn.bFirstBlood;
         info.deathReason = dn.deathReason;
-        info.kill_count = (int)dn.kill_count;
+        info.kill_count = dn.kill_count;
 
         // Outline 1 marks a death on the client's own team and 3 any other. This uses
         // Utility.GetTeamByRobotId, not the local GetTeamID.
-        if (Utility.GetTeamByRobotId(dn.robotid_death) == (byte)this.data.ClientTeamID) {
+        if (Utility.GetTeamByRobotId(dn.robotid_death) == this.data.ClientTeamID) {
             info.outlineColor = 1;
         } else {
             info.outlineColor = 3;

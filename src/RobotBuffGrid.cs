@@ -156,8 +156,8 @@ public class RobotBuffGrid : MonoBehaviour
             case 2:
                 return SpriteManager.Get("buff_2020_addhp_2");
             case 3:
-            case (int)RobotBuffItem.BuffMode.BloodPackUseBeforeBuff://使用血量补充前的buff
-            case (int)RobotBuffItem.BuffMode.BloodPackUseIngBuff://使用血量补充中的buff
+            case RobotBuffItem.BuffMode.BloodPackUseBeforeBuff://使用血量补充前的buff
+            case RobotBuffItem.BuffMode.BloodPackUseIngBuff://使用血量补充中的buff
                 return SpriteManager.Get("buff_2020_addhp_10");
             case 5:
                 return SpriteManager.Get("buff_2020_shield_100");

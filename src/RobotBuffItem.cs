@@ -42,7 +42,7 @@ public class RobotBuffItem : MonoBehaviour
     public void SetTime(float _time)
     {
         // Shows whole seconds rounded up, e.g. 2.1 becomes "3s". The fill is left unchanged.
-        if (id == (int)BuffMode.BloodPackUseBeforeBuff)//改变样式
+        if (id == BuffMode.BloodPackUseBeforeBuff)//改变样式
         {
             cooldown.text = Math.Ceiling(_time) + "s";
         }
@@ -134,14 +134,14 @@ public class RobotBuffItem : MonoBehaviour
             icon.sprite = SpriteManager.Get("buff_2020_fly_green");
             Destroy(gameObject, 1);
         }
-        else if(id == (int)BuffMode.BloodPackUseBeforeBuff)
+        else if(id == BuffMode.BloodPackUseBeforeBuff)
         {
             circle.sprite = SpriteManager.Get("buff_2020_cirle_green");
             cooldown.text = Math.Ceiling(m_time) + "s";
             cooldown.gameObject.SetActive(true);
             bg.gameObject.SetActive(true);
         }
-        else if (id == (int)BuffMode.BloodPackUseIngBuff)
+        else if (id == BuffMode.BloodPackUseIngBuff)
         {
             circle.sprite = SpriteManager.Get("buff_2020_cirle_green");
         }

@@ -222,7 +222,7 @@ public class StatusbarItem : MonoBehaviour
             {
                 // Bar width scales to 380 px at full health: 150 of 600 HP gives 95 px. The buff
                 // overlay uses the same width.
-                float v = (float)data.rdata.curHP / (float)data.rdata.fixHP * 380f;
+                float v = (float)data.rdata.curHP / data.rdata.fixHP * 380f;
                 blood.rectTransform.sizeDelta = new Vector2(v, 64);
                 addbuff.rectTransform.sizeDelta = new Vector2(v, 64);
             }
