@@ -666,8 +666,8 @@ public class MaskManager : MonoBehaviour
 
     bool CheckSingleShooter()
     {
-        float speedNow = 0;
-        float speedLimit = 0;
+        float speedNow;
+        float speedLimit;
         // A hero compares the big-barrel speed; every other type uses the first small barrel.
         if (data.rdata.robotType == (int)ROBOTTYPE.HERO)
         {
