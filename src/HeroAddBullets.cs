@@ -135,7 +135,7 @@ public class HeroAddBullets : MonoBehaviour
     {
         // All lots are disabled unless LoginStatus is 1 and the stage is 5. They also stay
         // disabled while a confirmation is open.
-        if (m_data.LoginStatus != 1 || Check.activeSelf || m_data.GameProgressStatus != 5)
+        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || Check.activeSelf || m_data.GameProgressStatus != GameProgressType.BATTLE)
         {
             SetButtonEnable(Add5, false);
             SetButtonEnable(Add10, false);

@@ -194,7 +194,7 @@ public class HpPackage : MonoBehaviour
     private void CheckGameStatus()
     {
         // The show flag means the position is written only when the state changes.
-        if (m_data.GameProgressStatus != 5 || m_data.LoginStatus != 1)
+        if (m_data.GameProgressStatus != GameProgressType.BATTLE || m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             if (show)
             {

@@ -72,7 +72,7 @@ public class MaskManager : MonoBehaviour
 
         // The kick-off notice is removed as soon as login is lost or GameProgressStatus is no
         // longer 3.
-        if (data.LoginStatus != 1 || data.GameProgressStatus != 3)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || data.GameProgressStatus != GameProgressType.SELFCHECK)
         {
             if (kickoff != null)
             {
@@ -97,7 +97,7 @@ public class MaskManager : MonoBehaviour
 
         // Masks and the gray overlay exist only while logged in with GameProgressStatus 5. Any
         // other state clears them on every tick.
-        if (data.LoginStatus != 1 || data.GameProgressStatus != 5)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || data.GameProgressStatus != GameProgressType.BATTLE)
         {
 
             DestroyAllMask();

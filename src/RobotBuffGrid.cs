@@ -43,7 +43,7 @@ public class RobotBuffGrid : MonoBehaviour
     void DoUpdate()
     {
         updateTimeSpan = 0;
-        if (data.LoginStatus != 1 || m_id == 0)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || m_id == 0)
         {
             DestroyAllBuff();
             return;

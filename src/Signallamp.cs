@@ -180,7 +180,7 @@ public class Signallamp : MonoBehaviour
         // only for power value 1, no login, or no connection. Any other power value, such as 0
         // while connected and logged in, matches neither branch and leaves the sprite and blink as
         // they were.
-        if (data.ChassisPower == 2 && data.rdata.robotStatus.connState == true && data.LoginStatus == 1)
+        if (data.ChassisPower == 2 && data.rdata.robotStatus.connState == true && data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             chassis.sprite = SpriteManager.Get("statusbar_signallamp_green_single");
             if (chassisAlphaItem.IsRunning())
@@ -188,7 +188,7 @@ public class Signallamp : MonoBehaviour
                 chassisAlphaItem.StopAndFull();
             }
         }
-        else if (data.ChassisPower == 1 || data.LoginStatus != 1 || data.rdata.robotStatus.connState == false)
+        else if (data.ChassisPower == 1 || data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || data.rdata.robotStatus.connState == false)
         {
             chassis.sprite = SpriteManager.Get("statusbar_signallamp_red_single");
             if (!chassisAlphaItem.IsRunning())
@@ -198,7 +198,7 @@ public class Signallamp : MonoBehaviour
         }
 
         // Same rule as the chassis lamp, using ShooterPower.
-        if (data.ShooterPower == 2 && data.rdata.robotStatus.connState == true && data.LoginStatus == 1)
+        if (data.ShooterPower == 2 && data.rdata.robotStatus.connState == true && data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             shooter.sprite = SpriteManager.Get("statusbar_signallamp_green_single");
             if (shooterAlphaItem.IsRunning())
@@ -206,7 +206,7 @@ public class Signallamp : MonoBehaviour
                 shooterAlphaItem.StopAndFull();
             }
         }
-        else if (data.ShooterPower == 1 || data.LoginStatus != 1 || data.rdata.robotStatus.connState == false)
+        else if (data.ShooterPower == 1 || data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || data.rdata.robotStatus.connState == false)
         {
             shooter.sprite = SpriteManager.Get("statusbar_signallamp_red_single");
             if (!shooterAlphaItem.IsRunning())
@@ -216,7 +216,7 @@ public class Signallamp : MonoBehaviour
         }
 
         // Same rule as the chassis lamp, using PanPower.
-        if (data.PanPower == 2 && data.rdata.robotStatus.connState == true && data.LoginStatus == 1)
+        if (data.PanPower == 2 && data.rdata.robotStatus.connState == true && data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             pan.sprite = SpriteManager.Get("statusbar_signallamp_green_single");
             if (panAlphaItem.IsRunning())
@@ -224,7 +224,7 @@ public class Signallamp : MonoBehaviour
                 panAlphaItem.StopAndFull();
             }
         }
-        else if (data.PanPower == 1 || data.LoginStatus != 1 || data.rdata.robotStatus.connState == false)
+        else if (data.PanPower == 1 || data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || data.rdata.robotStatus.connState == false)
         {
             pan.sprite = SpriteManager.Get("statusbar_signallamp_red_single");
             if (!panAlphaItem.IsRunning())

@@ -55,7 +55,7 @@ public class StatusbarItem : MonoBehaviour
         updateTimeSpan = 0;
         // Re-applied on each refresh so the buff grid follows a change of robot ID.
         buffgrid.InitId(data.rdata.robotID);
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             UpdateOffline();
         }

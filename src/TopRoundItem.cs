@@ -80,7 +80,7 @@ public class TopRoundItem : MonoBehaviour {
     /// </summary>
     void UpdateTime()
     {
-        if (data.GameProgressStatus == 5)
+        if (data.GameProgressStatus == GameProgressType.BATTLE)
         {
             // The value is formatted as minutes and seconds. For example, 125 shows "2:05" and 7
             // shows "0:07".

@@ -27,7 +27,7 @@ public class ValidatePanel : MonoBehaviour {
     void Update()
     {
         // The panel closes as soon as progress leaves 6, or when Escape is pressed.
-        if (data.GameProgressStatus != 6 && gameObject!=null)
+        if (data.GameProgressStatus != GameProgressType.BATTLE_VALIDATE && gameObject!=null)
         {
             Destroy(gameObject);
         }
