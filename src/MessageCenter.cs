@@ -309,9 +309,9 @@ public class MessageCenter : MonoBehaviour {
     int GetTeamID(int robotid)
     {
         if (robotid >= 1 && robotid <= 11)
-            return 1;
+            return TeamIDType.TeamRed;
         else if (robotid >= 101 && robotid <= 111)
-            return 2;
+            return TeamIDType.TeamBlue;
         return 0;
 
     }
@@ -406,7 +406,7 @@ public class MessageCenter : MonoBehaviour {
         int hp = 0;
         bool ace = false;
 
-        if (Utility.GetTeamByRobotId(deadRobotId) == 1) {
+        if (Utility.GetTeamByRobotId(deadRobotId) == TeamIDType.TeamRed) {
 
             for (int i = 1; i <= 7; i++) {
                 if (i != deadRobotId && i!=6) {
@@ -417,7 +417,7 @@ public class MessageCenter : MonoBehaviour {
             }
         }
 
-        if (Utility.GetTeamByRobotId (deadRobotId) == 2) {
+        if (Utility.GetTeamByRobotId (deadRobotId) == TeamIDType.TeamBlue) {
 
             for (int i = 101; i <= 107; i++) {
                 if (i != deadRobotId && i!=106) {

@@ -22,7 +22,7 @@ public class MiddleRobotDeathItem : MonoBehaviour {
         this.data = ClientDataManager.Instance;
 
         // Team 1 gets red. Team 2 and unknown ids (0) get blue.
-        if (1 == this.GetTeamID(id))
+        if (TeamIDType.TeamRed == this.GetTeamID(id))
         {
             this.background.sprite = SpriteManager.Get("message_red");
         }
@@ -52,7 +52,7 @@ public class MiddleRobotDeathItem : MonoBehaviour {
         this.data = ClientDataManager.Instance;
 
         // The background follows the killer's team.
-        if (1 == this.GetTeamID(leftId))
+        if (TeamIDType.TeamRed == this.GetTeamID(leftId))
         {
             this.background.sprite = SpriteManager.Get("message_red");
         }
@@ -76,9 +76,9 @@ public class MiddleRobotDeathItem : MonoBehaviour {
     int GetTeamID(int robotid)
     {
         if (robotid >= 1 && robotid <= 11)
-            return 1;
+            return TeamIDType.TeamRed;
         else if (robotid >= 101 && robotid <= 111)
-            return 2;
+            return TeamIDType.TeamBlue;
         return 0;
 
     }
@@ -89,7 +89,7 @@ public class MiddleRobotDeathItem : MonoBehaviour {
     string GetRobotAvatar ( int robotid) {
         string team = "red";
 
-        if (this.GetTeamID (robotid) == 2) {
+        if (this.GetTeamID (robotid) == TeamIDType.TeamBlue) {
             team = "blue";
         }
 
@@ -124,7 +124,7 @@ public class MiddleRobotDeathItem : MonoBehaviour {
     string GetRobotID ( int robotid) {
         string team = "red";
 
-        if (this.GetTeamID (robotid) == 2) {
+        if (this.GetTeamID (robotid) == TeamIDType.TeamBlue) {
             team = "blue";
             // Blue ids become 1-based: 103 gives "blue_message_id_3", while red 3 gives
             // "red_message_id_3". Ids on neither team keep the red prefix and their raw number.

@@ -22,7 +22,7 @@ public class MissileItem : MonoBehaviour {
     /// value, including 0, shows blue.
     /// </summary>
     public void SetDartHitBase(int teamid)  {
-        if (teamid == 2) {
+        if (teamid == TeamIDType.TeamBlue) {
             this.bg.sprite = SpriteManager.Get ( "dart_middle_red");
             this.team.text = "红方";
             this.team.color = new Color(218.0f/ 255.0f, 65.0f / 255.0f, 61.0f / 255.0f);
@@ -39,7 +39,7 @@ public class MissileItem : MonoBehaviour {
     /// Same team rule as SetDartHitBase, with only the tip text differing.
     /// </summary>
     public void SetDartHitOutpost(int teamid)  {
-        if (teamid == 2) {
+        if (teamid == TeamIDType.TeamBlue) {
             this.bg.sprite = SpriteManager.Get ( "dart_middle_red");
             this.team.text = "红方";
             this.team.color = new Color(218.0f/ 255.0f, 65.0f / 255.0f, 61.0f / 255.0f);

@@ -27,7 +27,7 @@ public class RuneItem : MonoBehaviour
     public void SetBigRune(int teamid)
     {
         bg.sprite = SpriteManager.Get("rune_big_middle_blue_2");
-        if (teamid == 1)
+        if (teamid == TeamIDType.TeamRed)
         {
             team.text = "红方";
             team.color = new Color(218 / 255.0f, 65 / 255.0f, 61 / 255.0f);
@@ -49,7 +49,7 @@ public class RuneItem : MonoBehaviour
     public void SetSmallRune(int teamid)
     {
         bg.sprite = SpriteManager.Get("rune_small_middle_blue_2");
-        if (teamid == 1)
+        if (teamid == TeamIDType.TeamRed)
         {
             team.text = "红方";
             team.color = new Color(218 / 255.0f, 65 / 255.0f, 61 / 255.0f);

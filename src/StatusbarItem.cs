@@ -67,11 +67,11 @@ public class StatusbarItem : MonoBehaviour
 
     void UpdateOffline()
     {
-        if(data.ClientTeamID == 1)
+        if(data.ClientTeamID == TeamIDType.TeamRed)
         {
             avatar.sprite = SpriteManager.Get("red_statusbar_avatar_empty");
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             avatar.sprite = SpriteManager.Get("blue_statusbar_avatar_empty");
         }
@@ -108,11 +108,11 @@ public class StatusbarItem : MonoBehaviour
     {
         string fix1 = "";
         string fix2 = "";
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             fix1 = "red";
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             fix1 = "blue";
         }
@@ -159,11 +159,11 @@ public class StatusbarItem : MonoBehaviour
             }
             string fix1 = "";
             string fix2 = "";
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 fix1 = "red";
             }
-            if (data.ClientTeamID == 2)
+            if (data.ClientTeamID == TeamIDType.TeamBlue)
             {
                 fix1 = "blue";
             }
@@ -329,7 +329,7 @@ public class StatusbarItem : MonoBehaviour
             tip.gameObject.SetActive(false);
         }
 
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             // Team 1 reads supply status 1 and team 2 reads 3; 50 bullets or fewer turns the count
             // red.
@@ -365,7 +365,7 @@ public class StatusbarItem : MonoBehaviour
                 }
             }
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             bullets.text = data.supplyStatus[3].usableBullets + "";
             if (data.supplyStatus[3].usableBullets <= 50)

@@ -58,7 +58,7 @@ public class Terminate2020Animation : MonoBehaviour {
         {
             // Only ClientTeamID 1 sees team 1's result as a win. Any other team ID, not only 2,
             // sees it as a loss.
-            if (ClientDataManager.Instance.ClientTeamID == 1)
+            if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
             {
                 resultLabel1.text = LanguageManager.GetString("Message_Win");
             }
@@ -69,7 +69,7 @@ public class Terminate2020Animation : MonoBehaviour {
         }
         else if (winteam == 2)
         {
-            if (ClientDataManager.Instance.ClientTeamID == 1)
+            if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
             {
                 resultLabel1.text = LanguageManager.GetString("Message_Failed");
             }
@@ -103,7 +103,7 @@ public class Terminate2020Animation : MonoBehaviour {
                     // or 4 the label is left unchanged.
                     if (winteam == 1)
                     {
-                        if (ClientDataManager.Instance.ClientTeamID == 1)
+                        if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
                         {
                             resultLabel2.text = LanguageManager.GetString("Message_DestoryEnemyBase");
                         }
@@ -114,7 +114,7 @@ public class Terminate2020Animation : MonoBehaviour {
                     }
                     else if (winteam == 2)
                     {
-                        if (ClientDataManager.Instance.ClientTeamID == 1)
+                        if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
                         {
                             resultLabel2.text = LanguageManager.GetString("Message_OurBaseDestoryed");
                         }

@@ -51,7 +51,7 @@ public class ValidateAnimation : MonoBehaviour
             image.sprite = SpriteManager.Get("validate_equal");
             return;
         }
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             if (winner == 1)
             {
@@ -62,7 +62,7 @@ public class ValidateAnimation : MonoBehaviour
                 image.sprite = SpriteManager.Get("validate_defeated");
             }
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             if (winner == 1)
             {
