@@ -35,16 +35,16 @@ public class Terminate2020Animation : MonoBehaviour {
         textObject.SetActive(false);
         // winteam 1 and 2 copy WinTeamID. 4 means WinTeamID 3 together with reason 8, shown as a
         // head-referee termination. Every other value, including 0, becomes 3 and shows a draw.
-        if (m_data.WinTeamID == 1)
+        if (m_data.WinTeamID == GameWinType.WINNER_RED)
         {
             winteam = 1;
         }
-        else if (m_data.WinTeamID == 2)
+        else if (m_data.WinTeamID == GameWinType.WINNER_BLUE)
         {
 
             winteam = 2;
         }
-        else if (m_data.WinTeamID == 3 && m_data.GameOverReason == 8)
+        else if (m_data.WinTeamID == GameWinType.Tie && m_data.GameOverReason == 8)
         {
 
             winteam = 4;

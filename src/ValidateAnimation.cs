@@ -46,29 +46,29 @@ public class ValidateAnimation : MonoBehaviour
         // 3 means a draw. Otherwise the winner is compared with the client's team, 1 or 2. Any
         // other value leaves the image sprite unchanged.
         int winner = data.WinTeamID;
-        if (winner == 3)
+        if (winner == GameWinType.Tie)
         {
             image.sprite = SpriteManager.Get("validate_equal");
             return;
         }
         if (data.ClientTeamID == TeamIDType.TeamRed)
         {
-            if (winner == 1)
+            if (winner == GameWinType.WINNER_RED)
             {
                 image.sprite = SpriteManager.Get("validate_victory");
             }
-            if (winner == 2)
+            if (winner == GameWinType.WINNER_BLUE)
             {
                 image.sprite = SpriteManager.Get("validate_defeated");
             }
         }
         if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
-            if (winner == 1)
+            if (winner == GameWinType.WINNER_RED)
             {
                 image.sprite = SpriteManager.Get("validate_defeated");
             }
-            if (winner == 2)
+            if (winner == GameWinType.WINNER_BLUE)
             {
                 image.sprite = SpriteManager.Get("validate_victory");
             }
