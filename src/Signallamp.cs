@@ -234,7 +234,7 @@ public class Signallamp : MonoBehaviour
         }
 
         //shooter different for robotid
-        if (data.rdata.robotType == 2)
+        if (data.rdata.robotType == RobotType.HERO)
         {
             //big
             shooterLabel.text = LanguageManager.GetString("Message_ShooterBig");

@@ -117,15 +117,15 @@ public class StatusbarItem : MonoBehaviour
             fix1 = "blue";
         }
         // Types 1, 2 and 3 pick the sprite; any other type falls back to the infantry avatar.
-        if (data.rdata.robotType == 2)
+        if (data.rdata.robotType == RobotType.HERO)
         {
             fix2 = "hero";
         }
-        if (data.rdata.robotType == 1)
+        if (data.rdata.robotType == RobotType.INFANTRY)
         {
             fix2 = "infantry";
         }
-        if (data.rdata.robotType == 3)
+        if (data.rdata.robotType == RobotType.SAPPER)
         {
             fix2 = "enginner";
         }
@@ -143,7 +143,7 @@ public class StatusbarItem : MonoBehaviour
     {
         // Level and experience are shown only for types 1 and 2. IsActive checks avoid calling
         // SetActive on every refresh.
-        if(data.rdata.robotType == 2 || data.rdata.robotType == 1)
+        if(data.rdata.robotType == RobotType.HERO || data.rdata.robotType == RobotType.INFANTRY)
         {
             if(!exp.IsActive())
             {
@@ -252,7 +252,7 @@ public class StatusbarItem : MonoBehaviour
         }
 
         // Type 3 leaves the buffer bar uncoloured and skips the threshold colouring.
-        if (data.rdata.robotType == 3)
+        if (data.rdata.robotType == RobotType.SAPPER)
         {
             engry.color = UnityEngine.Color.white;
             cacheValue.color = UnityEngine.Color.white;
