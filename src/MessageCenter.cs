@@ -160,13 +160,13 @@ public class MessageCenter : MonoBehaviour {
             // For robots 8 and 108 this case builds no robot banner. It queues a plain red or blue
             // text banner at the back of the queue. middleMsgShowing is not set, so Update takes
             // the next item on the following frame.
-            if (info.deathReason == 12 && (info.robotid_death == 8 || info.robotid_death == 108)) {
+            if (info.deathReason == DeathType.SERVER_KILL && (info.robotid_death == 8 || info.robotid_death == 108)) {
                 if (info.robotid_death == 8) {
                     ShowMiddleRed ("红方飞镖系统违规罚下");
                 } else {
                     ShowMiddleBlue ("蓝方飞镖系统违规罚下");
                 }
-            } else if (info.deathReason == 12) { // 受裁判系统惩罚 
+            } else if (info.deathReason == DeathType.SERVER_KILL) { // 受裁判系统惩罚 
 
                 // Other robots with reason 12 get a single-robot banner with Message_SentOff.
                 this.middleMsgShowing = Instantiate (this.singleRobot, this.middlePos, false);
@@ -222,17 +222,17 @@ public class MessageCenter : MonoBehaviour {
                     AudioManager.GetInstance().PlayByName ( "4-机器人死亡", false);
                 } else {
                     // Reason codes not listed here fall back to Message_KilledInAction.
-                    if (info.deathReason == 10) {
+                    if (info.deathReason == DeathType.MODULE_OFFLINE) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_MODULE_OFFLINE"), info.robotid_death);
-                    } else if (info.deathReason == 3) {
+                    } else if (info.deathReason == DeathType.HIT_CRASH) {
                         comboSingle.SetSingle (LanguageManager.GetString ("Death_HIT_CRASH"), info.robotid_death);
-                    } else if (info.deathReason == 11) {
+                    } else if (info.deathReason == DeathType.WIFI_OFFLINE) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_WIFI_OFFLINE"), info.robotid_death);
-                    } else if (info.deathReason == 6) {
+                    } else if (info.deathReason == DeathType.OVER_POWER) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_OVER_POWER"), info.robotid_death);
-                    } else if (info.deathReason == 8) {
+                    } else if (info.deathReason == DeathType.OVER_SPEED) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_OVER_SPEED"), info.robotid_death);
-                    } else if (info.deathReason == 9) {
+                    } else if (info.deathReason == DeathType.OVER_HEAT) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_OVER_HEAT"), info.robotid_death);
                     } else {
                         comboSingle.SetSingle ( LanguageManager.GetString("Message_KilledInAction"), info.robotid_death);
