@@ -40,7 +40,7 @@ public class MaskWaring : MonoBehaviour
 			// percentage goes.
 			if(robotid<100)
 			{
-				if(ClientDataManager.Instance.rdata.robotID == 6)
+				if(ClientDataManager.Instance.rdata.robotID == RobotUserID.ROBOT_REDAIRPLANE)
 				{
                     messageTime.text = string.Format(LanguageManager.GetString("Message_YellowWarning_2021_red"), robotid, 0, 2, Mathf.Ceil(timing));
 				}else
@@ -49,7 +49,7 @@ public class MaskWaring : MonoBehaviour
 				}
 			}else
 			{
-				if(ClientDataManager.Instance.rdata.robotID == 106)
+				if(ClientDataManager.Instance.rdata.robotID == RobotUserID.ROBOT_BLUEAIRPLANE)
 				{
                     messageTime.text = string.Format(LanguageManager.GetString("Message_YellowWarning_2021_blue"), robotid - 100, 0, 2, Mathf.Ceil(timing));
 				}else
@@ -64,7 +64,7 @@ public class MaskWaring : MonoBehaviour
         {
 			if(robotid < 100)
 			{
-				if(ClientDataManager.Instance.rdata.robotID == 6)
+				if(ClientDataManager.Instance.rdata.robotID == RobotUserID.ROBOT_REDAIRPLANE)
 				{
                     messageTime.text = string.Format(LanguageManager.GetString("Message_YellowWarning_Notme_2021_red"), robotid, 0, Mathf.Ceil(timing));
                 }
@@ -76,7 +76,7 @@ public class MaskWaring : MonoBehaviour
 				}
 			}else
 			{
-				if(ClientDataManager.Instance.rdata.robotID == 106)
+				if(ClientDataManager.Instance.rdata.robotID == RobotUserID.ROBOT_BLUEAIRPLANE)
 				{
                     messageTime.text = string.Format(LanguageManager.GetString("Message_YellowWarning_Notme_2021_blue"), robotid-100, 0, Mathf.Ceil(timing));
                 }

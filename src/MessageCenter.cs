@@ -160,8 +160,8 @@ public class MessageCenter : MonoBehaviour {
             // For robots 8 and 108 this case builds no robot banner. It queues a plain red or blue
             // text banner at the back of the queue. middleMsgShowing is not set, so Update takes
             // the next item on the following frame.
-            if (info.deathReason == DeathType.SERVER_KILL && (info.robotid_death == 8 || info.robotid_death == 108)) {
-                if (info.robotid_death == 8) {
+            if (info.deathReason == DeathType.SERVER_KILL && (info.robotid_death == RobotUserID.ROBOT_REDLAUNCH || info.robotid_death == RobotUserID.ROBOT_BLUELAUNCH)) {
+                if (info.robotid_death == RobotUserID.ROBOT_REDLAUNCH) {
                     ShowMiddleRed ("红方飞镖系统违规罚下");
                 } else {
                     ShowMiddleBlue ("蓝方飞镖系统违规罚下");
@@ -369,7 +369,7 @@ public class MessageCenter : MonoBehaviour {
         RobotDeathNotify dn = (RobotDeathNotify)ev.proto;
 
         // Deaths of 10 and 110 produce no banner and no wipe-out check.
-        if (dn.robotid_death == 10 || dn.robotid_death == 110)
+        if (dn.robotid_death == RobotUserID.ROBOT_REDBASE || dn.robotid_death == RobotUserID.ROBOT_BLUEBASE)
             return;
 
         MidMessageInfo info = new MidMessageInfo ();
@@ -409,7 +409,7 @@ public class MessageCenter : MonoBehaviour {
         if (Utility.GetTeamByRobotId(deadRobotId) == TeamIDType.TeamRed) {
 
             for (int i = 1; i <= 7; i++) {
-                if (i != deadRobotId && i!=6) {
+                if (i != deadRobotId && i!=RobotUserID.ROBOT_REDAIRPLANE) {
                     if (this.data.robotsData [i].robotStatus.connState) {
                         hp += this.data.robotsData [i].curHP;
                     }
@@ -420,7 +420,7 @@ public class MessageCenter : MonoBehaviour {
         if (Utility.GetTeamByRobotId (deadRobotId) == TeamIDType.TeamBlue) {
 
             for (int i = 101; i <= 107; i++) {
-                if (i != deadRobotId && i!=106) {
+                if (i != deadRobotId && i!=RobotUserID.ROBOT_BLUEAIRPLANE) {
                     if (this.data.robotsData [i].robotStatus.connState) {
                         hp += this.data.robotsData [i].curHP;
                     }

@@ -192,7 +192,7 @@ public class UIWidgetFactory
     public GameObject CreateGuardItem(Transform parent)
     {
         GameObject go = Create("GuardItem", parent);
-        foreach (int id in new int[] { 7, 11, 107, 111 })
+        foreach (int id in new int[] { RobotUserID.ROBOT_REDGUARD, RobotUserID.ROBOT_REDOUTPOST, RobotUserID.ROBOT_BLUEGUARD, RobotUserID.ROBOT_BLUEOUTPOST })
         {
             GuardOutpostItem item = Child<GuardOutpostItem>(go, "Robot" + id);
             item.robotId = id;
