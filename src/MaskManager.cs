@@ -791,11 +791,11 @@ public class MaskManager : MonoBehaviour
     void WarningAtSelfTeam(int level, int robotid)
     {
         DestroyAllMask();
-        if (level == 1)
+        if (level == WarningLevel.LEVEL_ONE)
         {
             if (warning_1 == null)
             {
-                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(1);
+                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_ONE);
             }
             else
             {
@@ -803,11 +803,11 @@ public class MaskManager : MonoBehaviour
             }
         }
 
-        if (level == 2)
+        if (level == WarningLevel.LEVEL_TWO)
         {
             if (warning_2 == null)
             {
-                warning_2 = UIWidgetFactory.Instance.CreateWarningMask(2);
+                warning_2 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_TWO);
 
             }
             else
@@ -822,11 +822,11 @@ public class MaskManager : MonoBehaviour
                 warning_2.GetComponent<MaskWaring>().SetTime(2.0f);
             }
         }
-        if (level == 3)
+        if (level == WarningLevel.LEVEL_THREE)
         {
             if (warning_3 == null)
             {
-                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(3);
+                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_THREE);
             }
             else
             {
@@ -861,11 +861,11 @@ public class MaskManager : MonoBehaviour
         DestroyAllMask();
         // Level 3 drives a MaskWaring component and level 1 a BothMaskWaring, so each prefab must
         // carry the matching one. Level 2 shows nothing in this path.
-        if (level == 3)
+        if (level == WarningLevel.LEVEL_THREE)
         {
             if (warning_3 == null)
             {
-                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(3);
+                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_THREE);
                 // SetParm sets the countdown from maskTimeSelf. For another robot, SetParmNotMe
                 // then overrides it with maskTimeOthers and the not-me text.
                 warning_3.GetComponent<MaskWaring>().SetParm(param);
@@ -882,12 +882,12 @@ public class MaskManager : MonoBehaviour
                 warning_3.GetComponent<MaskWaring>().SetParmNotMe(param);
             }
         }
-        else if (level == 1)
+        else if (level == WarningLevel.LEVEL_ONE)
         {
             if (warning_1 == null)
             {
 
-                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(1);
+                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_ONE);
                 warning_1.GetComponent<BothMaskWaring>().SetParm(param);
             }
             else

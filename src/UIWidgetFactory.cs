@@ -554,7 +554,7 @@ public class UIWidgetFactory
     /// </summary>
     public GameObject CreateWarningMask(int level)
     {
-        Type script = level == 1 ? typeof(BothMaskWaring) : typeof(MaskWaring);
+        Type script = level == WarningLevel.LEVEL_ONE ? typeof(BothMaskWaring) : typeof(MaskWaring);
         return Show(Create("WarningMask" + level, null, script));
     }
 
