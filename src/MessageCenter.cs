@@ -213,7 +213,7 @@ public class MessageCenter : MonoBehaviour {
                 // default text stays. A first blood without a killer plays no self, ally or enemy
                 // cue.
                 if (info.isFirstboold) {
-                    if (this.data.gamemode != 7) {
+                    if (this.data.gamemode != GameModeType.Individual_MODE) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_FirstBlood"), info.robotid_death);
                         AudioManager.GetInstance ().PlayByName ("firstblood", false);
                     }
@@ -363,7 +363,7 @@ public class MessageCenter : MonoBehaviour {
 
     void OnRobotDeathNotify(RecvProtoEvent ev)
     {
-        if (this.data.gamemode == 7) { //无战斗模式
+        if (this.data.gamemode == GameModeType.Individual_MODE) { //无战斗模式
             return;
         }
         RobotDeathNotify dn = (RobotDeathNotify)ev.proto;

@@ -284,7 +284,7 @@ public class Terminate2020Animation : MonoBehaviour {
     {
         // This runs on every destruction. gamemode 7 gets the 1v1 validation item, and any other
         // mode gets the standard one.
-        if (m_data.gamemode != 7)
+        if (m_data.gamemode != GameModeType.Individual_MODE)
         {
             UIWidgetFactory.Instance.CreateValidateItem();
         }

@@ -79,7 +79,7 @@ public class ValidateAnimation : MonoBehaviour
     {
         // When the banner is destroyed, the next validate item is created. Mode 7 uses the 1V1
         // variant.
-        if (data.gamemode != 7)
+        if (data.gamemode != GameModeType.Individual_MODE)
         {
             UIWidgetFactory.Instance.CreateValidateItem();
         }
