@@ -162,7 +162,7 @@ public class SkillUpItem : MonoBehaviour
         }
         // The last argument matches performance_blood (0); chassis uses 1 and shoot speed uses 2.
         // Robot 3 sends "-performance 3 0".
-        SendGMOrder("-performance {0} {1}", data.rdata.robotID, 0);
+        SendGMOrder("-performance {0} {1}", data.rdata.robotID, performance_blood);
     }
 
     void OnUpChssisPower()
@@ -171,7 +171,7 @@ public class SkillUpItem : MonoBehaviour
         {
             return;
         }
-        SendGMOrder("-performance {0} {1}", data.rdata.robotID, 1);
+        SendGMOrder("-performance {0} {1}", data.rdata.robotID, performance_fixPower);
     }
 
     void OnUpShootSpeed()
@@ -180,7 +180,7 @@ public class SkillUpItem : MonoBehaviour
         {
             return;
         }
-        SendGMOrder("-performance {0} {1}", data.rdata.robotID, 2);
+        SendGMOrder("-performance {0} {1}", data.rdata.robotID, performance_shootSpeed);
     }
 
     void SendGMOrder(string order, params object[] args)
