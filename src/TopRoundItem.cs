@@ -84,10 +84,10 @@ public class TopRoundItem : MonoBehaviour {
         {
             // The value is formatted as minutes and seconds. For example, 125 shows "2:05" and 7
             // shows "0:07".
-            int i64Ms = data.GameCountDownTime;
-            time.text = string.Format("{0}:{1:D2}", i64Ms / 60, i64Ms % 60);
+            int seconds = data.GameCountDownTime;
+            time.text = string.Format("{0}:{1:D2}", seconds / 60, seconds % 60);
             // Ten seconds or less switches the timer to larger, red text.
-            if (i64Ms <= 10)
+            if (seconds <= 10)
             {
                 time.fontSize = 50;
                 time.color = redColor;
