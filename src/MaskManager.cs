@@ -317,10 +317,10 @@ public class MaskManager : MonoBehaviour
         {
             return;
         }
-        OverLimitNotify deathdata = ev.proto as OverLimitNotify;
+        OverLimitNotify overLimit = ev.proto as OverLimitNotify;
 
         // Only the OverSpeed type is handled; other OVERLIMITTYPE values are ignored.
-        if (deathdata.type == (int)OVERLIMITTYPE.OverSpeed)
+        if (overLimit.type == (int)OVERLIMITTYPE.OverSpeed)
         {
             if (warning_1 != null || warning_2 != null || warning_3 != null)
             {
