@@ -77,20 +77,20 @@ public class RobotBuffGrid : MonoBehaviour
                 // Buffs without an icon, such as id 31 or unknown ids, never get an item.
                 if (sp == null)
                     continue;
-                bool n = false;
-                RobotBuffItem t = null;
+                bool found = false;
+                RobotBuffItem existing = null;
                 // Items are matched by buff id, so slots with the same id update a single existing
                 // item.
                 foreach (RobotBuffItem b in bufflist)
                 {
                     if (b.id == s.buffId)
                     {
-                        n = true;
-                        t = b;
+                        found = true;
+                        existing = b;
                         break;
                     }
                 }
-                if (!n)
+                if (!found)
                 {
                     RobotBuffItem sslot = Instantiate(buffItem, grid, false).GetComponent<RobotBuffItem>();
                     sslot.Init(s.buffId, s.cdTime, sp);
@@ -107,7 +107,7 @@ public class RobotBuffGrid : MonoBehaviour
                 }
                 else
                 {
-                    t.SetTime(s.cdTime);
+                    existing.SetTime(s.cdTime);
                 }
             }
         }
