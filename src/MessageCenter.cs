@@ -127,9 +127,9 @@ public class MessageCenter : MonoBehaviour {
         // First sibling puts the newest line first in the grid's layout order.
         item.transform.SetAsFirstSibling();
 
-        var Text = item.GetComponent<Text>();
-        Text.text = message;
-        Text.color = color;
+        var label = item.GetComponent<Text>();
+        label.text = message;
+        label.color = color;
 
         popQue.Enqueue(item);
         Destroy(item, 4f);
