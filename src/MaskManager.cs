@@ -72,7 +72,7 @@ public class MaskManager : MonoBehaviour
 
         // The kick-off notice is removed as soon as login is lost or GameProgressStatus is no
         // longer 3.
-        if (data.LoginStatus != 1 || data.GameProgressStatus != 3)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || data.GameProgressStatus != GameProgressType.SELFCHECK)
         {
             if (kickoff != null)
             {
@@ -97,7 +97,7 @@ public class MaskManager : MonoBehaviour
 
         // Masks and the gray overlay exist only while logged in with GameProgressStatus 5. Any
         // other state clears them on every tick.
-        if (data.LoginStatus != 1 || data.GameProgressStatus != 5)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || data.GameProgressStatus != GameProgressType.BATTLE)
         {
 
             DestroyAllMask();
@@ -317,10 +317,10 @@ public class MaskManager : MonoBehaviour
         {
             return;
         }
-        OverLimitNotify deathdata = ev.proto as OverLimitNotify;
+        OverLimitNotify overLimit = ev.proto as OverLimitNotify;
 
         // Only the OverSpeed type is handled; other OVERLIMITTYPE values are ignored.
-        if (deathdata.type == (int)OVERLIMITTYPE.OverSpeed)
+        if (overLimit.type == (int)OVERLIMITTYPE.OverSpeed)
         {
             if (warning_1 != null || warning_2 != null || warning_3 != null)
             {
@@ -666,8 +666,8 @@ public class MaskManager : MonoBehaviour
 
     bool CheckSingleShooter()
     {
-        float speedNow = 0;
-        float speedLimit = 0;
+        float speedNow;
+        float speedLimit;
         // A hero compares the big-barrel speed; every other type uses the first small barrel.
         if (data.rdata.robotType == (int)ROBOTTYPE.HERO)
         {
@@ -791,11 +791,11 @@ public class MaskManager : MonoBehaviour
     void WarningAtSelfTeam(int level, int robotid)
     {
         DestroyAllMask();
-        if (level == 1)
+        if (level == WarningLevel.LEVEL_ONE)
         {
             if (warning_1 == null)
             {
-                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(1);
+                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_ONE);
             }
             else
             {
@@ -803,11 +803,11 @@ public class MaskManager : MonoBehaviour
             }
         }
 
-        if (level == 2)
+        if (level == WarningLevel.LEVEL_TWO)
         {
             if (warning_2 == null)
             {
-                warning_2 = UIWidgetFactory.Instance.CreateWarningMask(2);
+                warning_2 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_TWO);
 
             }
             else
@@ -822,11 +822,11 @@ public class MaskManager : MonoBehaviour
                 warning_2.GetComponent<MaskWaring>().SetTime(2.0f);
             }
         }
-        if (level == 3)
+        if (level == WarningLevel.LEVEL_THREE)
         {
             if (warning_3 == null)
             {
-                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(3);
+                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_THREE);
             }
             else
             {
@@ -861,11 +861,11 @@ public class MaskManager : MonoBehaviour
         DestroyAllMask();
         // Level 3 drives a MaskWaring component and level 1 a BothMaskWaring, so each prefab must
         // carry the matching one. Level 2 shows nothing in this path.
-        if (level == 3)
+        if (level == WarningLevel.LEVEL_THREE)
         {
             if (warning_3 == null)
             {
-                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(3);
+                warning_3 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_THREE);
                 // SetParm sets the countdown from maskTimeSelf. For another robot, SetParmNotMe
                 // then overrides it with maskTimeOthers and the not-me text.
                 warning_3.GetComponent<MaskWaring>().SetParm(param);
@@ -882,12 +882,12 @@ public class MaskManager : MonoBehaviour
                 warning_3.GetComponent<MaskWaring>().SetParmNotMe(param);
             }
         }
-        else if (level == 1)
+        else if (level == WarningLevel.LEVEL_ONE)
         {
             if (warning_1 == null)
             {
 
-                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(1);
+                warning_1 = UIWidgetFactory.Instance.CreateWarningMask(WarningLevel.LEVEL_ONE);
                 warning_1.GetComponent<BothMaskWaring>().SetParm(param);
             }
             else

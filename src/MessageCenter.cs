@@ -127,9 +127,9 @@ public class MessageCenter : MonoBehaviour {
         // First sibling puts the newest line first in the grid's layout order.
         item.transform.SetAsFirstSibling();
 
-        var Text = item.GetComponent<Text>();
-        Text.text = message;
-        Text.color = color;
+        var label = item.GetComponent<Text>();
+        label.text = message;
+        label.color = color;
 
         popQue.Enqueue(item);
         Destroy(item, 4f);
@@ -160,13 +160,13 @@ public class MessageCenter : MonoBehaviour {
             // For robots 8 and 108 this case builds no robot banner. It queues a plain red or blue
             // text banner at the back of the queue. middleMsgShowing is not set, so Update takes
             // the next item on the following frame.
-            if (info.deathReason == 12 && (info.robotid_death == 8 || info.robotid_death == 108)) {
-                if (info.robotid_death == 8) {
+            if (info.deathReason == DeathType.SERVER_KILL && (info.robotid_death == RobotUserID.ROBOT_REDLAUNCH || info.robotid_death == RobotUserID.ROBOT_BLUELAUNCH)) {
+                if (info.robotid_death == RobotUserID.ROBOT_REDLAUNCH) {
                     ShowMiddleRed ("红方飞镖系统违规罚下");
                 } else {
                     ShowMiddleBlue ("蓝方飞镖系统违规罚下");
                 }
-            } else if (info.deathReason == 12) { // 受裁判系统惩罚 
+            } else if (info.deathReason == DeathType.SERVER_KILL) { // 受裁判系统惩罚 
 
                 // Other robots with reason 12 get a single-robot banner with Message_SentOff.
                 this.middleMsgShowing = Instantiate (this.singleRobot, this.middlePos, false);
@@ -213,7 +213,7 @@ public class MessageCenter : MonoBehaviour {
                 // default text stays. A first blood without a killer plays no self, ally or enemy
                 // cue.
                 if (info.isFirstboold) {
-                    if (this.data.gamemode != 7) {
+                    if (this.data.gamemode != GameModeType.Individual_MODE) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_FirstBlood"), info.robotid_death);
                         AudioManager.GetInstance ().PlayByName ("firstblood", false);
                     }
@@ -222,17 +222,17 @@ public class MessageCenter : MonoBehaviour {
                     AudioManager.GetInstance().PlayByName ( "4-机器人死亡", false);
                 } else {
                     // Reason codes not listed here fall back to Message_KilledInAction.
-                    if (info.deathReason == 10) {
+                    if (info.deathReason == DeathType.MODULE_OFFLINE) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_MODULE_OFFLINE"), info.robotid_death);
-                    } else if (info.deathReason == 3) {
+                    } else if (info.deathReason == DeathType.HIT_CRASH) {
                         comboSingle.SetSingle (LanguageManager.GetString ("Death_HIT_CRASH"), info.robotid_death);
-                    } else if (info.deathReason == 11) {
+                    } else if (info.deathReason == DeathType.WIFI_OFFLINE) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_WIFI_OFFLINE"), info.robotid_death);
-                    } else if (info.deathReason == 6) {
+                    } else if (info.deathReason == DeathType.OVER_POWER) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_OVER_POWER"), info.robotid_death);
-                    } else if (info.deathReason == 8) {
+                    } else if (info.deathReason == DeathType.OVER_SPEED) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_OVER_SPEED"), info.robotid_death);
-                    } else if (info.deathReason == 9) {
+                    } else if (info.deathReason == DeathType.OVER_HEAT) {
                         comboSingle.SetSingle ( LanguageManager.GetString("Death_OVER_HEAT"), info.robotid_death);
                     } else {
                         comboSingle.SetSingle ( LanguageManager.GetString("Message_KilledInAction"), info.robotid_death);
@@ -309,9 +309,9 @@ public class MessageCenter : MonoBehaviour {
     int GetTeamID(int robotid)
     {
         if (robotid >= 1 && robotid <= 11)
-            return 1;
+            return TeamIDType.TeamRed;
         else if (robotid >= 101 && robotid <= 111)
-            return 2;
+            return TeamIDType.TeamBlue;
         return 0;
 
     }
@@ -363,13 +363,13 @@ public class MessageCenter : MonoBehaviour {
 
     void OnRobotDeathNotify(RecvProtoEvent ev)
     {
-        if (this.data.gamemode == 7) { //无战斗模式
+        if (this.data.gamemode == GameModeType.Individual_MODE) { //无战斗模式
             return;
         }
         RobotDeathNotify dn = (RobotDeathNotify)ev.proto;
 
         // Deaths of 10 and 110 produce no banner and no wipe-out check.
-        if (dn.robotid_death == 10 || dn.robotid_death == 110)
+        if (dn.robotid_death == RobotUserID.ROBOT_REDBASE || dn.robotid_death == RobotUserID.ROBOT_BLUEBASE)
             return;
 
         MidMessageInfo info = new MidMessageInfo ();
@@ -378,11 +378,11 @@ public class MessageCenter : MonoBehaviour {
         info.robotid_killer = dn.robotid_killer;
         info.isFirstboold = dn.bFirstBlood;
         info.deathReason = dn.deathReason;
-        info.kill_count = (int)dn.kill_count;
+        info.kill_count = dn.kill_count;
 
         // Outline 1 marks a death on the client's own team and 3 any other. This uses
         // Utility.GetTeamByRobotId, not the local GetTeamID.
-        if (Utility.GetTeamByRobotId(dn.robotid_death) == (byte)this.data.ClientTeamID) {
+        if (Utility.GetTeamByRobotId(dn.robotid_death) == this.data.ClientTeamID) {
             info.outlineColor = 1;
         } else {
             info.outlineColor = 3;
@@ -406,10 +406,10 @@ public class MessageCenter : MonoBehaviour {
         int hp = 0;
         bool ace = false;
 
-        if (Utility.GetTeamByRobotId(deadRobotId) == 1) {
+        if (Utility.GetTeamByRobotId(deadRobotId) == TeamIDType.TeamRed) {
 
             for (int i = 1; i <= 7; i++) {
-                if (i != deadRobotId && i!=6) {
+                if (i != deadRobotId && i!=RobotUserID.ROBOT_REDAIRPLANE) {
                     if (this.data.robotsData [i].robotStatus.connState) {
                         hp += this.data.robotsData [i].curHP;
                     }
@@ -417,10 +417,10 @@ public class MessageCenter : MonoBehaviour {
             }
         }
 
-        if (Utility.GetTeamByRobotId (deadRobotId) == 2) {
+        if (Utility.GetTeamByRobotId (deadRobotId) == TeamIDType.TeamBlue) {
 
             for (int i = 101; i <= 107; i++) {
-                if (i != deadRobotId && i!=106) {
+                if (i != deadRobotId && i!=RobotUserID.ROBOT_BLUEAIRPLANE) {
                     if (this.data.robotsData [i].robotStatus.connState) {
                         hp += this.data.robotsData [i].curHP;
                     }

@@ -43,7 +43,7 @@ public class RobotBuffGrid : MonoBehaviour
     void DoUpdate()
     {
         updateTimeSpan = 0;
-        if (data.LoginStatus != 1 || m_id == 0)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || m_id == 0)
         {
             DestroyAllBuff();
             return;
@@ -77,20 +77,20 @@ public class RobotBuffGrid : MonoBehaviour
                 // Buffs without an icon, such as id 31 or unknown ids, never get an item.
                 if (sp == null)
                     continue;
-                bool n = false;
-                RobotBuffItem t = null;
+                bool found = false;
+                RobotBuffItem existing = null;
                 // Items are matched by buff id, so slots with the same id update a single existing
                 // item.
                 foreach (RobotBuffItem b in bufflist)
                 {
                     if (b.id == s.buffId)
                     {
-                        n = true;
-                        t = b;
+                        found = true;
+                        existing = b;
                         break;
                     }
                 }
-                if (!n)
+                if (!found)
                 {
                     RobotBuffItem sslot = Instantiate(buffItem, grid, false).GetComponent<RobotBuffItem>();
                     sslot.Init(s.buffId, s.cdTime, sp);
@@ -107,7 +107,7 @@ public class RobotBuffGrid : MonoBehaviour
                 }
                 else
                 {
-                    t.SetTime(s.cdTime);
+                    existing.SetTime(s.cdTime);
                 }
             }
         }
@@ -156,8 +156,8 @@ public class RobotBuffGrid : MonoBehaviour
             case 2:
                 return SpriteManager.Get("buff_2020_addhp_2");
             case 3:
-            case (int)RobotBuffItem.BuffMode.BloodPackUseBeforeBuff://使用血量补充前的buff
-            case (int)RobotBuffItem.BuffMode.BloodPackUseIngBuff://使用血量补充中的buff
+            case RobotBuffItem.BuffMode.BloodPackUseBeforeBuff://使用血量补充前的buff
+            case RobotBuffItem.BuffMode.BloodPackUseIngBuff://使用血量补充中的buff
                 return SpriteManager.Get("buff_2020_addhp_10");
             case 5:
                 return SpriteManager.Get("buff_2020_shield_100");

@@ -55,7 +55,7 @@ public class StatusbarItem : MonoBehaviour
         updateTimeSpan = 0;
         // Re-applied on each refresh so the buff grid follows a change of robot ID.
         buffgrid.InitId(data.rdata.robotID);
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             UpdateOffline();
         }
@@ -67,11 +67,11 @@ public class StatusbarItem : MonoBehaviour
 
     void UpdateOffline()
     {
-        if(data.ClientTeamID == 1)
+        if(data.ClientTeamID == TeamIDType.TeamRed)
         {
             avatar.sprite = SpriteManager.Get("red_statusbar_avatar_empty");
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             avatar.sprite = SpriteManager.Get("blue_statusbar_avatar_empty");
         }
@@ -108,24 +108,24 @@ public class StatusbarItem : MonoBehaviour
     {
         string fix1 = "";
         string fix2 = "";
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             fix1 = "red";
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             fix1 = "blue";
         }
         // Types 1, 2 and 3 pick the sprite; any other type falls back to the infantry avatar.
-        if (data.rdata.robotType == 2)
+        if (data.rdata.robotType == RobotType.HERO)
         {
             fix2 = "hero";
         }
-        if (data.rdata.robotType == 1)
+        if (data.rdata.robotType == RobotType.INFANTRY)
         {
             fix2 = "infantry";
         }
-        if (data.rdata.robotType == 3)
+        if (data.rdata.robotType == RobotType.SAPPER)
         {
             fix2 = "enginner";
         }
@@ -143,7 +143,7 @@ public class StatusbarItem : MonoBehaviour
     {
         // Level and experience are shown only for types 1 and 2. IsActive checks avoid calling
         // SetActive on every refresh.
-        if(data.rdata.robotType == 2 || data.rdata.robotType == 1)
+        if(data.rdata.robotType == RobotType.HERO || data.rdata.robotType == RobotType.INFANTRY)
         {
             if(!exp.IsActive())
             {
@@ -159,11 +159,11 @@ public class StatusbarItem : MonoBehaviour
             }
             string fix1 = "";
             string fix2 = "";
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 fix1 = "red";
             }
-            if (data.ClientTeamID == 2)
+            if (data.ClientTeamID == TeamIDType.TeamBlue)
             {
                 fix1 = "blue";
             }
@@ -222,7 +222,7 @@ public class StatusbarItem : MonoBehaviour
             {
                 // Bar width scales to 380 px at full health: 150 of 600 HP gives 95 px. The buff
                 // overlay uses the same width.
-                float v = (float)data.rdata.curHP / (float)data.rdata.fixHP * 380f;
+                float v = (float)data.rdata.curHP / data.rdata.fixHP * 380f;
                 blood.rectTransform.sizeDelta = new Vector2(v, 64);
                 addbuff.rectTransform.sizeDelta = new Vector2(v, 64);
             }
@@ -252,7 +252,7 @@ public class StatusbarItem : MonoBehaviour
         }
 
         // Type 3 leaves the buffer bar uncoloured and skips the threshold colouring.
-        if (data.rdata.robotType == 3)
+        if (data.rdata.robotType == RobotType.SAPPER)
         {
             engry.color = UnityEngine.Color.white;
             cacheValue.color = UnityEngine.Color.white;
@@ -329,7 +329,7 @@ public class StatusbarItem : MonoBehaviour
             tip.gameObject.SetActive(false);
         }
 
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             // Team 1 reads supply status 1 and team 2 reads 3; 50 bullets or fewer turns the count
             // red.
@@ -365,7 +365,7 @@ public class StatusbarItem : MonoBehaviour
                 }
             }
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             bullets.text = data.supplyStatus[3].usableBullets + "";
             if (data.supplyStatus[3].usableBullets <= 50)

@@ -35,16 +35,16 @@ public class Terminate2020Animation : MonoBehaviour {
         textObject.SetActive(false);
         // winteam 1 and 2 copy WinTeamID. 4 means WinTeamID 3 together with reason 8, shown as a
         // head-referee termination. Every other value, including 0, becomes 3 and shows a draw.
-        if (m_data.WinTeamID == 1)
+        if (m_data.WinTeamID == GameWinType.WINNER_RED)
         {
             winteam = 1;
         }
-        else if (m_data.WinTeamID == 2)
+        else if (m_data.WinTeamID == GameWinType.WINNER_BLUE)
         {
 
             winteam = 2;
         }
-        else if (m_data.WinTeamID == 3 && m_data.GameOverReason == 8)
+        else if (m_data.WinTeamID == GameWinType.Tie && m_data.GameOverReason == 8)
         {
 
             winteam = 4;
@@ -58,7 +58,7 @@ public class Terminate2020Animation : MonoBehaviour {
         {
             // Only ClientTeamID 1 sees team 1's result as a win. Any other team ID, not only 2,
             // sees it as a loss.
-            if (ClientDataManager.Instance.ClientTeamID == 1)
+            if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
             {
                 resultLabel1.text = LanguageManager.GetString("Message_Win");
             }
@@ -69,7 +69,7 @@ public class Terminate2020Animation : MonoBehaviour {
         }
         else if (winteam == 2)
         {
-            if (ClientDataManager.Instance.ClientTeamID == 1)
+            if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
             {
                 resultLabel1.text = LanguageManager.GetString("Message_Failed");
             }
@@ -103,7 +103,7 @@ public class Terminate2020Animation : MonoBehaviour {
                     // or 4 the label is left unchanged.
                     if (winteam == 1)
                     {
-                        if (ClientDataManager.Instance.ClientTeamID == 1)
+                        if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
                         {
                             resultLabel2.text = LanguageManager.GetString("Message_DestoryEnemyBase");
                         }
@@ -114,7 +114,7 @@ public class Terminate2020Animation : MonoBehaviour {
                     }
                     else if (winteam == 2)
                     {
-                        if (ClientDataManager.Instance.ClientTeamID == 1)
+                        if (ClientDataManager.Instance.ClientTeamID == TeamIDType.TeamRed)
                         {
                             resultLabel2.text = LanguageManager.GetString("Message_OurBaseDestoryed");
                         }
@@ -284,7 +284,7 @@ public class Terminate2020Animation : MonoBehaviour {
     {
         // This runs on every destruction. gamemode 7 gets the 1v1 validation item, and any other
         // mode gets the standard one.
-        if (m_data.gamemode != 7)
+        if (m_data.gamemode != GameModeType.Individual_MODE)
         {
             UIWidgetFactory.Instance.CreateValidateItem();
         }
