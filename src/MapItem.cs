@@ -125,7 +125,7 @@ public class MapItem : MonoBehaviour
                         ids.Add(info.robotid[i]);
                     }
                 }
-                if (ids.Contains((int)data.rdata.robotID))
+                if (ids.Contains(data.rdata.robotID))
                 {
                     SetMarkFromAirplane(info);
                 }
@@ -166,9 +166,9 @@ public class MapItem : MonoBehaviour
         PrefabMapMarkItem.GetComponent<MarkerMapItem>().SetIcon((MarkMapMode)info.mode);
         // Mode 5 carries one character code shown as the icon text. Every other mode clears the
         // text so an earlier character is not left behind.
-        if ((byte)5 == info.mode)
+        if (5 == info.mode)
         {
-            byte[] bytes = new byte[1] { (byte)info.ascii };
+            byte[] bytes = new byte[1] { info.ascii };
             string str = System.Text.Encoding.ASCII.GetString(bytes);
             PrefabMapMarkItem.GetComponent<MarkerMapItem>().SetIconText(str);
         }

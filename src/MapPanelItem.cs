@@ -121,10 +121,10 @@ public class MapPanelItem : MonoBehaviour
                 {
                     if (info.robotid[i] != 0)
                     {
-                        list.Add((int)info.robotid[i]);
+                        list.Add(info.robotid[i]);
                     }
                 }
-                if (list.Contains((int)data.rdata.robotID))
+                if (list.Contains(data.rdata.robotID))
                 {
                     SetMarkFromAirplane(info);
                 }

@@ -40,11 +40,10 @@ public class SiloBottom : MonoBehaviour
                 targetId = 0;
             }
 
-            // The request carries controlCode 0x01 and the new target. The team id is cast to a
-            // byte.
+            // The request carries controlCode 0x01 and the new target.
             byte[] data = ProtoManager.StructToBytes(new SiloCtrlReq()
             {
-                teamid = (byte)(ClientDataManager.Instance.ClientTeamID),
+                teamid = ClientDataManager.Instance.ClientTeamID,
                 controlCode = 0x01,
                 target = (byte)targetId
             });

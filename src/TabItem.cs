@@ -92,7 +92,7 @@ public class TabItem : MonoBehaviour
             {
                 continue;
             }
-            (Instantiate(red_robot, red_robotGrid, false) as GameObject).GetComponent<TabRobot>().InitId(logicSIdx);
+            Instantiate(red_robot, red_robotGrid, false).GetComponent<TabRobot>().InitId(logicSIdx);
         }
         for (int logicSIdx = 101; logicSIdx <= 105; ++logicSIdx)
         {
@@ -100,7 +100,7 @@ public class TabItem : MonoBehaviour
             {
                 continue;
             }
-            (Instantiate(blue_robot, blue_robotGrid, false) as GameObject).GetComponent<TabRobot>().InitId(logicSIdx);
+            Instantiate(blue_robot, blue_robotGrid, false).GetComponent<TabRobot>().InitId(logicSIdx);
         }
     }
 

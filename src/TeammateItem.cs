@@ -100,7 +100,7 @@ public class TeammateItem : MonoBehaviour {
             {
                 continue; //跳过断开连接的机器人
             }
-            GameObject go = Instantiate(redRobot, redGrid, false) as GameObject;
+            GameObject go = Instantiate(redRobot, redGrid, false);
             go.GetComponent<TeammateRobot>().SetRobotId(ui32IdIdx);
             redRobots.Add(go);
         }
@@ -128,7 +128,7 @@ public class TeammateItem : MonoBehaviour {
             {
                 continue;
             }
-            GameObject go = Instantiate(blueRobot, blueGrid, false) as GameObject;
+            GameObject go = Instantiate(blueRobot, blueGrid, false);
             go.GetComponent<TeammateRobot>().SetRobotId(ui32IdIdx);
             blueRobots.Add(go);
         }

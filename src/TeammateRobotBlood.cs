@@ -92,7 +92,7 @@ public class TeammateRobotBlood : MonoBehaviour
 
         // Example with 5 segments and 230 / 500: amount is 2.3. Segments 0 and 1 get full size and
         // segment 2 gets 30% of its width.
-        float amount = (float)cur / (float)fix * bloodArr.Length;
+        float amount = (float)cur / fix * bloodArr.Length;
         int intValue = (int)Math.Floor(amount);
         float floatValue = amount - intValue;
         int i2 = 0;
