@@ -88,10 +88,10 @@ public class TabRobot : MonoBehaviour
             reward.text = data.robotsData[m_id].expOffer + "";
             // Big robots show the big heat and speed values. Every other type shows the small
             // ones.
-            skill_heat.text = data.robotsData[m_id].robotType == RobotType.Big ? data.robotsData[m_id].bigFixHeat + "" : data.robotsData[m_id].smallFixHeat + "";
-            skill_speed.text = data.robotsData[m_id].robotType == RobotType.Big ? data.robotsData[m_id].bigFixSpeed + "" : data.robotsData[m_id].smallFixSpeed + "";
+            skill_heat.text = data.robotsData[m_id].robotType == RobotType.HERO ? data.robotsData[m_id].bigFixHeat + "" : data.robotsData[m_id].smallFixHeat + "";
+            skill_speed.text = data.robotsData[m_id].robotType == RobotType.HERO ? data.robotsData[m_id].bigFixSpeed + "" : data.robotsData[m_id].smallFixSpeed + "";
             // 工程机器人 热量上限 和 冷却, 攻击力无数据
-            if (data.robotsData[m_id].robotType == RobotType.Sapper)
+            if (data.robotsData[m_id].robotType == RobotType.SAPPER)
             {
                 skill_power.text = "-";
                 skill_heat.text = "-";
@@ -137,15 +137,15 @@ public class TabRobot : MonoBehaviour
         // Builds a sprite name such as "red_tab_id_3".
         id.sprite = SpriteManager.Get(string.Format("{0}_tab_id_{1}", teamLabel, logicSidx));
         string robotTypeLabel = ""; // hero | sapper | guard | infantry
-        if (data.robotsData[m_id].robotType == RobotType.Big)
+        if (data.robotsData[m_id].robotType == RobotType.HERO)
         {
             robotTypeLabel = "hero";
         }
-        else if (data.robotsData[m_id].robotType == RobotType.Sapper)
+        else if (data.robotsData[m_id].robotType == RobotType.SAPPER)
         {
             robotTypeLabel = "sapper";
         }
-        else if (data.robotsData[m_id].robotType == RobotType.Guard)
+        else if (data.robotsData[m_id].robotType == RobotType.GUARD)
         {
             robotTypeLabel = "guard";
         }
@@ -161,12 +161,12 @@ public class TabRobot : MonoBehaviour
         }
         avatar.sprite = SpriteManager.Get(posterName);
 
-        if (data.robotsData[m_id].robotType == RobotType.Big)
+        if (data.robotsData[m_id].robotType == RobotType.HERO)
         {
             robotName.text = LanguageManager.GetString("Robot_Hero");
             level.gameObject.SetActive(true);
         }
-        else if (data.robotsData[m_id].robotType == RobotType.Sapper)
+        else if (data.robotsData[m_id].robotType == RobotType.SAPPER)
         {
             robotName.text = LanguageManager.GetString("Robot_Engineer");
             // The sapper's level badge is hidden, but the level sprite below is still assigned.

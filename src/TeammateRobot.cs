@@ -198,11 +198,11 @@ public class TeammateRobot : MonoBehaviour {
         string frontName = "{0}_teammate_avatar_{1}";
         string teamName = team == 0 ? "red" : "blue";
         string robotTypeName = "soldier";
-        if (data.robotsData[m_id].robotType == RobotType.Big)
+        if (data.robotsData[m_id].robotType == RobotType.HERO)
         {
             robotTypeName = "hero";
         }
-        if (data.robotsData[m_id].robotType == RobotType.Sapper)
+        if (data.robotsData[m_id].robotType == RobotType.SAPPER)
         {
             robotTypeName = "engineer";
         }
@@ -217,7 +217,7 @@ public class TeammateRobot : MonoBehaviour {
     void UpdateLevel()
     {
         //工程车无等级
-        if (data.robotsData[m_id].robotType == RobotType.Sapper)
+        if (data.robotsData[m_id].robotType == RobotType.SAPPER)
         {
             if (level.IsActive())
             {
@@ -286,12 +286,12 @@ public class TeammateRobot : MonoBehaviour {
         }
         // A sapper shows the extra-shooter badge when any shooter is detected. Other types show it
         // only when more than one is detected.
-        if (data.robotsData[m_id].robotType == RobotType.Sapper && data.robotsData[m_id].robotModule.shooterDetectNum > 0)
+        if (data.robotsData[m_id].robotType == RobotType.SAPPER && data.robotsData[m_id].robotModule.shooterDetectNum > 0)
         {
             tip.sprite = SpriteManager.Get("teammate_extshooter");
             return;
         }
-        if (data.robotsData[m_id].robotType != RobotType.Sapper && data.robotsData[m_id].robotModule.shooterDetectNum > 1)
+        if (data.robotsData[m_id].robotType != RobotType.SAPPER && data.robotsData[m_id].robotModule.shooterDetectNum > 1)
         {
             tip.sprite = SpriteManager.Get("teammate_extshooter");
             return;

@@ -110,7 +110,7 @@ public class ModuleInfo : MonoBehaviour
             GameObject temp2 = Instantiate(prefab, grid, false);
             // Both branches give the same labels. The engineer's different sensor mapping is
             // applied in UpdateModule.
-            if (data.rdata.robotType == RobotType.EngineerRebot)
+            if (data.rdata.robotType == RobotType.SAPPER)
             {
                 shooters[0] = new ModuleItem_(ref temp1, "Module_SpeedMon", "Module_Primary");
                 shooters[1] = new ModuleItem_(ref temp2, "Module_SpeedMon", "Module_Secondary");
@@ -223,7 +223,7 @@ public class ModuleInfo : MonoBehaviour
         // With one shooter, an engineer reads sensor 1 and every other robot type reads sensor 0.
         if (shooters != null && shooters.Length == 1)
         {
-            if (data.rdata.robotType == RobotType.EngineerRebot)
+            if (data.rdata.robotType == RobotType.SAPPER)
             {
                 if (data.rdata.robotModule.shooterDetect[1])
                     shooters[0].img.sprite = SpriteManager.Get("sundry_online");
@@ -243,7 +243,7 @@ public class ModuleInfo : MonoBehaviour
         {
             // For an engineer, the two items show sensors 1 and 0 in that order. Other types show
             // sensors 0 and 2, so shooterDetect needs at least three entries.
-            if (data.rdata.robotType == RobotType.EngineerRebot)
+            if (data.rdata.robotType == RobotType.SAPPER)
             {
                 if (data.rdata.robotModule.shooterDetect[1])
                     shooters[0].img.sprite = SpriteManager.Get("sundry_online");
