@@ -54,7 +54,7 @@ public class MapEnemyRobot : MonoBehaviour
         {
             Hide();
         }
-        if (data.LoginStatus == 1)
+        if (data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             if (teamid != data.ClientTeamID)
             {

@@ -240,7 +240,7 @@ public class MapItem : MonoBehaviour
     private void DoUpdate()
     {
         updateTimeSpan = 0;
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             ClearUI();
             return;

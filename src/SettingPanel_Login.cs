@@ -63,12 +63,12 @@ public class SettingPanel_Login : MonoBehaviour
             if (state != data.LoginStatus)
             {
                 state = data.LoginStatus;
-                if (state == 0)
+                if (state == ClientDataManager.LOGIN_STATUS_NORMAL)
                 {
                     combobox.enabled = true;
                     LoginLabel.text = LanguageManager.GetString("Message_Login");
                 }
-                else if (state == 1)
+                else if (state == ClientDataManager.LOGIN_STATUS_LOGINED)
                 {
                     combobox.enabled = false;
                     LoginLabel.text = LanguageManager.GetString("Button_Logout");
@@ -112,7 +112,7 @@ public class SettingPanel_Login : MonoBehaviour
 
     void OnBtnClick_Login()
     {
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             int sel = 0;
             // Options 0 to 5 become red seats 1 to 6, and 6 to 11 become blue seats 101 to 106,

@@ -154,7 +154,7 @@ public class SettingPanel_Performance : MonoBehaviour
 
         // While logged out, Update has already swapped in disabled placeholders. Refreshing here
         // would enable them again.
-        if(m_data.LoginStatus != 1)
+        if(m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             return;
         }
@@ -581,7 +581,7 @@ public class SettingPanel_Performance : MonoBehaviour
         if (m_data.rdata.robotType == 2 || m_data.rdata.robotType == 1)
         {
             // m_active makes these rebuilds run once per transition instead of every frame.
-            if (m_active && m_data.LoginStatus != 1)
+            if (m_active && m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
             {
                 m_active = false;
                 ChassisText.color = gray;
@@ -595,7 +595,7 @@ public class SettingPanel_Performance : MonoBehaviour
             // Re-enabling restores only interactability and label colours. The dropdowns keep the
             // Message_performance_12 placeholder from DisableDropDown until SetPerformance
             // rebuilds them.
-            if (!m_active && m_data.LoginStatus == 1)
+            if (!m_active && m_data.LoginStatus == ClientDataManager.LOGIN_STATUS_LOGINED)
             {
                 m_active = true;
                 ChassisText.color = white;

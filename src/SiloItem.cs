@@ -52,7 +52,7 @@ public class SiloItem : MonoBehaviour
     {
         // Once LoginStatus is no longer 1, the panel destroys itself and skips the rest of the
         // frame.
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             Destroy(gameObject);
             return;

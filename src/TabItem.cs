@@ -110,7 +110,7 @@ public class TabItem : MonoBehaviour
     void DoUpdate()
     {
         updateTimeSpan = 0;
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             ClearData();
             return;

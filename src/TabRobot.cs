@@ -63,7 +63,7 @@ public class TabRobot : MonoBehaviour
     void DoUpdate()
     {
         updateTimeSpan = 0;
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             // Only the numbers are cleared. The badge, id, avatar, name and level below are still
             // refreshed from robotsData.

@@ -66,7 +66,7 @@ public class TeammateRobot : MonoBehaviour {
     {
         // DoUpdate does not reset updateTimeSpan. Once the threshold is crossed, the refresh runs
         // every frame.
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             UpdateOffline();
             return;

@@ -44,7 +44,7 @@ public class ModuleInfo : MonoBehaviour
 
     void DoUpdate()
     {
-        if (data.LoginStatus != 1 || !data.rdata.robotStatus.connState)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || !data.rdata.robotStatus.connState)
         {
             DestroyModule();
             return;
