@@ -446,7 +446,7 @@ public class MapItem : MonoBehaviour
             {
                 if (redcurhp > hp || redShield > data.baseShield.redShield)
                 {
-                    if (redBaseAnimationTick == 0f && data.ClientTeamID == 1 && data.GameProgressStatus == 5)
+                    if (redBaseAnimationTick == 0f && data.ClientTeamID == 1 && data.GameProgressStatus == GameProgressType.BATTLE)
                     {
                         redBaseAnimationTick = 30f;
                         redbaseAnimation.Start(5);
@@ -465,7 +465,7 @@ public class MapItem : MonoBehaviour
             {
                 if (bluecurhp > hp || blueShield > data.baseShield.blueShield)
                 {
-                    if (blueBaseAnimationTick == 0f && data.ClientTeamID == 2 && data.GameProgressStatus == 5)
+                    if (blueBaseAnimationTick == 0f && data.ClientTeamID == 2 && data.GameProgressStatus == GameProgressType.BATTLE)
                     {
                         blueBaseAnimationTick = 30f;
                         bluebaseAnimation.Start(5);

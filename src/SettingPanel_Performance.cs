@@ -85,7 +85,7 @@ public class SettingPanel_Performance : MonoBehaviour
         // locking and selecting. Both branches refresh, so every progress update rebuilds the
         // panel.
         m_data.GameProgressStatus = cp.curProgress;
-        if (cp.curProgress == 5)
+        if (cp.curProgress == GameProgressType.BATTLE)
         {
             SetPerformance();
         }
@@ -161,7 +161,7 @@ public class SettingPanel_Performance : MonoBehaviour
 
         Debuger.Log(DebugLogEnum.GAMESERVICE,"设置性能等级");
 
-        if(m_data.GameProgressStatus == 5)
+        if(m_data.GameProgressStatus == GameProgressType.BATTLE)
         {
             Debuger.Log(DebugLogEnum.GAMESERVICE, "正在比赛中，需要锁定数据不让设置");
             /// 使用底盘的性能数据

@@ -89,7 +89,7 @@ public class SiloItem : MonoBehaviour
     /// </summary>
     void CheckDartSentof() 
     {
-        if (data.GameProgressStatus == 5)
+        if (data.GameProgressStatus == GameProgressType.BATTLE)
         {
             if (data.ClientTeamID == 1)
             {

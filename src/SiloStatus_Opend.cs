@@ -22,7 +22,7 @@ public class SiloStatus_Opend : SiloStatus
 
         // The announcement is only shown while progress status is 5, in red for team 1 and blue
         // otherwise.
-        if(data.GameProgressStatus == 5)
+        if(data.GameProgressStatus == GameProgressType.BATTLE)
         {
             if(parent.data.ClientTeamID == 1)
             {

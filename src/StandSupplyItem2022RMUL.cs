@@ -134,7 +134,7 @@ public class StandSupplyItem2022RMUL : MonoBehaviour
     public void CheckAvailable()
     {
         // An open confirmation also disables the amount buttons.
-        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || Check.activeSelf || m_data.GameProgressStatus != 5)
+        if (m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || Check.activeSelf || m_data.GameProgressStatus != GameProgressType.BATTLE)
         {
             SetButtonEnable(Add50, false);
             SetButtonEnable(Add100, false);

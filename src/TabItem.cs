@@ -52,8 +52,8 @@ public class TabItem : MonoBehaviour
         // progress value the rows are always rebuilt and show only robots that have joined.
         switch (data.GameProgressStatus)
         {
-            case 1:
-            case 2:
+            case GameProgressType.FREE:
+            case GameProgressType.PREPARE:
             case 0:
                 //数量不足时重新创建全部机器人
                 if (red_robotGrid.transform.childCount != 5 || blue_robotGrid.transform.childCount != 5)

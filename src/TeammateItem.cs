@@ -51,9 +51,9 @@ public class TeammateItem : MonoBehaviour {
         // unchanged.
         switch (progress)
         {
-            case 1:
-            case 2:
-            case 3:
+            case GameProgressType.FREE:
+            case GameProgressType.PREPARE:
+            case GameProgressType.SELFCHECK:
                 {
                     if (displayAllRobot == false)
                     {
@@ -63,8 +63,8 @@ public class TeammateItem : MonoBehaviour {
                     }
                 }
                 break;
-            case 5:
-            case 4:
+            case GameProgressType.BATTLE:
+            case GameProgressType.FREEZE:
                 {
                     displayAllRobot = false;
                     CreateRedTeammates(true);

@@ -73,7 +73,7 @@ public class TeammateRobot : MonoBehaviour {
         }
         // A disconnected robot is greyed out only outside progress 4, 5 and 6. In those phases it
         // is still drawn, with the disconnect badge.
-        if (!data.robotsData[m_id].robotStatus.connState && data.GameProgressStatus != 4 && data.GameProgressStatus != 5 && data.GameProgressStatus != 6)
+        if (!data.robotsData[m_id].robotStatus.connState && data.GameProgressStatus != GameProgressType.FREEZE && data.GameProgressStatus != GameProgressType.BATTLE && data.GameProgressStatus != GameProgressType.BATTLE_VALIDATE)
         {
             UpdateOffline();
             return;
