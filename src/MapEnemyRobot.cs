@@ -63,7 +63,7 @@ public class MapEnemyRobot : MonoBehaviour
                 // Init runs again only when the client's team changes. This icon shows the
                 // opposing team: a blue client (team 2) keeps the red id, and any other team adds
                 // 100. For example, _id 3 on a red client gives 103.
-                if (teamid == 2) //蓝方的机器人id从101开始，编号和红方一样是1-7
+                if (teamid == TeamIDType.TeamBlue) //蓝方的机器人id从101开始，编号和红方一样是1-7
                 {
                     m_id = _id;
                 }

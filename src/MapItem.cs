@@ -80,7 +80,7 @@ public class MapItem : MonoBehaviour
 
     private void OnUIBaseBeHit(UIBaseBeHitEvent ev)
     {
-        if (ev.teamid == 1)
+        if (ev.teamid == TeamIDType.TeamRed)
         {
             redbaseAnimation.Start(5);
         }
@@ -253,11 +253,11 @@ public class MapItem : MonoBehaviour
         UpdateBaseAnimation();
         // Only the client's own ground robots, ids 1-5 or 101-105, get MapRobot icons. The
         // aircraft (6), sentry (7) and outpost (11) use fixed images instead.
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             UpdateRobot(1, 5);
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             UpdateRobot(101, 105);
         }
@@ -446,7 +446,7 @@ public class MapItem : MonoBehaviour
             {
                 if (redcurhp > hp || redShield > data.baseShield.redShield)
                 {
-                    if (redBaseAnimationTick == 0f && data.ClientTeamID == 1 && data.GameProgressStatus == GameProgressType.BATTLE)
+                    if (redBaseAnimationTick == 0f && data.ClientTeamID == TeamIDType.TeamRed && data.GameProgressStatus == GameProgressType.BATTLE)
                     {
                         redBaseAnimationTick = 30f;
                         redbaseAnimation.Start(5);
@@ -465,7 +465,7 @@ public class MapItem : MonoBehaviour
             {
                 if (bluecurhp > hp || blueShield > data.baseShield.blueShield)
                 {
-                    if (blueBaseAnimationTick == 0f && data.ClientTeamID == 2 && data.GameProgressStatus == GameProgressType.BATTLE)
+                    if (blueBaseAnimationTick == 0f && data.ClientTeamID == TeamIDType.TeamBlue && data.GameProgressStatus == GameProgressType.BATTLE)
                     {
                         blueBaseAnimationTick = 30f;
                         bluebaseAnimation.Start(5);
@@ -479,7 +479,7 @@ public class MapItem : MonoBehaviour
     private void UpdateRedStatus()
     {
         //更新红色飞机位置
-        if (data.ClientTeamID == 1)//红色飞机
+        if (data.ClientTeamID == TeamIDType.TeamRed)//红色飞机
         {
             // Only the red client sees the red aircraft's position. The colour below is still set
             // for both teams.
@@ -544,7 +544,7 @@ public class MapItem : MonoBehaviour
     private void UpdateBlueStatus()
     {
         //更新蓝色飞机位置
-        if (data.ClientTeamID == 2)//蓝色飞机
+        if (data.ClientTeamID == TeamIDType.TeamBlue)//蓝色飞机
         {
             // The blue side mirrors red with 100 added to the ids: aircraft 106, sentry 107,
             // outpost 111.

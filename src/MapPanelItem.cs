@@ -82,7 +82,7 @@ public class MapPanelItem : MonoBehaviour
     private void OnUIBaseBeHit(UIBaseBeHitEvent ev)
     {
         // Team ID 1 animates the red base. Any other value animates the blue base.
-        if (ev.teamid == 1)
+        if (ev.teamid == TeamIDType.TeamRed)
         {
             redbaseAnimation.Start(5);
         }
@@ -258,11 +258,11 @@ public class MapPanelItem : MonoBehaviour
         UpdateRedStatus();
         UpdateBlueStatus();
         UpdateBaseAnimation();
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             UpdateRobot(1, 5);
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             UpdateRobot(101, 105);
         }
@@ -456,7 +456,7 @@ public class MapPanelItem : MonoBehaviour
                 {
                     // Runs only for this client's team, during the match, and after the 30 second
                     // cooldown has reached 0.
-                    if (redBaseAnimationTick == 0 && data.ClientTeamID == 1 && data.GameProgressStatus == GameStatus.Gaming)
+                    if (redBaseAnimationTick == 0 && data.ClientTeamID == TeamIDType.TeamRed && data.GameProgressStatus == GameStatus.Gaming)
                     {
                         redBaseAnimationTick = 30.0f;
                         redbaseAnimation.Start(5);
@@ -476,7 +476,7 @@ public class MapPanelItem : MonoBehaviour
             {
                 if (bluecurhp > curHp || blueShield > data.baseShield.blueShield) // 血量减少或装甲值减少
                 {
-                    if (blueBaseAnimationTick == 0 && data.ClientTeamID == 2 && data.GameProgressStatus == GameStatus.Gaming)
+                    if (blueBaseAnimationTick == 0 && data.ClientTeamID == TeamIDType.TeamBlue && data.GameProgressStatus == GameStatus.Gaming)
                     {
                         blueBaseAnimationTick = 30.0f;
                         bluebaseAnimation.Start(5);
@@ -493,7 +493,7 @@ public class MapPanelItem : MonoBehaviour
     {
         // Only the client's own aerial robot is shown and moved. The other team's aerial robot is
         // deactivated, but its color is still updated.
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             if (!redAirplane.gameObject.activeSelf)
             {
@@ -559,7 +559,7 @@ public class MapPanelItem : MonoBehaviour
 
     private void UpdateBlueStatus()
     {
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             if (!blueAirplane.gameObject.activeSelf)
             {

@@ -54,11 +54,11 @@ public class MapTeamItem : MonoBehaviour
             return;
         }
         // Team 1 is red and team 2 is blue. Any other team ID leaves the icons as they were.
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             UpdateRedInfo();
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             UpdateBlueInfo();
         }

@@ -189,7 +189,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             {
                 this.isSelected = true;
 
-                if (GetTeamID(m_id) == 1)
+                if (GetTeamID(m_id) == TeamIDType.TeamRed)
                 {
                     this.mapSecletBG.sprite = SpriteManager.Get("RedOwn");
                 }
@@ -236,7 +236,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             notify.enemy_id = (byte)m_id;
             // teamid carries the sender's team, the opposite of the marked robot's, and receivers
             // use it to skip tiles on that team.
-            notify.teamid = (group_id == 1) ? (byte)2 : (byte)1;
+            notify.teamid = (group_id == TeamIDType.TeamRed) ? TeamIDType.TeamBlue : TeamIDType.TeamRed;
             if (MapMarkData.Instance.GetOwnSideCount() == 0)
             {
                 notify.isSendAll = 1;
@@ -290,7 +290,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             if (notify.isSendAll == 1)
             {
                 //发送全队
-                if (this.data.ClientTeamID == 1)
+                if (this.data.ClientTeamID == TeamIDType.TeamRed)
                 {
                     MessageCenter.ShowMiddleRed(String.Format("成功向全队发送机器人标记信息"));
                 }
@@ -303,7 +303,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             else
             {
                 //发送选择
-                if (this.data.ClientTeamID == 1)
+                if (this.data.ClientTeamID == TeamIDType.TeamRed)
                 {
                     string disp = "";
                     for (int i = 0; i < MapMarkData.Instance.GetOwnSideCount(); i++)
@@ -357,7 +357,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             mode = MarkMapMode.Flag;
 
             Cursor.SetCursor(cursorEnemyTexture, hotSpot, cursorMode);
-            if (GetTeamID(m_id) == 1)
+            if (GetTeamID(m_id) == TeamIDType.TeamRed)
             {
                 this.mapSecletBG.sprite = SpriteManager.Get("RedEnemy");
             }
@@ -464,11 +464,11 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         if (robotid >= 1 && robotid <= 11)
         {
-            return 1;
+            return TeamIDType.TeamRed;
         }
         else if (robotid >= 101 && robotid <= 111)
         {
-            return 2;
+            return TeamIDType.TeamBlue;
         }
         return 0;
     }

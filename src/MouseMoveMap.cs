@@ -158,7 +158,7 @@ public class MouseMoveMap : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             if (notify.isSendAll == 1)
             {
                 //发送全队
-                if (this.m_data.ClientTeamID == 1)
+                if (this.m_data.ClientTeamID == TeamIDType.TeamRed)
                 {
                     MessageCenter.ShowMiddleRed(String.Format("成功向全队发送地图标记点"));
                 }
@@ -171,7 +171,7 @@ public class MouseMoveMap : MonoBehaviour, IPointerEnterHandler, IPointerExitHan
             else
             {
                 //发送选择
-                if (this.m_data.ClientTeamID == 1)
+                if (this.m_data.ClientTeamID == TeamIDType.TeamRed)
                 {
                     string disp = "";
                     for(int i = 0;i< MapMarkData.Instance.GetOwnSideCount();i++)

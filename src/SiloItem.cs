@@ -91,7 +91,7 @@ public class SiloItem : MonoBehaviour
     {
         if (data.GameProgressStatus == GameProgressType.BATTLE)
         {
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 if (data.robotsData[8].robotStatus.deathSubState == 8 && data.robotsData[8].curHP <= 0)
                 {
@@ -270,13 +270,13 @@ public class SiloItem : MonoBehaviour
     {
         // Team ids other than 1 and 2 send 0.
         int teamid = 0;
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
-            teamid = 1;
+            teamid = TeamIDType.TeamRed;
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
-            teamid = 2;
+            teamid = TeamIDType.TeamBlue;
         }
         SendGMOrder("-silo {0} {1}", teamid, ctrl);
     }

@@ -63,7 +63,7 @@ public class SiloStatus_Close : SiloStatus
             // openings it spreads the panel. At 2 or more it shows the limit notice instead.
             if (Input.GetKeyDown(KeyCode.F) && parent.siloAnimation == SiloAnimation.None && DataManager.Instance.isMiddleMapShow == false)
             {
-                if (parent.data.ClientTeamID == 1)
+                if (parent.data.ClientTeamID == TeamIDType.TeamRed)
                 {
                     if (data.robotsData[8].robotStatus.deathSubState != 8)
                     {
@@ -78,7 +78,7 @@ public class SiloStatus_Close : SiloStatus
                         }
                     }
                 }
-                if (parent.data.ClientTeamID == 2)
+                if (parent.data.ClientTeamID == TeamIDType.TeamBlue)
                 {
                     if (data.robotsData[108].robotStatus.deathSubState != 8)
                     {
@@ -106,7 +106,7 @@ public class SiloStatus_Close : SiloStatus
                 // 310). Every team id other than 1 checks robot 108.
                 if (parent.background.rectTransform.sizeDelta.y > 300)
                 {
-                    if (data.ClientTeamID == 1)
+                    if (data.ClientTeamID == TeamIDType.TeamRed)
                     {
                         if (data.robotsData[8].robotStatus.deathSubState != 8)
                         {

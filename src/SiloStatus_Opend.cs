@@ -24,7 +24,7 @@ public class SiloStatus_Opend : SiloStatus
         // otherwise.
         if(data.GameProgressStatus == GameProgressType.BATTLE)
         {
-            if(parent.data.ClientTeamID == 1)
+            if(parent.data.ClientTeamID == TeamIDType.TeamRed)
             {
                 MessageCenter.ShowMiddleRed(LanguageManager.GetString("Message_SiloGateFullyOpened"));
             }

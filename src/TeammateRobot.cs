@@ -136,7 +136,7 @@ public class TeammateRobot : MonoBehaviour {
     void UpdateBG()
     {
         string spriteName = "{0}_teammate_bg";
-        if (team == 0)
+        if (team == TeamType.Red)
         {
             spriteName = string.Format(spriteName, "red");
         }
@@ -196,7 +196,7 @@ public class TeammateRobot : MonoBehaviour {
     void UpdateAvatar()
     {
         string frontName = "{0}_teammate_avatar_{1}";
-        string teamName = team == 0 ? "red" : "blue";
+        string teamName = team == TeamType.Red ? "red" : "blue";
         string robotTypeName = "soldier";
         if (data.robotsData[m_id].robotType == RobotType.HERO)
         {

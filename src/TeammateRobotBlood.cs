@@ -124,7 +124,7 @@ public class TeammateRobotBlood : MonoBehaviour
             return;
         }
 
-        if (team == 0)
+        if (team == TeamType.Red)
         {
             foreach (var v in bloodArr)
             {

@@ -314,14 +314,14 @@ public class ModuleInfo : MonoBehaviour
         {
             // Red reads silo device 0 and blue reads device 1. Any other team id leaves the dart
             // sprite unchanged.
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 if (data.siloData.silotDevStatus[0].online == 1)
                     dart.img.sprite = SpriteManager.Get("sundry_online");
                 else
                     dart.img.sprite = SpriteManager.Get("sundry_offline");
             }
-            if (data.ClientTeamID == 2)
+            if (data.ClientTeamID == TeamIDType.TeamBlue)
             {
                 if (data.siloData.silotDevStatus[1].online == 1)
                     dart.img.sprite = SpriteManager.Get("sundry_online");
