@@ -179,7 +179,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         //判断是否 可发送方，是否为选中状态， 判断是否选中颜色与 边框颜色，如果不是选中状态， 将结构加入 标记列表
 
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
 
         if (!DataManager.Instance.isMiddleMapShow) return;
 
@@ -215,7 +215,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     /// </summary>
     private void ButtonRightClick()
     {
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
 
         if (!DataManager.Instance.isMiddleMapShow) return;
 
@@ -342,7 +342,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
 
         if (!DataManager.Instance.isMiddleMapShow) return;
 
@@ -372,7 +372,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         if (!DataManager.Instance.isMiddleMapShow) return;
 
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
         mode = MarkMapMode.Flag;
         Cursor.SetCursor(null, hotSpot, cursorMode);
 

@@ -115,7 +115,7 @@ public class SettingPanel_Performance : MonoBehaviour
         }
         // SetPerformance may rebuild this list through EnableDropDownChassis, whose first entry
         // uses Message_performance_2 instead of _1.
-        if (m_data.rdata.robotType == 2)
+        if (m_data.rdata.robotType == RobotType.HERO)
         {
             /// 先清除当前选项
             Chassis.ClearOptions();
@@ -425,7 +425,7 @@ public class SettingPanel_Performance : MonoBehaviour
 
         // Only robotType 1 and 2 may choose a mode. Update greys the panel for other types, and
         // this check guards input anyway.
-        if (m_data.rdata.robotType != 1 && m_data.rdata.robotType != 2)
+        if (m_data.rdata.robotType != RobotType.INFANTRY && m_data.rdata.robotType != RobotType.HERO)
         {
             Debuger.LogFormat(DebugLogEnum.GAMESERVICE,"该机器人类型无法设置枪口 机器人类型{0}",m_data.rdata.robotType);
             return;
@@ -465,7 +465,7 @@ public class SettingPanel_Performance : MonoBehaviour
         // All three handlers send under the same ProtoDef id. 目标类型 and 是否设置副武器 tell them apart.
         // The first launcher sends 42mm for robotType 2 and 17mm for others, with the flag at 0.
         // The second launcher always sends 17mm with the flag at 1.
-        if(m_data.rdata.robotType == 2)
+        if(m_data.rdata.robotType == RobotType.HERO)
         {
             req.目标类型 = UserIDConvertor.GetBase64FromStr("42mm");
         }
@@ -479,7 +479,7 @@ public class SettingPanel_Performance : MonoBehaviour
 
     private void OnChangeShoot2(int arg0)
     {
-        if (m_data.rdata.robotType != 1 && m_data.rdata.robotType != 2)
+        if (m_data.rdata.robotType != RobotType.INFANTRY && m_data.rdata.robotType != RobotType.HERO)
         {
             Debuger.LogFormat(DebugLogEnum.GAMESERVICE, "该机器人类型无法设置枪口 机器人类型{0}", m_data.rdata.robotType);
             return;
@@ -519,7 +519,7 @@ public class SettingPanel_Performance : MonoBehaviour
 
     private void OnChangeChassis(int arg0)
     {
-        if (m_data.rdata.robotType != 1 && m_data.rdata.robotType != 2)
+        if (m_data.rdata.robotType != RobotType.INFANTRY && m_data.rdata.robotType != RobotType.HERO)
         {
             Debuger.LogFormat(DebugLogEnum.GAMESERVICE,"该机器人类型无法设置底盘 机器人类型{0}",m_data.rdata.robotType);
             return;
@@ -558,7 +558,7 @@ public class SettingPanel_Performance : MonoBehaviour
 
         // A chassis request carries the robot kind as its target, 英雄 for robotType 2 and 步兵
         // otherwise, and leaves 是否设置副武器 unset.
-        if(m_data.rdata.robotType == 2)
+        if(m_data.rdata.robotType == RobotType.HERO)
         {
             req.目标类型 = UserIDConvertor.GetBase64FromStr("英雄");
         }
@@ -578,7 +578,7 @@ public class SettingPanel_Performance : MonoBehaviour
         {
             return;
         }
-        if (m_data.rdata.robotType == 2 || m_data.rdata.robotType == 1)
+        if (m_data.rdata.robotType == RobotType.HERO || m_data.rdata.robotType == RobotType.INFANTRY)
         {
             // m_active makes these rebuilds run once per transition instead of every frame.
             if (m_active && m_data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
@@ -679,7 +679,7 @@ public class SettingPanel_Performance : MonoBehaviour
         Debuger.Log(DebugLogEnum.GAMESERVICE,"启用底盘设置");
         dp.ClearOptions();
 
-        if(m_data.rdata.robotType == 2)
+        if(m_data.rdata.robotType == RobotType.HERO)
         {
             dp.AddOptions(new List<Dropdown.OptionData>
             {
@@ -726,7 +726,7 @@ public class SettingPanel_Performance : MonoBehaviour
         dp.ClearOptions();
         // This tests the GameObject name, so renaming the Shoot1 object changes which list
         // robotType 2 gets.
-        if(m_data.rdata.robotType == 2 && dp.name == "Shoot1Op")
+        if(m_data.rdata.robotType == RobotType.HERO && dp.name == "Shoot1Op")
         {
             dp.ClearOptions();
             dp.AddOptions(new List<Dropdown.OptionData>

@@ -85,7 +85,7 @@ public class ModuleInfo : MonoBehaviour
 
         // Creation order sets the order in the grid: dart, armors, shooters, camera, RFID, UWB,
         // WIFI, PM, light indicators, then capacitor.
-        if (data.rdata.robotType == 5)
+        if (data.rdata.robotType == RobotType.AIRPLANE)
         {
             GameObject temp1 = Instantiate(prefab, grid, false);
             dart = new ModuleItem_(ref temp1, "Robot_Dart");
