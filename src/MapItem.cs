@@ -439,9 +439,9 @@ public class MapItem : MonoBehaviour
 
     private void UpdateBaseAnimation()
     {
-        if (!data.robotsData[11].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
-            int hp = data.robotsData[10].curHP;
+            int hp = data.robotsData[RobotUserID.ROBOT_REDBASE].curHP;
             if (redcurhp != hp || redShield != data.baseShield.redShield)
             {
                 if (redcurhp > hp || redShield > data.baseShield.redShield)
@@ -458,9 +458,9 @@ public class MapItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[111].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
-            int hp = data.robotsData[110].curHP;
+            int hp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP;
             if (bluecurhp != hp || blueShield != data.baseShield.blueShield)
             {
                 if (bluecurhp > hp || blueShield > data.baseShield.blueShield)
@@ -487,7 +487,7 @@ public class MapItem : MonoBehaviour
             {
                 redAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(6, redAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_REDAIRPLANE, redAirplane);
         }
         else
         {
@@ -498,11 +498,11 @@ public class MapItem : MonoBehaviour
         }
         // Disconnected makes the icon invisible, connected but dead makes it 30% opaque, and alive
         // makes it full white. Sentry and outpost follow the same rule.
-        if (!data.robotsData[6].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.connState)
         {
             redAirplane.color = Color.clear;
         }
-        else if (!data.robotsData[6].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.survivalState)
         {
             redAirplane.color = new Color(1, 1, 1, 0.3f);
         }
@@ -511,11 +511,11 @@ public class MapItem : MonoBehaviour
             redAirplane.color = Color.white;
         }
 
-        if (!data.robotsData[7].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.connState)
         {
             redGuard.color = Color.clear;
         }
-        else if (!data.robotsData[7].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.survivalState)
         {
             redGuard.color = new Color(1, 1, 1, 0.3f);
         }
@@ -525,11 +525,11 @@ public class MapItem : MonoBehaviour
         }
 
 
-        if (!data.robotsData[11].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.connState)
         {
             redOutpost.color = Color.clear;
         }
-        else if (!data.robotsData[11].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
             redOutpost.color = new Color(1, 1, 1, 0.3f);
         }
@@ -552,7 +552,7 @@ public class MapItem : MonoBehaviour
             {
                 blueAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(106, blueAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_BLUEAIRPLANE, blueAirplane);
         }
         else
         {
@@ -561,11 +561,11 @@ public class MapItem : MonoBehaviour
                 blueAirplane.gameObject.SetActive(false);
             }
         }
-        if (!data.robotsData[106].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.connState)
         {
             blueAirplane.color = Color.clear;
         }
-        else if (!data.robotsData[106].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.survivalState)
         {
             blueAirplane.color = new Color(1, 1, 1, 0.3f);
         }
@@ -575,11 +575,11 @@ public class MapItem : MonoBehaviour
         }
 
 
-        if (!data.robotsData[107].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.connState)
         {
             blueGuard.color = Color.clear;
         }
-        else if (!data.robotsData[107].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.survivalState)
         {
             blueGuard.color = new Color(1, 1, 1, 0.3f);
         }
@@ -589,11 +589,11 @@ public class MapItem : MonoBehaviour
         }
 
 
-        if (!data.robotsData[111].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.connState)
         {
             blueOutpost.color = Color.clear;
         }
-        else if (!data.robotsData[111].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
             blueOutpost.color = new Color(1, 1, 1, 0.3f);
         }

@@ -447,9 +447,9 @@ public class MapPanelItem : MonoBehaviour
     {
         // Hits are tracked only while the outpost at index 11 is not surviving. Base HP is read
         // from index 10.
-        if (!data.robotsData[11].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
-            int curHp = data.robotsData[10].curHP;
+            int curHp = data.robotsData[RobotUserID.ROBOT_REDBASE].curHP;
             if (redcurhp != curHp || redShield != data.baseShield.redShield)
             {
                 if (redcurhp > curHp || redShield > data.baseShield.redShield) // 血量减少或装甲值减少
@@ -469,9 +469,9 @@ public class MapPanelItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[111].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
-            int curHp = data.robotsData[110].curHP;
+            int curHp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP;
             if (bluecurhp != curHp || blueShield != data.baseShield.blueShield)
             {
                 if (bluecurhp > curHp || blueShield > data.baseShield.blueShield) // 血量减少或装甲值减少
@@ -499,7 +499,7 @@ public class MapPanelItem : MonoBehaviour
             {
                 redAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(6, redAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_REDAIRPLANE, redAirplane);
         }
         else
         {
@@ -508,13 +508,13 @@ public class MapPanelItem : MonoBehaviour
                 redAirplane.gameObject.SetActive(false);
             }
         }
-        if (!data.robotsData[6].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.connState)
         {
             redAirplane.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[6].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.survivalState)
             {
                 redAirplane.color = new Color(1, 1, 1, 0.3f);
             }
@@ -524,13 +524,13 @@ public class MapPanelItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[7].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.connState)
         {
             redGuard.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[7].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.survivalState)
             {
                 redGuard.color = new Color(1, 1, 1, 0.3f);
             }
@@ -540,13 +540,13 @@ public class MapPanelItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[11].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.connState)
         {
             redOutpost.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[11].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
             {
                 redOutpost.color = new Color(1, 1, 1, 0.3f);
             }
@@ -565,7 +565,7 @@ public class MapPanelItem : MonoBehaviour
             {
                 blueAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(106, blueAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_BLUEAIRPLANE, blueAirplane);
         }
         else
         {
@@ -574,13 +574,13 @@ public class MapPanelItem : MonoBehaviour
                 blueAirplane.gameObject.SetActive(false);
             }
         }
-        if (!data.robotsData[106].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.connState)
         {
             blueAirplane.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[106].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.survivalState)
             {
                 blueAirplane.color = new Color(1, 1, 1, 0.3f);
             }
@@ -589,13 +589,13 @@ public class MapPanelItem : MonoBehaviour
                 blueAirplane.color = Color.white;
             }
         }
-        if (!data.robotsData[107].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.connState)
         {
             blueGuard.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[107].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.survivalState)
             {
                 blueGuard.color = new Color(1, 1, 1, 0.3f);
             }
@@ -604,13 +604,13 @@ public class MapPanelItem : MonoBehaviour
                 blueGuard.color = Color.white;
             }
         }
-        if (!data.robotsData[111].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.connState)
         {
             blueOutpost.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[111].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
             {
                 blueOutpost.color = new Color(1, 1, 1, 0.3f);
             }

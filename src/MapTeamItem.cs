@@ -76,14 +76,14 @@ public class MapTeamItem : MonoBehaviour
     {
         // Moves this item's own transform, not only the airplane image, so the guard and outpost
         // move with it.
-        UpdateRobotPos(6);
-        if (!data.robotsData[6].robotStatus.connState)
+        UpdateRobotPos(RobotUserID.ROBOT_REDAIRPLANE);
+        if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.connState)
         {
             airplane.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[6].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.survivalState)
             {
                 airplane.color = new Color(1, 1, 1, 0.3f);
             }
@@ -93,13 +93,13 @@ public class MapTeamItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[7].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.connState)
         {
             guard.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[7].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.survivalState)
             {
                 guard.color = new Color(1, 1, 1, 0.3f);
             }
@@ -109,13 +109,13 @@ public class MapTeamItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[11].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.connState)
         {
             outpost.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[11].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
             {
                 outpost.color = new Color(1, 1, 1, 0.3f);
             }
@@ -128,15 +128,15 @@ public class MapTeamItem : MonoBehaviour
 
     private void UpdateBlueInfo()
     {
-        UpdateRobotPos(106);
+        UpdateRobotPos(RobotUserID.ROBOT_BLUEAIRPLANE);
 
-        if (!data.robotsData[106].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.connState)
         {
             airplane.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[106].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.survivalState)
             {
                 airplane.color = new Color(1, 1, 1, 0.3f);
             }
@@ -145,13 +145,13 @@ public class MapTeamItem : MonoBehaviour
                 airplane.color = Color.white;
             }
         }
-        if (!data.robotsData[107].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.connState)
         {
             guard.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[107].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.survivalState)
             {
                 guard.color = new Color(1, 1, 1, 0.3f);
             }
@@ -161,13 +161,13 @@ public class MapTeamItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[111].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.connState)
         {
             outpost.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[111].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
             {
                 outpost.color = new Color(1, 1, 1, 0.3f);
             }

@@ -86,7 +86,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
         MapClickInfoNotify notify = (MapClickInfoNotify)ev.proto;
 
         // Tiles with id 6 or 106 never show received marks.
-        if (m_id == 6 || m_id == 106)
+        if (m_id == RobotUserID.ROBOT_REDAIRPLANE || m_id == RobotUserID.ROBOT_BLUEAIRPLANE)
         {
             return;
         }
