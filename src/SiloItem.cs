@@ -129,7 +129,7 @@ public class SiloItem : MonoBehaviour
         // door_status 1 means cooling while the cooldown is above 0, otherwise closed. A state is
         // recreated only when its type changes, so Close keeps its key-press fields across
         // refreshes.
-        if (silo.door_status == 1)
+        if (silo.door_status == gate_closed)
         {
             if (silo.silo_cooldown > 0)
             {
@@ -146,12 +146,12 @@ public class SiloItem : MonoBehaviour
                 }
             }
         }
-        else if (silo.door_status == 2)
+        else if (silo.door_status == gate_running)
         {
             // door_status 2 creates a new Running state on every refresh.
             SetStatus(typeof(SiloStatus_Running), this);
         }
-        else if (silo.door_status == 0)
+        else if (silo.door_status == gate_opend)
         {
             if (siloStatus == null || siloStatus.status != SiloSatusType.Opend)
                 SetStatus(typeof(SiloStatus_Opend), this);
