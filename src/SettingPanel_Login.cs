@@ -114,7 +114,7 @@ public class SettingPanel_Login : MonoBehaviour
     {
         if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
-            int sel = 0;
+            int sel;
             // Options 0 to 5 become red seats 1 to 6, and 6 to 11 become blue seats 101 to 106,
             // e.g. option 8 gives 103, named "BLUE3". Any other option sends 0 with an empty name.
             if (combobox.value >= 0 && combobox.value <= 5)

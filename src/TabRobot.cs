@@ -136,7 +136,7 @@ public class TabRobot : MonoBehaviour
         }
         // Builds a sprite name such as "red_tab_id_3".
         id.sprite = SpriteManager.Get(string.Format("{0}_tab_id_{1}", teamLabel, logicSidx));
-        string robotTypeLabel = ""; // hero | sapper | guard | infantry
+        string robotTypeLabel; // hero | sapper | guard | infantry
         if (data.robotsData[m_id].robotType == RobotType.HERO)
         {
             robotTypeLabel = "hero";
