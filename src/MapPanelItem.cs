@@ -623,7 +623,7 @@ public class MapPanelItem : MonoBehaviour
 
     public void OnDestroy()
     {
-        if ((notifier != null))
+        if (notifier != null)
         {
             notifier.RemoveEvent((int)EventType.UIBaseBeHit, OnUIBaseBeHit);
         }
@@ -661,7 +661,7 @@ public class MapPanelItem : MonoBehaviour
         // Registration is paired with OnEnable, so disabling and re-enabling the panel does not
         // stack handlers.
         ClearUI();
-        if ((notifier != null))
+        if (notifier != null)
         {
             notifier.RemoveEvent((int)EventType.UIBaseBeHit, OnUIBaseBeHit);
             notifier.RemoveEvent(ProtoDef.MapClickInfo, OnMapClickInfo);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Events;
 

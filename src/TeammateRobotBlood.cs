@@ -109,7 +109,7 @@ public class TeammateRobotBlood : MonoBehaviour
         {
             bloodArr[i2].SetNativeSize();
             Vector2 vec = bloodArr[i2].rectTransform.sizeDelta;
-            vec.x = vec.x * floatValue; ;
+            vec.x = vec.x * floatValue;
             bloodArr[i2].rectTransform.sizeDelta = vec;
            
         }
