@@ -26,17 +26,17 @@ public class SettingPanel_Login : MonoBehaviour
         else
         {
             FileStream fs = File.Open("./Login.bin", FileMode.Open);
-            int temp = fs.ReadByte();
+            int savedSeat = fs.ReadByte();
             fs.Close();
             // Seat ids 1 to 6 map to options 0 to 5, and 101 to 106 map to options 6 to 11, e.g.
             // 103 gives option 8. This is the reverse of the mapping in OnBtnClick_Login.
-            if (temp >= 101)
+            if (savedSeat >= 101)
             {
-                combobox.value = temp - 100 + 5;
+                combobox.value = savedSeat - 100 + 5;
             }
             else
             {
-                combobox.value = temp - 1;
+                combobox.value = savedSeat - 1;
             }
             combobox.captionText.text = combobox.options[combobox.value].text;
         }
