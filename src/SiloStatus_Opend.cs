@@ -78,8 +78,8 @@ public class SiloStatus_Opend : SiloStatus
             req.teamid = ClientDataManager.Instance.ClientTeamID;
             req.controlCode = 0;
             req.target = (byte)parent.siloBottom.targetId;
-            byte[] bullets = ProtoManager.StructToBytes(req);
-            UINetManager.Instance.SendProto(ProtoDef.SiloCtrlReq, bullets);
+            byte[] buffer = ProtoManager.StructToBytes(req);
+            UINetManager.Instance.SendProto(ProtoDef.SiloCtrlReq, buffer);
         }
     }
 }
