@@ -90,18 +90,18 @@ public class TeammateItem : MonoBehaviour {
         redRobots.Clear();
         // The loop counts down, so rows are added in the order 5, 4, 3, 1. Id 2 never gets a
         // teammate row.
-        for (int ui32IdIdx = 5; ui32IdIdx >= 1; --ui32IdIdx)
+        for (int robotId = 5; robotId >= 1; --robotId)
         {
-            if (ui32IdIdx == 2)
+            if (robotId == 2)
             {
                 continue;
             }
-            if (passDisconnect && !data.robotsData[ui32IdIdx].robotStatus.connState)
+            if (passDisconnect && !data.robotsData[robotId].robotStatus.connState)
             {
                 continue; //跳过断开连接的机器人
             }
             GameObject go = Instantiate(redRobot, redGrid, false);
-            go.GetComponent<TeammateRobot>().SetRobotId(ui32IdIdx);
+            go.GetComponent<TeammateRobot>().SetRobotId(robotId);
             redRobots.Add(go);
         }
     }
@@ -118,18 +118,18 @@ public class TeammateItem : MonoBehaviour {
         }
         blueRobots.Clear();
         // Blue uses the same pattern: the order is 105, 104, 103, 101, and 102 is skipped.
-        for (int ui32IdIdx = 105; ui32IdIdx >= 101; --ui32IdIdx)
+        for (int robotId = 105; robotId >= 101; --robotId)
         {
-            if (ui32IdIdx == 102)
+            if (robotId == 102)
             {
                 continue;
             }
-            if (passDisconnect && !data.robotsData[ui32IdIdx].robotStatus.connState)
+            if (passDisconnect && !data.robotsData[robotId].robotStatus.connState)
             {
                 continue;
             }
             GameObject go = Instantiate(blueRobot, blueGrid, false);
-            go.GetComponent<TeammateRobot>().SetRobotId(ui32IdIdx);
+            go.GetComponent<TeammateRobot>().SetRobotId(robotId);
             blueRobots.Add(go);
         }
     }
