@@ -160,9 +160,9 @@ public class TeammateRobot : MonoBehaviour {
         int fixHP = data.robotsData[m_id].fixHP;
         // The bar sprite is chosen by maximum HP in steps of 50. For example, fixHP 200 gives
         // "blood_4", and integer division means 230 also gives "blood_4".
-        int red_num = fixHP / 50;
-        blood_gray.sprite = SpriteManager.Get("blood_{0}", red_num);
-        blood_mask.sprite = SpriteManager.Get("blood_{0}", red_num);
+        int bloodNum = fixHP / 50;
+        blood_gray.sprite = SpriteManager.Get("blood_{0}", bloodNum);
+        blood_mask.sprite = SpriteManager.Get("blood_{0}", bloodNum);
         // A zero on either side gives an empty bar and avoids division by zero. Example: 120 / 200
         // gives a fill of 0.6.
         if (curHP == 0 || fixHP == 0)
