@@ -80,7 +80,7 @@ public class MapItem : MonoBehaviour
 
     private void OnUIBaseBeHit(UIBaseBeHitEvent ev)
     {
-        if (ev.teamid == 1)
+        if (ev.teamid == TeamIDType.TeamRed)
         {
             redbaseAnimation.Start(5);
         }
@@ -125,7 +125,7 @@ public class MapItem : MonoBehaviour
                         ids.Add(info.robotid[i]);
                     }
                 }
-                if (ids.Contains((int)data.rdata.robotID))
+                if (ids.Contains(data.rdata.robotID))
                 {
                     SetMarkFromAirplane(info);
                 }
@@ -166,9 +166,9 @@ public class MapItem : MonoBehaviour
         PrefabMapMarkItem.GetComponent<MarkerMapItem>().SetIcon((MarkMapMode)info.mode);
         // Mode 5 carries one character code shown as the icon text. Every other mode clears the
         // text so an earlier character is not left behind.
-        if ((byte)5 == info.mode)
+        if (5 == info.mode)
         {
-            byte[] bytes = new byte[1] { (byte)info.ascii };
+            byte[] bytes = new byte[1] { info.ascii };
             string str = System.Text.Encoding.ASCII.GetString(bytes);
             PrefabMapMarkItem.GetComponent<MarkerMapItem>().SetIconText(str);
         }
@@ -240,7 +240,7 @@ public class MapItem : MonoBehaviour
     private void DoUpdate()
     {
         updateTimeSpan = 0;
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             ClearUI();
             return;
@@ -253,11 +253,11 @@ public class MapItem : MonoBehaviour
         UpdateBaseAnimation();
         // Only the client's own ground robots, ids 1-5 or 101-105, get MapRobot icons. The
         // aircraft (6), sentry (7) and outpost (11) use fixed images instead.
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             UpdateRobot(1, 5);
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             UpdateRobot(101, 105);
         }
@@ -439,14 +439,14 @@ public class MapItem : MonoBehaviour
 
     private void UpdateBaseAnimation()
     {
-        if (!data.robotsData[11].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
-            int hp = data.robotsData[10].curHP;
+            int hp = data.robotsData[RobotUserID.ROBOT_REDBASE].curHP;
             if (redcurhp != hp || redShield != data.baseShield.redShield)
             {
                 if (redcurhp > hp || redShield > data.baseShield.redShield)
                 {
-                    if (redBaseAnimationTick == 0f && data.ClientTeamID == 1 && data.GameProgressStatus == 5)
+                    if (redBaseAnimationTick == 0f && data.ClientTeamID == TeamIDType.TeamRed && data.GameProgressStatus == GameProgressType.BATTLE)
                     {
                         redBaseAnimationTick = 30f;
                         redbaseAnimation.Start(5);
@@ -458,14 +458,14 @@ public class MapItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[111].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
-            int hp = data.robotsData[110].curHP;
+            int hp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP;
             if (bluecurhp != hp || blueShield != data.baseShield.blueShield)
             {
                 if (bluecurhp > hp || blueShield > data.baseShield.blueShield)
                 {
-                    if (blueBaseAnimationTick == 0f && data.ClientTeamID == 2 && data.GameProgressStatus == 5)
+                    if (blueBaseAnimationTick == 0f && data.ClientTeamID == TeamIDType.TeamBlue && data.GameProgressStatus == GameProgressType.BATTLE)
                     {
                         blueBaseAnimationTick = 30f;
                         bluebaseAnimation.Start(5);
@@ -479,7 +479,7 @@ public class MapItem : MonoBehaviour
     private void UpdateRedStatus()
     {
         //更新红色飞机位置
-        if (data.ClientTeamID == 1)//红色飞机
+        if (data.ClientTeamID == TeamIDType.TeamRed)//红色飞机
         {
             // Only the red client sees the red aircraft's position. The colour below is still set
             // for both teams.
@@ -487,7 +487,7 @@ public class MapItem : MonoBehaviour
             {
                 redAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(6, redAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_REDAIRPLANE, redAirplane);
         }
         else
         {
@@ -498,11 +498,11 @@ public class MapItem : MonoBehaviour
         }
         // Disconnected makes the icon invisible, connected but dead makes it 30% opaque, and alive
         // makes it full white. Sentry and outpost follow the same rule.
-        if (!data.robotsData[6].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.connState)
         {
             redAirplane.color = Color.clear;
         }
-        else if (!data.robotsData[6].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.survivalState)
         {
             redAirplane.color = new Color(1, 1, 1, 0.3f);
         }
@@ -511,11 +511,11 @@ public class MapItem : MonoBehaviour
             redAirplane.color = Color.white;
         }
 
-        if (!data.robotsData[7].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.connState)
         {
             redGuard.color = Color.clear;
         }
-        else if (!data.robotsData[7].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.survivalState)
         {
             redGuard.color = new Color(1, 1, 1, 0.3f);
         }
@@ -525,11 +525,11 @@ public class MapItem : MonoBehaviour
         }
 
 
-        if (!data.robotsData[11].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.connState)
         {
             redOutpost.color = Color.clear;
         }
-        else if (!data.robotsData[11].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
             redOutpost.color = new Color(1, 1, 1, 0.3f);
         }
@@ -544,7 +544,7 @@ public class MapItem : MonoBehaviour
     private void UpdateBlueStatus()
     {
         //更新蓝色飞机位置
-        if (data.ClientTeamID == 2)//蓝色飞机
+        if (data.ClientTeamID == TeamIDType.TeamBlue)//蓝色飞机
         {
             // The blue side mirrors red with 100 added to the ids: aircraft 106, sentry 107,
             // outpost 111.
@@ -552,7 +552,7 @@ public class MapItem : MonoBehaviour
             {
                 blueAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(106, blueAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_BLUEAIRPLANE, blueAirplane);
         }
         else
         {
@@ -561,11 +561,11 @@ public class MapItem : MonoBehaviour
                 blueAirplane.gameObject.SetActive(false);
             }
         }
-        if (!data.robotsData[106].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.connState)
         {
             blueAirplane.color = Color.clear;
         }
-        else if (!data.robotsData[106].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.survivalState)
         {
             blueAirplane.color = new Color(1, 1, 1, 0.3f);
         }
@@ -575,11 +575,11 @@ public class MapItem : MonoBehaviour
         }
 
 
-        if (!data.robotsData[107].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.connState)
         {
             blueGuard.color = Color.clear;
         }
-        else if (!data.robotsData[107].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.survivalState)
         {
             blueGuard.color = new Color(1, 1, 1, 0.3f);
         }
@@ -589,11 +589,11 @@ public class MapItem : MonoBehaviour
         }
 
 
-        if (!data.robotsData[111].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.connState)
         {
             blueOutpost.color = Color.clear;
         }
-        else if (!data.robotsData[111].robotStatus.survivalState)
+        else if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
             blueOutpost.color = new Color(1, 1, 1, 0.3f);
         }

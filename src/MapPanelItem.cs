@@ -82,7 +82,7 @@ public class MapPanelItem : MonoBehaviour
     private void OnUIBaseBeHit(UIBaseBeHitEvent ev)
     {
         // Team ID 1 animates the red base. Any other value animates the blue base.
-        if (ev.teamid == 1)
+        if (ev.teamid == TeamIDType.TeamRed)
         {
             redbaseAnimation.Start(5);
         }
@@ -121,10 +121,10 @@ public class MapPanelItem : MonoBehaviour
                 {
                     if (info.robotid[i] != 0)
                     {
-                        list.Add((int)info.robotid[i]);
+                        list.Add(info.robotid[i]);
                     }
                 }
-                if (list.Contains((int)data.rdata.robotID))
+                if (list.Contains(data.rdata.robotID))
                 {
                     SetMarkFromAirplane(info);
                 }
@@ -258,11 +258,11 @@ public class MapPanelItem : MonoBehaviour
         UpdateRedStatus();
         UpdateBlueStatus();
         UpdateBaseAnimation();
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             UpdateRobot(1, 5);
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             UpdateRobot(101, 105);
         }
@@ -447,16 +447,16 @@ public class MapPanelItem : MonoBehaviour
     {
         // Hits are tracked only while the outpost at index 11 is not surviving. Base HP is read
         // from index 10.
-        if (!data.robotsData[11].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
         {
-            int curHp = data.robotsData[10].curHP;
+            int curHp = data.robotsData[RobotUserID.ROBOT_REDBASE].curHP;
             if (redcurhp != curHp || redShield != data.baseShield.redShield)
             {
                 if (redcurhp > curHp || redShield > data.baseShield.redShield) // 血量减少或装甲值减少
                 {
                     // Runs only for this client's team, during the match, and after the 30 second
                     // cooldown has reached 0.
-                    if (redBaseAnimationTick == 0 && data.ClientTeamID == 1 && data.GameProgressStatus == GameStatus.Gaming)
+                    if (redBaseAnimationTick == 0 && data.ClientTeamID == TeamIDType.TeamRed && data.GameProgressStatus == GameStatus.Gaming)
                     {
                         redBaseAnimationTick = 30.0f;
                         redbaseAnimation.Start(5);
@@ -469,14 +469,14 @@ public class MapPanelItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[111].robotStatus.survivalState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
         {
-            int curHp = data.robotsData[110].curHP;
+            int curHp = data.robotsData[RobotUserID.ROBOT_BLUEBASE].curHP;
             if (bluecurhp != curHp || blueShield != data.baseShield.blueShield)
             {
                 if (bluecurhp > curHp || blueShield > data.baseShield.blueShield) // 血量减少或装甲值减少
                 {
-                    if (blueBaseAnimationTick == 0 && data.ClientTeamID == 2 && data.GameProgressStatus == GameStatus.Gaming)
+                    if (blueBaseAnimationTick == 0 && data.ClientTeamID == TeamIDType.TeamBlue && data.GameProgressStatus == GameStatus.Gaming)
                     {
                         blueBaseAnimationTick = 30.0f;
                         bluebaseAnimation.Start(5);
@@ -493,13 +493,13 @@ public class MapPanelItem : MonoBehaviour
     {
         // Only the client's own aerial robot is shown and moved. The other team's aerial robot is
         // deactivated, but its color is still updated.
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
             if (!redAirplane.gameObject.activeSelf)
             {
                 redAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(6, redAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_REDAIRPLANE, redAirplane);
         }
         else
         {
@@ -508,13 +508,13 @@ public class MapPanelItem : MonoBehaviour
                 redAirplane.gameObject.SetActive(false);
             }
         }
-        if (!data.robotsData[6].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.connState)
         {
             redAirplane.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[6].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDAIRPLANE].robotStatus.survivalState)
             {
                 redAirplane.color = new Color(1, 1, 1, 0.3f);
             }
@@ -524,13 +524,13 @@ public class MapPanelItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[7].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.connState)
         {
             redGuard.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[7].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDGUARD].robotStatus.survivalState)
             {
                 redGuard.color = new Color(1, 1, 1, 0.3f);
             }
@@ -540,13 +540,13 @@ public class MapPanelItem : MonoBehaviour
             }
         }
 
-        if (!data.robotsData[11].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.connState)
         {
             redOutpost.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[11].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_REDOUTPOST].robotStatus.survivalState)
             {
                 redOutpost.color = new Color(1, 1, 1, 0.3f);
             }
@@ -559,13 +559,13 @@ public class MapPanelItem : MonoBehaviour
 
     private void UpdateBlueStatus()
     {
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
             if (!blueAirplane.gameObject.activeSelf)
             {
                 blueAirplane.gameObject.SetActive(true);
             }
-            UpdateRobotPos(106, blueAirplane);
+            UpdateRobotPos(RobotUserID.ROBOT_BLUEAIRPLANE, blueAirplane);
         }
         else
         {
@@ -574,13 +574,13 @@ public class MapPanelItem : MonoBehaviour
                 blueAirplane.gameObject.SetActive(false);
             }
         }
-        if (!data.robotsData[106].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.connState)
         {
             blueAirplane.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[106].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEAIRPLANE].robotStatus.survivalState)
             {
                 blueAirplane.color = new Color(1, 1, 1, 0.3f);
             }
@@ -589,13 +589,13 @@ public class MapPanelItem : MonoBehaviour
                 blueAirplane.color = Color.white;
             }
         }
-        if (!data.robotsData[107].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.connState)
         {
             blueGuard.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[107].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEGUARD].robotStatus.survivalState)
             {
                 blueGuard.color = new Color(1, 1, 1, 0.3f);
             }
@@ -604,13 +604,13 @@ public class MapPanelItem : MonoBehaviour
                 blueGuard.color = Color.white;
             }
         }
-        if (!data.robotsData[111].robotStatus.connState)
+        if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.connState)
         {
             blueOutpost.color = Color.clear;
         }
         else
         {
-            if (!data.robotsData[111].robotStatus.survivalState)
+            if (!data.robotsData[RobotUserID.ROBOT_BLUEOUTPOST].robotStatus.survivalState)
             {
                 blueOutpost.color = new Color(1, 1, 1, 0.3f);
             }
@@ -623,7 +623,7 @@ public class MapPanelItem : MonoBehaviour
 
     public void OnDestroy()
     {
-        if ((notifier != null))
+        if (notifier != null)
         {
             notifier.RemoveEvent((int)EventType.UIBaseBeHit, OnUIBaseBeHit);
         }
@@ -661,7 +661,7 @@ public class MapPanelItem : MonoBehaviour
         // Registration is paired with OnEnable, so disabling and re-enabling the panel does not
         // stack handlers.
         ClearUI();
-        if ((notifier != null))
+        if (notifier != null)
         {
             notifier.RemoveEvent((int)EventType.UIBaseBeHit, OnUIBaseBeHit);
             notifier.RemoveEvent(ProtoDef.MapClickInfo, OnMapClickInfo);

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.Events;
 
@@ -86,7 +85,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
         MapClickInfoNotify notify = (MapClickInfoNotify)ev.proto;
 
         // Tiles with id 6 or 106 never show received marks.
-        if (m_id == 6 || m_id == 106)
+        if (m_id == RobotUserID.ROBOT_REDAIRPLANE || m_id == RobotUserID.ROBOT_BLUEAIRPLANE)
         {
             return;
         }
@@ -179,7 +178,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         //判断是否 可发送方，是否为选中状态， 判断是否选中颜色与 边框颜色，如果不是选中状态， 将结构加入 标记列表
 
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
 
         if (!DataManager.Instance.isMiddleMapShow) return;
 
@@ -189,7 +188,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             {
                 this.isSelected = true;
 
-                if (GetTeamID(m_id) == 1)
+                if (GetTeamID(m_id) == TeamIDType.TeamRed)
                 {
                     this.mapSecletBG.sprite = SpriteManager.Get("RedOwn");
                 }
@@ -215,7 +214,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     /// </summary>
     private void ButtonRightClick()
     {
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
 
         if (!DataManager.Instance.isMiddleMapShow) return;
 
@@ -236,7 +235,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             notify.enemy_id = (byte)m_id;
             // teamid carries the sender's team, the opposite of the marked robot's, and receivers
             // use it to skip tiles on that team.
-            notify.teamid = (group_id == 1) ? (byte)2 : (byte)1;
+            notify.teamid = (group_id == TeamIDType.TeamRed) ? TeamIDType.TeamBlue : TeamIDType.TeamRed;
             if (MapMarkData.Instance.GetOwnSideCount() == 0)
             {
                 notify.isSendAll = 1;
@@ -290,7 +289,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             if (notify.isSendAll == 1)
             {
                 //发送全队
-                if (this.data.ClientTeamID == 1)
+                if (this.data.ClientTeamID == TeamIDType.TeamRed)
                 {
                     MessageCenter.ShowMiddleRed(String.Format("成功向全队发送机器人标记信息"));
                 }
@@ -303,7 +302,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             else
             {
                 //发送选择
-                if (this.data.ClientTeamID == 1)
+                if (this.data.ClientTeamID == TeamIDType.TeamRed)
                 {
                     string disp = "";
                     for (int i = 0; i < MapMarkData.Instance.GetOwnSideCount(); i++)
@@ -342,7 +341,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
 
         if (!DataManager.Instance.isMiddleMapShow) return;
 
@@ -357,7 +356,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
             mode = MarkMapMode.Flag;
 
             Cursor.SetCursor(cursorEnemyTexture, hotSpot, cursorMode);
-            if (GetTeamID(m_id) == 1)
+            if (GetTeamID(m_id) == TeamIDType.TeamRed)
             {
                 this.mapSecletBG.sprite = SpriteManager.Get("RedEnemy");
             }
@@ -372,7 +371,7 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         if (!DataManager.Instance.isMiddleMapShow) return;
 
-        if (data.rdata.robotType != 5) return;
+        if (data.rdata.robotType != RobotType.AIRPLANE) return;
         mode = MarkMapMode.Flag;
         Cursor.SetCursor(null, hotSpot, cursorMode);
 
@@ -464,11 +463,11 @@ public class MouseMove : MonoBehaviour, IPointerEnterHandler, IPointerExitHandle
     {
         if (robotid >= 1 && robotid <= 11)
         {
-            return 1;
+            return TeamIDType.TeamRed;
         }
         else if (robotid >= 101 && robotid <= 111)
         {
-            return 2;
+            return TeamIDType.TeamBlue;
         }
         return 0;
     }

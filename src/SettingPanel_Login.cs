@@ -26,17 +26,17 @@ public class SettingPanel_Login : MonoBehaviour
         else
         {
             FileStream fs = File.Open("./Login.bin", FileMode.Open);
-            int temp = fs.ReadByte();
+            int savedSeat = fs.ReadByte();
             fs.Close();
             // Seat ids 1 to 6 map to options 0 to 5, and 101 to 106 map to options 6 to 11, e.g.
             // 103 gives option 8. This is the reverse of the mapping in OnBtnClick_Login.
-            if (temp >= 101)
+            if (savedSeat >= 101)
             {
-                combobox.value = temp - 100 + 5;
+                combobox.value = savedSeat - 100 + 5;
             }
             else
             {
-                combobox.value = temp - 1;
+                combobox.value = savedSeat - 1;
             }
             combobox.captionText.text = combobox.options[combobox.value].text;
         }
@@ -63,12 +63,12 @@ public class SettingPanel_Login : MonoBehaviour
             if (state != data.LoginStatus)
             {
                 state = data.LoginStatus;
-                if (state == 0)
+                if (state == ClientDataManager.LOGIN_STATUS_NORMAL)
                 {
                     combobox.enabled = true;
                     LoginLabel.text = LanguageManager.GetString("Message_Login");
                 }
-                else if (state == 1)
+                else if (state == ClientDataManager.LOGIN_STATUS_LOGINED)
                 {
                     combobox.enabled = false;
                     LoginLabel.text = LanguageManager.GetString("Button_Logout");
@@ -112,9 +112,9 @@ public class SettingPanel_Login : MonoBehaviour
 
     void OnBtnClick_Login()
     {
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
-            int sel = 0;
+            int sel;
             // Options 0 to 5 become red seats 1 to 6, and 6 to 11 become blue seats 101 to 106,
             // e.g. option 8 gives 103, named "BLUE3". Any other option sends 0 with an empty name.
             if (combobox.value >= 0 && combobox.value <= 5)

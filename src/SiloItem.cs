@@ -52,7 +52,7 @@ public class SiloItem : MonoBehaviour
     {
         // Once LoginStatus is no longer 1, the panel destroys itself and skips the rest of the
         // frame.
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             Destroy(gameObject);
             return;
@@ -89,9 +89,9 @@ public class SiloItem : MonoBehaviour
     /// </summary>
     void CheckDartSentof() 
     {
-        if (data.GameProgressStatus == 5)
+        if (data.GameProgressStatus == GameProgressType.BATTLE)
         {
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 if (data.robotsData[8].robotStatus.deathSubState == 8 && data.robotsData[8].curHP <= 0)
                 {
@@ -129,7 +129,7 @@ public class SiloItem : MonoBehaviour
         // door_status 1 means cooling while the cooldown is above 0, otherwise closed. A state is
         // recreated only when its type changes, so Close keeps its key-press fields across
         // refreshes.
-        if (silo.door_status == 1)
+        if (silo.door_status == gate_closed)
         {
             if (silo.silo_cooldown > 0)
             {
@@ -146,12 +146,12 @@ public class SiloItem : MonoBehaviour
                 }
             }
         }
-        else if (silo.door_status == 2)
+        else if (silo.door_status == gate_running)
         {
             // door_status 2 creates a new Running state on every refresh.
             SetStatus(typeof(SiloStatus_Running), this);
         }
-        else if (silo.door_status == 0)
+        else if (silo.door_status == gate_opend)
         {
             if (siloStatus == null || siloStatus.status != SiloSatusType.Opend)
                 SetStatus(typeof(SiloStatus_Opend), this);
@@ -270,13 +270,13 @@ public class SiloItem : MonoBehaviour
     {
         // Team ids other than 1 and 2 send 0.
         int teamid = 0;
-        if (data.ClientTeamID == 1)
+        if (data.ClientTeamID == TeamIDType.TeamRed)
         {
-            teamid = 1;
+            teamid = TeamIDType.TeamRed;
         }
-        if (data.ClientTeamID == 2)
+        if (data.ClientTeamID == TeamIDType.TeamBlue)
         {
-            teamid = 2;
+            teamid = TeamIDType.TeamBlue;
         }
         SendGMOrder("-silo {0} {1}", teamid, ctrl);
     }

@@ -22,9 +22,9 @@ public class SiloStatus_Opend : SiloStatus
 
         // The announcement is only shown while progress status is 5, in red for team 1 and blue
         // otherwise.
-        if(data.GameProgressStatus == 5)
+        if(data.GameProgressStatus == GameProgressType.BATTLE)
         {
-            if(parent.data.ClientTeamID == 1)
+            if(parent.data.ClientTeamID == TeamIDType.TeamRed)
             {
                 MessageCenter.ShowMiddleRed(LanguageManager.GetString("Message_SiloGateFullyOpened"));
             }
@@ -75,11 +75,11 @@ public class SiloStatus_Opend : SiloStatus
         if (UnityEngine.Input.GetKeyDown(KeyCode.L))
         {
             SiloCtrlReq req = new SiloCtrlReq();
-            req.teamid = (byte)ClientDataManager.Instance.ClientTeamID;
+            req.teamid = ClientDataManager.Instance.ClientTeamID;
             req.controlCode = 0;
             req.target = (byte)parent.siloBottom.targetId;
-            byte[] bullets = ProtoManager.StructToBytes(req);
-            UINetManager.Instance.SendProto(ProtoDef.SiloCtrlReq, bullets);
+            byte[] buffer = ProtoManager.StructToBytes(req);
+            UINetManager.Instance.SendProto(ProtoDef.SiloCtrlReq, buffer);
         }
     }
 }

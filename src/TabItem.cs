@@ -52,8 +52,8 @@ public class TabItem : MonoBehaviour
         // progress value the rows are always rebuilt and show only robots that have joined.
         switch (data.GameProgressStatus)
         {
-            case 1:
-            case 2:
+            case GameProgressType.FREE:
+            case GameProgressType.PREPARE:
             case 0:
                 //数量不足时重新创建全部机器人
                 if (red_robotGrid.transform.childCount != 5 || blue_robotGrid.transform.childCount != 5)
@@ -92,7 +92,7 @@ public class TabItem : MonoBehaviour
             {
                 continue;
             }
-            (Instantiate(red_robot, red_robotGrid, false) as GameObject).GetComponent<TabRobot>().InitId(logicSIdx);
+            Instantiate(red_robot, red_robotGrid, false).GetComponent<TabRobot>().InitId(logicSIdx);
         }
         for (int logicSIdx = 101; logicSIdx <= 105; ++logicSIdx)
         {
@@ -100,7 +100,7 @@ public class TabItem : MonoBehaviour
             {
                 continue;
             }
-            (Instantiate(blue_robot, blue_robotGrid, false) as GameObject).GetComponent<TabRobot>().InitId(logicSIdx);
+            Instantiate(blue_robot, blue_robotGrid, false).GetComponent<TabRobot>().InitId(logicSIdx);
         }
     }
 
@@ -110,7 +110,7 @@ public class TabItem : MonoBehaviour
     void DoUpdate()
     {
         updateTimeSpan = 0;
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             ClearData();
             return;

@@ -66,14 +66,14 @@ public class TeammateRobot : MonoBehaviour {
     {
         // DoUpdate does not reset updateTimeSpan. Once the threshold is crossed, the refresh runs
         // every frame.
-        if (data.LoginStatus != 1)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED)
         {
             UpdateOffline();
             return;
         }
         // A disconnected robot is greyed out only outside progress 4, 5 and 6. In those phases it
         // is still drawn, with the disconnect badge.
-        if (!data.robotsData[m_id].robotStatus.connState && data.GameProgressStatus != 4 && data.GameProgressStatus != 5 && data.GameProgressStatus != 6)
+        if (!data.robotsData[m_id].robotStatus.connState && data.GameProgressStatus != GameProgressType.FREEZE && data.GameProgressStatus != GameProgressType.BATTLE && data.GameProgressStatus != GameProgressType.BATTLE_VALIDATE)
         {
             UpdateOffline();
             return;
@@ -136,7 +136,7 @@ public class TeammateRobot : MonoBehaviour {
     void UpdateBG()
     {
         string spriteName = "{0}_teammate_bg";
-        if (team == 0)
+        if (team == TeamType.Red)
         {
             spriteName = string.Format(spriteName, "red");
         }
@@ -160,9 +160,9 @@ public class TeammateRobot : MonoBehaviour {
         int fixHP = data.robotsData[m_id].fixHP;
         // The bar sprite is chosen by maximum HP in steps of 50. For example, fixHP 200 gives
         // "blood_4", and integer division means 230 also gives "blood_4".
-        int red_num = fixHP / 50;
-        blood_gray.sprite = SpriteManager.Get("blood_{0}", red_num);
-        blood_mask.sprite = SpriteManager.Get("blood_{0}", red_num);
+        int bloodNum = fixHP / 50;
+        blood_gray.sprite = SpriteManager.Get("blood_{0}", bloodNum);
+        blood_mask.sprite = SpriteManager.Get("blood_{0}", bloodNum);
         // A zero on either side gives an empty bar and avoids division by zero. Example: 120 / 200
         // gives a fill of 0.6.
         if (curHP == 0 || fixHP == 0)
@@ -171,7 +171,7 @@ public class TeammateRobot : MonoBehaviour {
         }
         else
         {
-            blood_slid.fillAmount = (float)curHP / (float)fixHP;
+            blood_slid.fillAmount = (float)curHP / fixHP;
         }
         if (Utility.CheckBuffExist(m_id, (int)BuffCusType.BstInvincible))
         {
@@ -196,13 +196,13 @@ public class TeammateRobot : MonoBehaviour {
     void UpdateAvatar()
     {
         string frontName = "{0}_teammate_avatar_{1}";
-        string teamName = team == 0 ? "red" : "blue";
+        string teamName = team == TeamType.Red ? "red" : "blue";
         string robotTypeName = "soldier";
-        if (data.robotsData[m_id].robotType == (int)RobotType.Big)
+        if (data.robotsData[m_id].robotType == RobotType.HERO)
         {
             robotTypeName = "hero";
         }
-        if (data.robotsData[m_id].robotType == (int)RobotType.Sapper)
+        if (data.robotsData[m_id].robotType == RobotType.SAPPER)
         {
             robotTypeName = "engineer";
         }
@@ -217,7 +217,7 @@ public class TeammateRobot : MonoBehaviour {
     void UpdateLevel()
     {
         //工程车无等级
-        if (data.robotsData[m_id].robotType == (int)RobotType.Sapper)
+        if (data.robotsData[m_id].robotType == RobotType.SAPPER)
         {
             if (level.IsActive())
             {
@@ -286,12 +286,12 @@ public class TeammateRobot : MonoBehaviour {
         }
         // A sapper shows the extra-shooter badge when any shooter is detected. Other types show it
         // only when more than one is detected.
-        if (data.robotsData[m_id].robotType == (int)RobotType.Sapper && data.robotsData[m_id].robotModule.shooterDetectNum > 0)
+        if (data.robotsData[m_id].robotType == RobotType.SAPPER && data.robotsData[m_id].robotModule.shooterDetectNum > 0)
         {
             tip.sprite = SpriteManager.Get("teammate_extshooter");
             return;
         }
-        if (data.robotsData[m_id].robotType != (int)RobotType.Sapper && data.robotsData[m_id].robotModule.shooterDetectNum > 1)
+        if (data.robotsData[m_id].robotType != RobotType.SAPPER && data.robotsData[m_id].robotModule.shooterDetectNum > 1)
         {
             tip.sprite = SpriteManager.Get("teammate_extshooter");
             return;

@@ -44,7 +44,7 @@ public class ModuleInfo : MonoBehaviour
 
     void DoUpdate()
     {
-        if (data.LoginStatus != 1 || !data.rdata.robotStatus.connState)
+        if (data.LoginStatus != ClientDataManager.LOGIN_STATUS_LOGINED || !data.rdata.robotStatus.connState)
         {
             DestroyModule();
             return;
@@ -85,7 +85,7 @@ public class ModuleInfo : MonoBehaviour
 
         // Creation order sets the order in the grid: dart, armors, shooters, camera, RFID, UWB,
         // WIFI, PM, light indicators, then capacitor.
-        if (data.rdata.robotType == 5)
+        if (data.rdata.robotType == RobotType.AIRPLANE)
         {
             GameObject temp1 = Instantiate(prefab, grid, false);
             dart = new ModuleItem_(ref temp1, "Robot_Dart");
@@ -110,7 +110,7 @@ public class ModuleInfo : MonoBehaviour
             GameObject temp2 = Instantiate(prefab, grid, false);
             // Both branches give the same labels. The engineer's different sensor mapping is
             // applied in UpdateModule.
-            if (data.rdata.robotType == (int)RobotType.EngineerRebot)
+            if (data.rdata.robotType == RobotType.SAPPER)
             {
                 shooters[0] = new ModuleItem_(ref temp1, "Module_SpeedMon", "Module_Primary");
                 shooters[1] = new ModuleItem_(ref temp2, "Module_SpeedMon", "Module_Secondary");
@@ -223,7 +223,7 @@ public class ModuleInfo : MonoBehaviour
         // With one shooter, an engineer reads sensor 1 and every other robot type reads sensor 0.
         if (shooters != null && shooters.Length == 1)
         {
-            if (data.rdata.robotType == (int)RobotType.EngineerRebot)
+            if (data.rdata.robotType == RobotType.SAPPER)
             {
                 if (data.rdata.robotModule.shooterDetect[1])
                     shooters[0].img.sprite = SpriteManager.Get("sundry_online");
@@ -243,7 +243,7 @@ public class ModuleInfo : MonoBehaviour
         {
             // For an engineer, the two items show sensors 1 and 0 in that order. Other types show
             // sensors 0 and 2, so shooterDetect needs at least three entries.
-            if (data.rdata.robotType == (int)RobotType.EngineerRebot)
+            if (data.rdata.robotType == RobotType.SAPPER)
             {
                 if (data.rdata.robotModule.shooterDetect[1])
                     shooters[0].img.sprite = SpriteManager.Get("sundry_online");
@@ -314,14 +314,14 @@ public class ModuleInfo : MonoBehaviour
         {
             // Red reads silo device 0 and blue reads device 1. Any other team id leaves the dart
             // sprite unchanged.
-            if (data.ClientTeamID == 1)
+            if (data.ClientTeamID == TeamIDType.TeamRed)
             {
                 if (data.siloData.silotDevStatus[0].online == 1)
                     dart.img.sprite = SpriteManager.Get("sundry_online");
                 else
                     dart.img.sprite = SpriteManager.Get("sundry_offline");
             }
-            if (data.ClientTeamID == 2)
+            if (data.ClientTeamID == TeamIDType.TeamBlue)
             {
                 if (data.siloData.silotDevStatus[1].online == 1)
                     dart.img.sprite = SpriteManager.Get("sundry_online");
