@@ -197,7 +197,7 @@ public class BattlePanel : MonoBehaviour
         // The supply panel is refused for type 5 robots, for disconnected or dead robots, and in
         // 1v1 mode (gamemode 7, set by OnServerVersion).
         if (Input.GetKeyDown(KeyCode.O) && m_data.rdata.robotType != RobotType.AIRPLANE && m_data.rdata.robotStatus.connState == true && m_data.rdata.robotStatus.survivalState == true
-            && m_data.gamemode != 7)
+            && m_data.gamemode != GameModeType.Individual_MODE)
         {
             SinglePanel.TransEnable(supplyItem);
         }
@@ -818,7 +818,7 @@ public class BattlePanel : MonoBehaviour
     /// </summary>
     void CreateStatusbar()
     {
-        if (m_data.gamemode == 7)
+        if (m_data.gamemode == GameModeType.Individual_MODE)
         {
             return;
         }
@@ -1109,7 +1109,7 @@ public class BattlePanel : MonoBehaviour
             // In 1v1 mode the coin, gain point and HP package widgets are removed for good. Type 5
             // robots also lose both status bars, and CreateStatusbar will not bring them back in
             // this mode.
-            m_data.gamemode = 7;
+            m_data.gamemode = GameModeType.Individual_MODE;
             if (coinPanel != null)
             {
                 UnityEngine.Object.Destroy(coinPanel);

@@ -257,7 +257,7 @@ public class SettingPanel_Performance : MonoBehaviour
                 DisableDropDown(Shoot2);
             }
 
-            if (m_data.gamemode == 7)
+            if (m_data.gamemode == GameModeType.Individual_MODE)
             {
                 Chassis.captionText.color = gray;
                 Chassis.interactable = false;
@@ -269,9 +269,9 @@ public class SettingPanel_Performance : MonoBehaviour
         }
         else
         {
-            if (m_data.gamemode == 7)
+            if (m_data.gamemode == GameModeType.Individual_MODE)
             {
-                // In setup mode outside a match, each dropdown shows only the decoded server
+                // In 1v1 mode outside a match, each dropdown shows only the decoded server
                 // string, unlocalised. The block below then greys all three.
                 string chassisType = UserIDConvertor.GetGB2312FromBase64(m_data.rdata.performance.data[0].性能类型);
                 Chassis.ClearOptions();
@@ -408,7 +408,7 @@ public class SettingPanel_Performance : MonoBehaviour
             }
 
             // 处于设置模式的情况
-            if (m_data.gamemode == 7)
+            if (m_data.gamemode == GameModeType.Individual_MODE)
             {
                 Chassis.captionText.color = gray;
                 Chassis.interactable = false;
@@ -572,9 +572,9 @@ public class SettingPanel_Performance : MonoBehaviour
     
     private void Update()
     {
-        // In setup mode this returns before the login and robot-type checks, so SetPerformance
+        // In 1v1 mode this returns before the login and robot-type checks, so SetPerformance
         // alone controls the greying. Changes to connState are not watched then either.
-        if (m_data.gamemode == 7)
+        if (m_data.gamemode == GameModeType.Individual_MODE)
         {
             return;
         }
