@@ -299,11 +299,11 @@ public class BattleMessage : MonoBehaviour
         RobotDeathNotify proto = (RobotDeathNotify)ev.proto;
         // Only robot 8 for team 1, or robot 108 for team 2, with this death reason, produces a
         // message. Every other death notice is ignored here.
-        if (proto.robotid_death == 8 && proto.deathReason == DeathType.SERVER_KILL && data.ClientTeamID == TeamIDType.TeamRed)
+        if (proto.robotid_death == RobotUserID.ROBOT_REDLAUNCH && proto.deathReason == DeathType.SERVER_KILL && data.ClientTeamID == TeamIDType.TeamRed)
         {
             AppendMessage("飞镖系统因严重违规被罚下", MessageColorType.Red);
         }
-        else if (proto.robotid_death == 108 && proto.deathReason == DeathType.SERVER_KILL && data.ClientTeamID == TeamIDType.TeamBlue)
+        else if (proto.robotid_death == RobotUserID.ROBOT_BLUELAUNCH && proto.deathReason == DeathType.SERVER_KILL && data.ClientTeamID == TeamIDType.TeamBlue)
         {
             AppendMessage("飞镖系统因严重违规被罚下", MessageColorType.Red);
         }

@@ -93,7 +93,7 @@ public class SiloItem : MonoBehaviour
         {
             if (data.ClientTeamID == TeamIDType.TeamRed)
             {
-                if (data.robotsData[8].robotStatus.deathSubState == 8 && data.robotsData[8].curHP <= 0)
+                if (data.robotsData[RobotUserID.ROBOT_REDLAUNCH].robotStatus.deathSubState == 8 && data.robotsData[RobotUserID.ROBOT_REDLAUNCH].curHP <= 0)
                 {
                     SentOfLabel.text = "<color=#ff0000>飞镖已被罚下</color>";
                 }
@@ -104,7 +104,7 @@ public class SiloItem : MonoBehaviour
             }
             else
             {
-                if (data.robotsData[108].robotStatus.deathSubState == 8 && data.robotsData[108].curHP <= 0)
+                if (data.robotsData[RobotUserID.ROBOT_BLUELAUNCH].robotStatus.deathSubState == 8 && data.robotsData[RobotUserID.ROBOT_BLUELAUNCH].curHP <= 0)
                 {
                     SentOfLabel.text = "<color=#ff0000>飞镖已被罚下</color>";
                 }

@@ -65,7 +65,7 @@ public class SiloStatus_Close : SiloStatus
             {
                 if (parent.data.ClientTeamID == TeamIDType.TeamRed)
                 {
-                    if (data.robotsData[8].robotStatus.deathSubState != 8)
+                    if (data.robotsData[RobotUserID.ROBOT_REDLAUNCH].robotStatus.deathSubState != 8)
                     {
                         if (parent.silo.opened_time_count >= 2)
                         {
@@ -80,7 +80,7 @@ public class SiloStatus_Close : SiloStatus
                 }
                 if (parent.data.ClientTeamID == TeamIDType.TeamBlue)
                 {
-                    if (data.robotsData[108].robotStatus.deathSubState != 8)
+                    if (data.robotsData[RobotUserID.ROBOT_BLUELAUNCH].robotStatus.deathSubState != 8)
                     {
                         if (parent.silo.opened_time_count >= 2)
                         {
@@ -108,7 +108,7 @@ public class SiloStatus_Close : SiloStatus
                 {
                     if (data.ClientTeamID == TeamIDType.TeamRed)
                     {
-                        if (data.robotsData[8].robotStatus.deathSubState != 8)
+                        if (data.robotsData[RobotUserID.ROBOT_REDLAUNCH].robotStatus.deathSubState != 8)
                         {
                             parent.ControlGate(0);
                             isYPressed = true;
@@ -116,7 +116,7 @@ public class SiloStatus_Close : SiloStatus
                     }
                     else
                     {
-                        if (data.robotsData[108].robotStatus.deathSubState != 8)
+                        if (data.robotsData[RobotUserID.ROBOT_BLUELAUNCH].robotStatus.deathSubState != 8)
                         {
                             parent.ControlGate(0);
                             isYPressed = true;

@@ -25,7 +25,7 @@ public class RobotUserID
     //红方特殊机器人ID
     public const int ROBOT_REDAIRPLANE = 6;  //小飞机机器人ID
     public const int ROBOT_REDGUARD = 7;     //伴随步兵
-    public const int ROBOT_REDLAUNCH = 8;    //中继哨兵
+    public const int ROBOT_REDLAUNCH = 8;    //飞镖发射架
     public const int ROBOT_REDRADAR = 9;     //雷达站
     public const int ROBOT_REDBASE = 10;     //基地
     public const int ROBOT_REDOUTPOST = 11;  //前哨站
@@ -47,7 +47,7 @@ public class RobotUserID
     //蓝方特殊机器人ID
     public const int ROBOT_BLUEAIRPLANE = 106;  //小飞机机器人ID
     public const int ROBOT_BLUEGUARD = 107;     //伴随步兵
-    public const int ROBOT_BLUELAUNCH = 108;    //中继哨兵
+    public const int ROBOT_BLUELAUNCH = 108;    //飞镖发射架
     public const int ROBOT_BLUERADAR = 109;     //雷达站
     public const int ROBOT_BLUEBASE = 110;      //基地
     public const int ROBOT_BLUEOUTPOST = 111;   //前哨站
