@@ -155,10 +155,6 @@ public class RobotType
     public const byte MISSILE_LAUNCHER = 0x06;
     public const byte RADAR = 0x07;
     public const byte OUTPOST = 0x08;
-    public const byte Big = HERO;
-    public const byte Sapper = SAPPER;
-    public const byte Guard = GUARD;
-    public const byte EngineerRebot = SAPPER;
 
     /// <summary>
     /// Robot types stay within 0x01–0x08 and field elements start at 0x23, so the two ranges do not
