@@ -24,9 +24,9 @@ public class GameManager : MonoBehaviour
         VideoConfig.Instance.SetCurrentChannel();
 
         // 首次访问时注册主线程上的事件
-        UINetManager net = UINetManager.Instance;
-        VideoSerialPortManager video = VideoSerialPortManager.Instance;
-        SerialPortManager studentPC = SerialPortManager.Instance;
+        _ = UINetManager.Instance;
+        _ = VideoSerialPortManager.Instance;
+        _ = SerialPortManager.Instance;
         ThreadPool.Start(new UINetThread(ThreadPool.UINetLoop));
         ThreadPool.Start(new VideoSerialPortThread(ThreadPool.VideoPortLoop));
         ThreadPool.Start(new SerialPortThread(ThreadPool.StudentPCLoop));
